@@ -1,0 +1,140 @@
+using System;
+using System.Data;
+using System.Configuration;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using System.IO;
+using System.Data.SqlClient;
+using System.Web.Services;
+using System.Web.Script.Services;
+using DevExpress.Web.ASPxGridView;
+using System.Reflection;
+using DevExpress.Web.ASPxGridView.Rendering;
+
+
+public partial class management_frm_ARBMClosingRates : System.Web.UI.Page
+{
+     
+    string FilePath = "";
+    DBEngine oDBEngine = new DBEngine(string.Empty);
+    GenericStoreProcedure oGenericStoreProcedure;
+    GenericMethod oGenericMethod;
+
+    #region Page Events
+
+    protected void Page_PreInit(object sender, EventArgs e)
+    {
+        if (!IsPostBack)
+        {
+            string PageUrl = HttpContext.Current.Request.Url.ToString();
+            oDBEngine.Call_CheckPageaccessebility(PageUrl);
+        }
+    }
+
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (HttpContext.Current.Session["userid"] == null)
+        {
+            this.Page.ClientScript.RegisterStartupScript(this.GetType(), "SighOff", "<script>SignOff();</script>");
+        }
+        this.Page.ClientScript.RegisterStartupScript(this.GetType(), "PageLoad", "<script>PageLoad();</script>");
+        
+    }
+
+    #endregion
+
+    #region Button Events
+
+    protected void BtnSave_Click(object sender, EventArgs e)
+    {
+        string CSVFilepath = string.Empty;
+        oGenericMethod = new GenericMethod();
+        oGenericStoreProcedure = new GenericStoreProcedure();
+        try
+        {
+
+
+            string Extension = System.IO.Path.GetExtension(this.OFDSelectFile.FileName);
+            string fileLocation = System.IO.Path.GetFullPath(this.OFDSelectFile.PostedFile.FileName);
+            String fileName = System.IO.Path.GetFileName(OFDSelectFile.PostedFile.FileName);
+
+            CSVFilepath = Server.MapPath(ConfigurationManager.AppSettings["SaveCSV"].ToString() + fileName);
+            OFDSelectFile.PostedFile.SaveAs(CSVFilepath);
+
+            FileInfo finfo = new FileInfo(CSVFilepath);
+            String destFile = System.IO.Path.Combine(ConfigurationManager.AppSettings["SaveCSVsql"], fileName);
+            FileInfo CSVsqlFileinfo = new FileInfo(CSVFilepath);
+
+            var FileCopy = new string[3];
+            System.IO.File.Copy(CSVFilepath, destFile, true);
+
+            if (OFDSelectFile.HasFile)
+            {
+                oDBEngine = new DBEngine(ConfigurationManager.AppSettings["DBConnectionDefault"]);
+                oGenericStoreProcedure = new GenericStoreProcedure();
+                oGenericMethod = new GenericMethod();
+
+                if (Session["userid"] != null)
+                {
+                    FileCopy[0] = "Module|"
+                            + GenericStoreProcedure.ParamDBType.Int + "|" + 100
+                            + "|ARBMClosingRates|" + GenericStoreProcedure.ParamType.Value;
+
+                    FileCopy[1] = "FilePath|" + GenericStoreProcedure.ParamDBType.Int + "|" + 250
+                            + "|" + destFile.ToString().Trim() + "|" + GenericStoreProcedure.ParamType.Value;
+
+                    FileCopy[2] = "ModifyUser|" + GenericStoreProcedure.ParamDBType.Int + "|50|"
+                            + Session["userid"].ToString() + "|" + GenericStoreProcedure.ParamType.Value;
+
+                    // Set the datasource of grid view
+                    DataSet DataSet_ARBMClosingRates = new DataSet();
+                    DataSet_ARBMClosingRates = oGenericStoreProcedure.Procedure_DataSet(FileCopy, "Import_ARBMCloseRates");
+                    ViewState["dataset"] = DataSet_ARBMClosingRates;
+
+                    if ((oGenericMethod.CallGeneric_ScalerFunction_Int("GetGlobalSettingsValue", Session["UserSegID"].ToString() + "~GS_DEBUGSTATE") == 1))
+                    {
+                        string DateString = oDBEngine.GetDate().ToString("yyyyMMddHHmmss");
+
+                        string filepath = "../ExportFiles/ServerDebugging/Import_EDF_Trades" + DateString + ".txt";
+                        oGenericMethod.WriteFile(oGenericStoreProcedure.PrepareExecuteSpContent(FileCopy, "Import_EDF_Trades"), filepath, false);
+                    }
+
+                    if (DataSet_ARBMClosingRates.Tables.Count > 0)
+                    {
+                        if (DataSet_ARBMClosingRates.Tables[0].Rows.Count > 0)
+                        {
+                            this.Page.ClientScript.RegisterStartupScript(this.GetType(), "JScript14", "<script language='javascript'>alert('" + DataSet_ARBMClosingRates.Tables[0].Rows[0][0].ToString() + "');</script>");
+                        }
+                        if (DataSet_ARBMClosingRates.Tables[1].Rows.Count > 0)
+                        {
+                            GvMissingProducts.DataSource = DataSet_ARBMClosingRates.Tables[1];
+                            GvMissingProducts.DataBind();
+                            this.Page.ClientScript.RegisterStartupScript(this.GetType(), "JScript17", "<script language='javascript'>HideShowGrid('1');</script>");
+                        }
+                    }
+                }
+
+                // Check for the CSV file.        
+                if (System.IO.File.Exists(CSVFilepath))
+                {
+                    System.IO.File.Delete(CSVFilepath);
+                }
+                // Check for the CSV file in SQL Path.
+                if (System.IO.File.Exists(destFile))
+                {
+                    System.IO.File.Delete(destFile);
+                }
+            }
+        }
+        catch (Exception ex)
+        {
+
+        }
+    
+    }
+    #endregion
+}

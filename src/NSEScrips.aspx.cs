@@ -1,0 +1,102 @@
+using System;
+using System.Data;
+using System.Configuration;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+public partial class management_Import_NSEScrips : System.Web.UI.Page
+{
+    #region PageLoad
+
+    DBEngine oDBEngine = new DBEngine(string.Empty);
+    string FilePath = "";
+    protected void Page_PreInit(object sender, EventArgs e)
+    {
+        if (!IsPostBack)
+        {
+            string strTest = HttpContext.Current.Request.Url.ToString();
+            oDBEngine.Call_CheckPageaccessebility(strTest);
+        }
+    }
+
+    GenericStoreProcedure oGenericStoreProcedure;
+    GenericMethod oGenericMethod;
+
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (HttpContext.Current.Session["userid"] == null)
+        {
+            Page.ClientScript.RegisterStartupScript(GetType(), "SighOff", "<script>SignOff();</script>");
+        }
+        Page.ClientScript.RegisterStartupScript(GetType(), "PageLoad", "<script>PageLoad();</script>");
+    }
+    #endregion
+    protected void BtnSave_Click(object sender, EventArgs e)
+    {
+        string strFullpath = string.Empty;
+        oGenericMethod = new GenericMethod();
+        oGenericStoreProcedure = new GenericStoreProcedure();
+        try
+        {
+            string xtn = System.IO.Path.GetExtension(OFDSelectFile.FileName);
+            string ServerPath = System.IO.Path.GetFullPath(OFDSelectFile.PostedFile.FileName);
+            string SelectedFileName = System.IO.Path.GetFileName(OFDSelectFile.PostedFile.FileName);
+            strFullpath = Server.MapPath(ConfigurationManager.AppSettings["SaveCSV"].ToString() + SelectedFileName);
+            OFDSelectFile.PostedFile.SaveAs(strFullpath);
+            System.IO.FileInfo FileInf = new System.IO.FileInfo(strFullpath);
+            string path = System.IO.Path.Combine(ConfigurationManager.AppSettings["SaveCSVsql"], SelectedFileName);
+            System.IO.FileInfo info = new System.IO.FileInfo(strFullpath);
+            string[] strSplitArr = new string[3];
+            System.IO.File.Copy(strFullpath, path, true);
+            if (OFDSelectFile.HasFile)
+            {
+                oDBEngine = new DBEngine(ConfigurationManager.AppSettings["DBConnectionDefault"]);
+                oGenericStoreProcedure = new GenericStoreProcedure();
+                oGenericMethod = new GenericMethod();
+                if (Session["userid"] != null)
+                {
+                    DataSet dsNseScrip = new DataSet();
+                    strSplitArr[0] = "Module|" + GenericStoreProcedure.ParamDBType.Varchar + "|100|" + "NSE_SCRIPS|" + GenericStoreProcedure.ParamType.RemitanceType;
+                    strSplitArr[1] = "FilePath|" + GenericStoreProcedure.ParamDBType.Varchar + "|250|" + path.ToString().Trim() + "|" + GenericStoreProcedure.ParamType.RemitanceType;
+                    strSplitArr[2] = "ModifyUser|" + GenericStoreProcedure.ParamDBType.Varchar + "|50|" + Session["userid"].ToString() + "|" + GenericStoreProcedure.ParamType.RemitanceType;
+                    dsNseScrip = oGenericStoreProcedure.Procedure_DataSet(strSplitArr, "Import_NSE_Scrips");
+                    ViewState["dataset"] = dsNseScrip;
+                    if (oGenericMethod.CallGeneric_ScalerFunction_Int("GetGlobalSettingsValue", Session["UserSegID"].ToString() + "~GS_DEBUGSTATE") == 1)
+                    {
+                        string FCommTime = oDBEngine.GetDate().ToString("yyyyMMddHHmmss");
+                        string FIdentity = "../ExportFiles/ServerDebugging/Import_BerkeleyTrades" + FCommTime + ".txt";
+                        oGenericMethod.WriteFile(oGenericStoreProcedure.PrepareExecuteSpContent(strSplitArr, "Import_BerkeleyTrades"), FIdentity, false);
+                    }
+                    if (dsNseScrip.Tables.Count > 0)
+                    {
+                        if (dsNseScrip.Tables[0].Rows.Count > 0)
+                        {
+                            Page.ClientScript.RegisterStartupScript(GetType(), "JScript14", "<script language='javascript'>alert('" + dsNseScrip.Tables[0].Rows[0][0].ToString() + "');</script>");
+                        }
+                        if (dsNseScrip.Tables[1].Rows.Count > 0)
+                        {
+                            GvMissingProducts.DataSource = dsNseScrip.Tables[1];
+                            GvMissingProducts.DataBind();
+                            Page.ClientScript.RegisterStartupScript(GetType(), "JScript17", "<script language='javascript'>HideShowGrid('1');</script>");
+                        }
+                    }
+                }
+                if (System.IO.File.Exists(strFullpath))
+                {
+                    System.IO.File.Delete(strFullpath);
+                }
+                if (System.IO.File.Exists(path))
+                {
+                    System.IO.File.Delete(path);
+                }
+            }
+        }
+        catch (Exception ex)
+        {
+
+        }
+    }
+}

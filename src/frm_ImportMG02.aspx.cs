@@ -1,0 +1,190 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using System.Data;
+using System.Configuration;
+using System.Data.SqlClient;
+using DataAccessLayer;
+using System.IO;
+
+public partial class management_frm_ImportMG02 : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
+{
+    public string[] InputName = new string[20];
+    public string[] InputType = new string[20];
+    public string[] InputValue = new string[20];
+
+    public string[] InputName1 = new string[20];
+    public string[] InputType1 = new string[20];
+    public string[] InputValue1 = new string[20];
+    DataTable dt1 = new DataTable();
+    FileInfo FIICXCSV;
+    private static String path;
+    private static String path1;
+    private static String FileName;
+    private static String s;
+    private static String time;
+    private static String cannotParse;
+    private string FilePath = "";
+    DBEngine oDBEngine = new DBEngine(string.Empty);
+    protected void Page_PreInit(object sender, EventArgs e)
+    {
+        if (!IsPostBack)
+        {
+            string url = HttpContext.Current.Request.Url.ToString();
+            oDBEngine.Call_CheckPageaccessebility(url);
+        }
+    }
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (HttpContext.Current.Session["userid"] == null)
+        {
+            this.Page.ClientScript.RegisterStartupScript(this.GetType(), "SighOff", "<script>SignOff();</script>");
+        }
+        this.Page.ClientScript.RegisterStartupScript(this.GetType(), "heightL", "<script>height();</script>");
+
+        trYesNo.Visible = false;
+        if (!IsPostBack)
+        {
+            if (HttpContext.Current.Session["usersegid"] == null || HttpContext.Current.Session["LastCompany"].ToString().Trim() == "")
+            {
+                this.Page.ClientScript.RegisterStartupScript(this.GetType(), "PageScript", "<script language='javascript'>parent.URL();</script>");
+            }
+        }
+    }
+    protected void BtnSave_Click(object sender, EventArgs e)
+    {
+        try
+        {
+            if (MarketStatsSelectFile.FileContent.Length != 0)
+            {
+                path = string.Empty;
+                path1 = string.Empty;
+                FileName = string.Empty;
+                s = string.Empty;
+                time = string.Empty;
+                cannotParse = string.Empty;
+                TransctionDescription Td = new TransctionDescription();
+                FilePath = System.IO.Path.GetFullPath(MarketStatsSelectFile.PostedFile.FileName);
+                FileName = System.IO.Path.GetFileName(FilePath);
+                hdfname.Value = FileName;
+
+
+                String filepath = Server.MapPath(ConfigurationSettings.AppSettings["SaveCSV"].ToString() + FileName);
+
+                MarketStatsSelectFile.PostedFile.SaveAs(filepath);
+
+                FileInfo Info = new FileInfo(filepath);
+
+                path = Path.Combine(ConfigurationSettings.AppSettings["SaveCSVsql"], FileName);
+
+                FIICXCSV = new FileInfo(filepath);
+                File.Copy(filepath, path, true);
+
+                ClearArray();
+
+                DBEngine objDB = new DBEngine(ConfigurationSettings.AppSettings["DBConnectionDefault"]);
+                InputName[0] = "COMPANY_ID";
+                InputName[1] = "SegmentId";
+                InputName[2] = "ModifyUser";
+                InputName[3] = "FilePath";
+
+                InputType[0] = "V";
+                InputType[1] = "I";
+                InputType[2] = "I";
+                InputType[3] = "V";
+
+                InputValue[0] = HttpContext.Current.Session["LastCompany"].ToString().Trim();
+                InputValue[1] = HttpContext.Current.Session["usersegid"].ToString().Trim();
+                InputValue[2] = Session["userid"].ToString();
+                InputValue[3] = path.ToString().Trim();
+
+
+                SQLProcedures.SelectProcedureArr("[Import_NSECM_MG02]", InputName, InputType, InputValue);
+                if (System.IO.File.Exists(filepath))
+                {
+                    System.IO.File.Delete(filepath);
+                };
+                if (System.IO.File.Exists(path))
+                {
+                    System.IO.File.Delete(path);
+                };
+                this.Page.ClientScript.RegisterStartupScript(this.GetType(), "PageScript", "<script language='javascript'>alert('File Imported Successfully!');</script>");
+
+            }
+            else
+            {
+                this.Page.ClientScript.RegisterStartupScript(this.GetType(), "PageScript", "<script language='javascript'>alert('Selected File Cannot Be Blank!');</script>");
+            }
+        }
+        catch (Exception Ex)
+        {
+        }
+    }
+    public void ClearArray()
+    {
+        Array.Clear(InputName, 0, InputName.Length - 1);
+        Array.Clear(InputType, 0, InputType.Length - 1);
+        Array.Clear(InputValue, 0, InputValue.Length - 1);
+    }
+    protected void btnYes_Click(object sender, EventArgs e)
+    {
+        FileName = Path.GetFileName(hdfname.Value);
+
+        if (File.Exists(Server.MapPath(ConfigurationSettings.AppSettings["SaveCSV"].ToString() + FileName)) == true)
+        {
+            File.Delete(Server.MapPath(ConfigurationSettings.AppSettings["SaveCSV"].ToString() + FileName));
+            trYesNo.Visible = false;
+            path = string.Empty;
+            path1 = string.Empty;
+            FileName = string.Empty;
+            s = string.Empty;
+            time = string.Empty;
+            cannotParse = string.Empty;
+
+            TransctionDescription Td = new TransctionDescription();
+
+            FileName = Path.GetFileName(hdfname.Value);
+
+            String filepath = Server.MapPath(ConfigurationSettings.AppSettings["SaveCSV"].ToString() + FileName);
+
+            MarketStatsSelectFile.PostedFile.SaveAs(filepath);
+
+            FileInfo Info = new FileInfo(filepath);
+
+            path = Path.Combine(ConfigurationSettings.AppSettings["SaveCSVsql"], FileName);
+
+            FIICXCSV = new FileInfo(filepath);
+            File.Copy(filepath, path, true);
+
+            ClearArray();
+
+            DBEngine objDB = new DBEngine(ConfigurationSettings.AppSettings["DBConnectionDefault"]);
+            InputName[0] = "COMPANY_ID";
+            InputName[1] = "SegmentId";
+            InputName[2] = "ModifyUser";
+            InputName[3] = "FilePath";
+
+            InputType[0] = "V";
+            InputType[1] = "I";
+            InputType[2] = "I";
+            InputType[3] = "V";
+
+            InputValue[0] = HttpContext.Current.Session["LastCompany"].ToString().Trim();
+            InputValue[1] = HttpContext.Current.Session["usersegid"].ToString().Trim();
+            InputValue[2] = Session["userid"].ToString();
+            InputValue[3] = path.ToString().Trim();
+
+
+            SQLProcedures.SelectProcedureArr("[Import_NSECM_MG02]", InputName, InputType, InputValue);
+
+            trYesNo.Visible = false;
+            this.Page.ClientScript.RegisterStartupScript(this.GetType(), "PageScript", "<script language='javascript'>alert('Import Successfully!');</script>");
+        }
+    }
+    protected void btnNo_Click(object sender, EventArgs e)
+    {
+        trYesNo.Visible = false;
+    }
+}
