@@ -6,7 +6,6 @@ using System.Web.UI.HtmlControls;
 using System.Data;
 using System.Configuration;
 using System.Data.SqlClient;
-using DataAccessLayer;
 using System.IO;
 
 public partial class management_frm_ImportMG02 : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState

@@ -85,7 +85,7 @@ class TdsWriter
             var t = reader.GetFieldType(i);
             kinds[i] = t == typeof(int) || t == typeof(short) ? Kind.Int : t == typeof(long) ? Kind.Long
                 : t == typeof(decimal) ? Kind.Decimal : t == typeof(double) || t == typeof(float) ? Kind.Float
-                : t == typeof(DateTime) ? Kind.DateTime : t == typeof(bool) ? Kind.Bit : Kind.Text;
+                : t == typeof(DateTime) || t == typeof(DateOnly) ? Kind.DateTime : t == typeof(bool) ? Kind.Bit : Kind.Text;
         }
         var rows = new List<object[]>();
         while (reader.Read())
@@ -94,7 +94,7 @@ class TdsWriter
             for (int i = 0; i < n; i++)
             {
                 object v;
-                try { v = reader.GetValue(i); }
+                try { v = reader.GetValue(i); if (v is DateOnly day) v = day.ToDateTime(TimeOnly.MinValue); }
                 catch (InvalidCastException) { v = reader.GetProviderSpecificValue(i)?.ToString(); }
                 values[i] = v is DBNull ? null : kinds[i] == Kind.Text && v != null && !(v is string) ? Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture) : v;
             }

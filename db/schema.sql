@@ -1,0 +1,65 @@
+-- Tables the pages and procedures use, with the columns they use (PostgreSQL).
+
+-- Companies, exchanges, segments, users and their page rights
+CREATE TABLE tbl_master_company (
+  cmp_id serial PRIMARY KEY,
+  cmp_internalId varchar(10) NOT NULL UNIQUE,
+  cmp_Name varchar(200) NOT NULL
+);
+CREATE TABLE tbl_master_exchange (
+  exh_id serial PRIMARY KEY,
+  exh_cntId varchar(10) NOT NULL UNIQUE,
+  exh_shortName varchar(20) NOT NULL
+);
+CREATE TABLE tbl_master_companyExchange (
+  exch_internalId varchar(10) PRIMARY KEY,
+  exch_compId varchar(10) NOT NULL,
+  exch_exchId varchar(10),
+  exch_segmentId varchar(20),
+  exch_membershipType varchar(50)
+);
+CREATE TABLE tbl_master_segment (
+  seg_id int PRIMARY KEY,
+  seg_name varchar(50) NOT NULL,
+  seg_exchangeSegmentId int NOT NULL
+);
+CREATE TABLE tbl_master_user (
+  user_id serial PRIMARY KEY,
+  user_name varchar(100) NOT NULL,
+  user_loginId varchar(50) NOT NULL UNIQUE,
+  user_password varchar(64) NOT NULL,
+  user_company varchar(10) NOT NULL,
+  user_lastsegment int NOT NULL REFERENCES tbl_master_segment(seg_id)
+);
+CREATE TABLE tbl_trans_PageAccess (
+  pa_userId int NOT NULL REFERENCES tbl_master_user(user_id),
+  pa_page varchar(100) NOT NULL,
+  pa_access varchar(20) NOT NULL,
+  PRIMARY KEY (pa_userId, pa_page)
+);
+
+-- MCX contracts and NSE CM MG02 margins (imports)
+CREATE TABLE Master_MCXContracts (
+  MCXContracts_ID serial PRIMARY KEY,
+  MCXContracts_Symbol varchar(50) NOT NULL,
+  MCXContracts_InstrumentType varchar(20) NOT NULL,
+  MCXContracts_ExpiryDate date NOT NULL,
+  MCXContracts_LotSize numeric(18,4),
+  MCXContracts_TickSize numeric(18,4),
+  MCXContracts_CreateUser int,
+  MCXContracts_CreateDate timestamp,
+  UNIQUE (MCXContracts_Symbol, MCXContracts_InstrumentType, MCXContracts_ExpiryDate)
+);
+CREATE TABLE Trans_NSECMMargin (
+  NSECMMargin_ID serial PRIMARY KEY,
+  NSECMMargin_CompanyID varchar(10) NOT NULL,
+  NSECMMargin_SegmentID int NOT NULL,
+  NSECMMargin_Date date NOT NULL,
+  NSECMMargin_Symbol varchar(50) NOT NULL,
+  NSECMMargin_Series varchar(5) NOT NULL,
+  NSECMMargin_VaRMargin numeric(18,4),
+  NSECMMargin_ELM numeric(18,4),
+  NSECMMargin_ApplicableMargin numeric(18,4),
+  NSECMMargin_CreateUser int,
+  UNIQUE (NSECMMargin_CompanyID, NSECMMargin_SegmentID, NSECMMargin_Date, NSECMMargin_Symbol, NSECMMargin_Series)
+);

@@ -1,0 +1,17 @@
+-- The reference data a first start needs. Tests make their own records.
+INSERT INTO tbl_master_company (cmp_internalId, cmp_Name) VALUES ('COA0000001', 'Demo Broking Ltd');
+INSERT INTO tbl_master_exchange (exh_cntId, exh_shortName) VALUES ('EXN0000001', 'NSE'), ('EXB0000001', 'BSE'), ('EXM0000001', 'MCX'), ('EXD0000001', 'DGCX');
+INSERT INTO tbl_master_segment (seg_id, seg_name, seg_exchangeSegmentId) VALUES
+  (1, 'NSE-CM', 1), (2, 'NSE-FO', 2), (4, 'BSE-CM', 4), (5, 'MCX-COMM', 7), (10, 'DGCX-COMM', 10);
+INSERT INTO tbl_master_companyExchange (exch_internalId, exch_compId, exch_exchId, exch_segmentId, exch_membershipType) VALUES
+  ('1', 'COA0000001', 'EXN0000001', 'CM', 'Trading'), ('2', 'COA0000001', 'EXN0000001', 'FO', 'Trading'),
+  ('4', 'COA0000001', 'EXB0000001', 'CM', 'Trading'), ('7', 'COA0000001', 'EXM0000001', 'COMM', 'Trading'),
+  ('10', 'COA0000001', 'EXD0000001', 'COMM', 'Trading');
+-- admin / admin (the password is stored as its SHA-256)
+INSERT INTO tbl_master_user (user_name, user_loginId, user_password, user_company, user_lastsegment) VALUES
+  ('Administrator', 'admin', '8c6976e5b5410415bde908bd4dee15dfb167a9c873fc4bb8a81f6f2ab448a918', 'COA0000001', 1);
+INSERT INTO tbl_trans_PageAccess (pa_userId, pa_page, pa_access)
+SELECT 1, p, 'All' FROM unnest(ARRAY['ARBMClosingRates.aspx', 'Import_CDSLMarginPledge.aspx', 'NSEScrips.aspx',
+  'frm_ImportMG02.aspx', 'frm_MCEXContracts.aspx', 'OrientLedger.aspx', 'frmImportNsdlClients.aspx', 'ArbCycle.aspx',
+  'Contact_OfflineClient.aspx', 'DGCX.aspx', 'BrkMain_dgcx.aspx', 'BrkCharges_dgcx.aspx', 'General.aspx',
+  'frm_TransInsuranceDetail.aspx', 'management_Insurance.aspx']) AS p;

@@ -1,0 +1,25 @@
+using System.Configuration;
+using System.Data;
+using System.Data.SqlClient;
+
+public static class SQLProcedures
+{
+    /// <summary>
+    /// Runs the stored procedure with the parameters named in <paramref name="names"/> (up to the
+    /// first empty name); type "I" is an int, any other a varchar. Returns its first result set.
+    /// </summary>
+    public static DataTable SelectProcedureArr(string procedureName, string[] names, string[] types, string[] values)
+    {
+        using (SqlConnection con = new SqlConnection(ConfigurationManager.AppSettings["DBConnectionDefault"]))
+        {
+            SqlCommand cmd = new SqlCommand(procedureName, con);
+            cmd.CommandType = CommandType.StoredProcedure;
+            cmd.CommandTimeout = 0;
+            for (int i = 0; i < names.Length && !string.IsNullOrEmpty(names[i]); i++)
+                cmd.Parameters.Add("@" + names[i], types[i] == "I" ? SqlDbType.Int : SqlDbType.VarChar).Value = values[i];
+            DataTable dt = new DataTable();
+            new SqlDataAdapter(cmd).Fill(dt);
+            return dt;
+        }
+    }
+}

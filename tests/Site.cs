@@ -1,0 +1,101 @@
+using System.Net;
+using System.Text.RegularExpressions;
+using Npgsql;
+
+/// <summary>
+/// A signed-in browser session against the running site: GETs a page, posts its form back with
+/// the hidden fields it rendered, and makes ASP.NET client callbacks. Also reaches the database.
+/// </summary>
+public class Site
+{
+    public const string Root = "http://127.0.0.1:8080/";
+    public const string Db = "Host=127.0.0.1;Port=5433;Username=enterprise;Password=enterprise;Database=enterprise";
+    readonly HttpClient http;
+    public string Html { get; private set; }
+    public Uri Url { get; private set; }
+
+    public Site()
+    {
+        http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { BaseAddress = new Uri(Root) };
+    }
+
+    public static async Task<Site> SignIn(string login = "admin", string password = "admin")
+    {
+        var site = new Site();
+        await site.Get("Default.aspx");
+        await site.Post(new() { ["txtLogin"] = login, ["txtPassword"] = password, ["btnLogin"] = "Sign in" });
+        return site;
+    }
+
+    public async Task<string> Get(string path) => await Read(await http.GetAsync(path));
+
+    /// <summary>Posts the current page's form: its inputs as rendered, changed by <paramref name="fields"/>.</summary>
+    public async Task<string> Post(Dictionary<string, string> fields, string fileField = null, string fileName = null, byte[] file = null)
+    {
+        var values = FormValues(Html);
+        foreach (var f in fields) values[f.Key] = f.Value;
+        HttpContent content;
+        if (fileField != null)
+        {
+            var multi = new MultipartFormDataContent();
+            foreach (var v in values) multi.Add(new StringContent(v.Value), v.Key);
+            multi.Add(new ByteArrayContent(file), fileField, fileName);
+            content = multi;
+        }
+        else content = new FormUrlEncodedContent(values);
+        return await Read(await http.PostAsync(Url, content));
+    }
+
+    /// <summary>An ASP.NET client callback to the control <paramref name="target"/>; returns the raw answer.</summary>
+    public async Task<string> Callback(string target, string argument)
+    {
+        var values = FormValues(Html);
+        values["__CALLBACKID"] = target;
+        values["__CALLBACKPARAM"] = argument;
+        var response = await http.PostAsync(Url, new FormUrlEncodedContent(values));
+        return await response.Content.ReadAsStringAsync();
+    }
+
+    async Task<string> Read(HttpResponseMessage response)
+    {
+        Url = response.RequestMessage.RequestUri;
+        Html = await response.Content.ReadAsStringAsync();
+        return Html;
+    }
+
+    /// <summary>The successful controls of the first form: inputs with a value, checked boxes, selected options.</summary>
+    public static Dictionary<string, string> FormValues(string html)
+    {
+        var values = new Dictionary<string, string>();
+        foreach (Match m in Regex.Matches(html, @"<input\b[^>]*>", RegexOptions.IgnoreCase))
+        {
+            string tag = m.Value, name = Attr(tag, "name"), type = (Attr(tag, "type") ?? "text").ToLowerInvariant();
+            if (name == null || type is "submit" or "button" or "image" or "file") continue;
+            if (type is "checkbox" or "radio" && !Regex.IsMatch(tag, @"\bchecked\b", RegexOptions.IgnoreCase)) continue;
+            values[name] = WebUtility.HtmlDecode(Attr(tag, "value") ?? (type == "checkbox" ? "on" : ""));
+        }
+        foreach (Match m in Regex.Matches(html, @"<select\b([^>]*)>(.*?)</select>", RegexOptions.IgnoreCase | RegexOptions.Singleline))
+        {
+            string name = Attr(m.Groups[1].Value, "name");
+            var options = Regex.Matches(m.Groups[2].Value, @"<option\b[^>]*>", RegexOptions.IgnoreCase);
+            var selected = options.FirstOrDefault(o => o.Value.Contains("selected")) ?? options.FirstOrDefault();
+            if (name != null && selected != null) values[name] = WebUtility.HtmlDecode(Attr(selected.Value, "value") ?? "");
+        }
+        return values;
+    }
+
+    static string Attr(string tag, string name)
+    {
+        var m = Regex.Match(tag, @"\b" + name + @"\s*=\s*(?:""([^""]*)""|'([^']*)')", RegexOptions.IgnoreCase);
+        return m.Success ? m.Groups[1].Success ? m.Groups[1].Value : m.Groups[2].Value : null;
+    }
+
+    public static object Scalar(string sql, params object[] args)
+    {
+        using var con = new NpgsqlConnection(Db);
+        con.Open();
+        using var cmd = new NpgsqlCommand(sql, con);
+        foreach (var a in args) cmd.Parameters.Add(new NpgsqlParameter { Value = a });
+        return cmd.ExecuteScalar();
+    }
+}
