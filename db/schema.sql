@@ -63,3 +63,45 @@ CREATE TABLE Trans_NSECMMargin (
   NSECMMargin_CreateUser int,
   UNIQUE (NSECMMargin_CompanyID, NSECMMargin_SegmentID, NSECMMargin_Date, NSECMMargin_Symbol, NSECMMargin_Series)
 );
+
+-- Products, global settings and the three file imports that match against products
+CREATE TABLE Master_Products (
+  Products_ID serial PRIMARY KEY,
+  Products_Name varchar(100) NOT NULL,
+  Products_ShortName varchar(50) NOT NULL UNIQUE,
+  Products_ISIN varchar(12) UNIQUE
+);
+CREATE TABLE Config_GlobalSettings (
+  GlobalSettings_SegmentID varchar(10) NOT NULL,
+  GlobalSettings_Key varchar(50) NOT NULL,
+  GlobalSettings_Value int NOT NULL,
+  PRIMARY KEY (GlobalSettings_SegmentID, GlobalSettings_Key)
+);
+CREATE TABLE Trans_ARBMClosingRates (
+  ARBMClosingRates_Date date NOT NULL,
+  ARBMClosingRates_ProductID int NOT NULL REFERENCES Master_Products(Products_ID),
+  ARBMClosingRates_Rate numeric(18,4) NOT NULL,
+  ARBMClosingRates_CreateUser int,
+  PRIMARY KEY (ARBMClosingRates_Date, ARBMClosingRates_ProductID)
+);
+CREATE TABLE Trans_CDSLMarginPledge (
+  CDSLMarginPledge_ID serial PRIMARY KEY,
+  CDSLMarginPledge_SegmentID varchar(10),
+  CDSLMarginPledge_BOID varchar(16) NOT NULL,
+  CDSLMarginPledge_ProductID int NOT NULL REFERENCES Master_Products(Products_ID),
+  CDSLMarginPledge_ISIN varchar(12) NOT NULL,
+  CDSLMarginPledge_Quantity numeric(18,4) NOT NULL,
+  CDSLMarginPledge_PledgeType varchar(20),
+  CDSLMarginPledge_Date date,
+  CDSLMarginPledge_CreateUser int
+);
+CREATE TABLE Master_NSEScrips (
+  NSEScrips_Symbol varchar(50) NOT NULL,
+  NSEScrips_Series varchar(5) NOT NULL,
+  NSEScrips_CompanyName varchar(200),
+  NSEScrips_ISIN varchar(12),
+  NSEScrips_FaceValue numeric(18,4),
+  NSEScrips_ProductID int REFERENCES Master_Products(Products_ID),
+  NSEScrips_ModifyUser int,
+  PRIMARY KEY (NSEScrips_Symbol, NSEScrips_Series)
+);

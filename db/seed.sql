@@ -15,3 +15,7 @@ SELECT 1, p, 'All' FROM unnest(ARRAY['ARBMClosingRates.aspx', 'Import_CDSLMargin
   'frm_ImportMG02.aspx', 'frm_MCEXContracts.aspx', 'OrientLedger.aspx', 'frmImportNsdlClients.aspx', 'ArbCycle.aspx',
   'Contact_OfflineClient.aspx', 'DGCX.aspx', 'BrkMain_dgcx.aspx', 'BrkCharges_dgcx.aspx', 'General.aspx',
   'frm_TransInsuranceDetail.aspx', 'management_Insurance.aspx']) AS p;
+INSERT INTO Config_GlobalSettings (GlobalSettings_SegmentID, GlobalSettings_Key, GlobalSettings_Value)
+SELECT exch_internalId, 'GS_DEBUGSTATE', 0 FROM tbl_master_companyExchange;
+INSERT INTO Master_Products (Products_Name, Products_ShortName, Products_ISIN) VALUES
+  ('Gold', 'GOLD', NULL), ('Silver', 'SILVER', NULL), ('Infosys Ltd', 'INFY', 'INE009A01021'), ('Reliance Industries Ltd', 'RELIANCE', 'INE002A01018');

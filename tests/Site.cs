@@ -10,6 +10,8 @@ public class Site
 {
     public const string Root = "http://127.0.0.1:8080/";
     public const string Db = "Host=127.0.0.1;Port=5433;Username=enterprise;Password=enterprise;Database=enterprise";
+    /// <summary>The web root (src/) of this checkout, where the site writes its files.</summary>
+    public static readonly string SourceRoot = FindSource();
     readonly HttpClient http;
     public string Html { get; private set; }
     public Uri Url { get; private set; }
@@ -88,6 +90,13 @@ public class Site
     {
         var m = Regex.Match(tag, @"\b" + name + @"\s*=\s*(?:""([^""]*)""|'([^']*)')", RegexOptions.IgnoreCase);
         return m.Success ? m.Groups[1].Success ? m.Groups[1].Value : m.Groups[2].Value : null;
+    }
+
+    static string FindSource()
+    {
+        var dir = new DirectoryInfo(AppContext.BaseDirectory);
+        while (!File.Exists(Path.Combine(dir.FullName, "src", "web.config"))) dir = dir.Parent;
+        return Path.Combine(dir.FullName, "src");
     }
 
     public static object Scalar(string sql, params object[] args)

@@ -13,7 +13,6 @@ using System.Web.Services;
 using System.Web.Script.Services;
 using DevExpress.Web.ASPxGridView;
 using System.Reflection;
-using DevExpress.Web.ASPxGridView.Rendering;
 
 
 public partial class management_frm_ARBMClosingRates : System.Web.UI.Page
@@ -81,13 +80,13 @@ public partial class management_frm_ARBMClosingRates : System.Web.UI.Page
                 if (Session["userid"] != null)
                 {
                     FileCopy[0] = "Module|"
-                            + GenericStoreProcedure.ParamDBType.Int + "|" + 100
+                            + GenericStoreProcedure.ParamDBType.Varchar + "|" + 100
                             + "|ARBMClosingRates|" + GenericStoreProcedure.ParamType.Value;
 
-                    FileCopy[1] = "FilePath|" + GenericStoreProcedure.ParamDBType.Int + "|" + 250
+                    FileCopy[1] = "FilePath|" + GenericStoreProcedure.ParamDBType.Varchar + "|" + 250
                             + "|" + destFile.ToString().Trim() + "|" + GenericStoreProcedure.ParamType.Value;
 
-                    FileCopy[2] = "ModifyUser|" + GenericStoreProcedure.ParamDBType.Int + "|50|"
+                    FileCopy[2] = "ModifyUser|" + GenericStoreProcedure.ParamDBType.Varchar + "|50|"
                             + Session["userid"].ToString() + "|" + GenericStoreProcedure.ParamType.Value;
 
                     // Set the datasource of grid view
