@@ -5,7 +5,7 @@ INSERT INTO tbl_master_segment (seg_id, seg_name, seg_exchangeSegmentId) VALUES
   (1, 'NSE-CM', 1), (2, 'NSE-FO', 2), (4, 'BSE-CM', 4), (5, 'MCX-COMM', 7), (10, 'DGCX-COMM', 10);
 INSERT INTO tbl_master_companyExchange (exch_internalId, exch_compId, exch_exchId, exch_segmentId, exch_membershipType) VALUES
   ('1', 'COA0000001', 'EXN0000001', 'CM', 'Trading'), ('2', 'COA0000001', 'EXN0000001', 'FO', 'Trading'),
-  ('4', 'COA0000001', 'EXB0000001', 'CM', 'Trading'), ('7', 'COA0000001', 'EXM0000001', 'COMM', 'Trading'),
+  ('4', 'COA0000001', 'EXB0000001', 'CM', 'Trading'), ('5', 'COA0000001', 'EXM0000001', 'COMM', 'Trading'),
   ('10', 'COA0000001', 'EXD0000001', 'COMM', 'Trading');
 -- admin / admin (the password is stored as its SHA-256)
 INSERT INTO tbl_master_user (user_name, user_loginId, user_password, user_company, user_lastsegment) VALUES
