@@ -105,3 +105,16 @@ CREATE TABLE Master_NSEScrips (
   NSEScrips_ModifyUser int,
   PRIMARY KEY (NSEScrips_Symbol, NSEScrips_Series)
 );
+
+-- ARB cycles and their summaries
+CREATE TABLE Master_ArbCycle (
+  ArbCycle_ID serial PRIMARY KEY,
+  ArbCycle_FinYear varchar(9) NOT NULL,
+  ArbCycle_StartDate timestamp NOT NULL,
+  ArbCycle_EndDate timestamp NOT NULL
+);
+CREATE TABLE Trans_ArbSummary (
+  ArbSummary_ID serial PRIMARY KEY,
+  ArbSummary_CycleID int NOT NULL,
+  ArbSummary_Amount numeric(18,4)
+);

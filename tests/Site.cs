@@ -34,8 +34,7 @@ public class Site
     /// <summary>Posts the current page's form: its inputs as rendered, changed by <paramref name="fields"/>.</summary>
     public async Task<string> Post(Dictionary<string, string> fields, string fileField = null, string fileName = null, byte[] file = null)
     {
-        var values = FormValues(Html);
-        foreach (var f in fields) values[f.Key] = f.Value;
+        var values = CurrentValues(fields);
         HttpContent content;
         if (fileField != null)
         {
@@ -48,22 +47,45 @@ public class Site
         return await Read(await http.PostAsync(Url, content));
     }
 
-    /// <summary>An ASP.NET client callback to the control <paramref name="target"/>; returns the raw answer.</summary>
-    public async Task<string> Callback(string target, string argument)
+    /// <summary>
+    /// An ASP.NET client callback to the control <paramref name="target"/>, posting the form as it
+    /// stands (as the stand-in's client script does). Returns the answer without its length prefix;
+    /// inputs in an answer's "html" replace the page's in later requests, as in the browser.
+    /// </summary>
+    public async Task<string> Callback(string target, string argument, Dictionary<string, string> fields = null)
     {
-        var values = FormValues(Html);
+        var values = CurrentValues(fields);
         values["__CALLBACKID"] = target;
         values["__CALLBACKPARAM"] = argument;
         var response = await http.PostAsync(Url, new FormUrlEncodedContent(values));
-        return await response.Content.ReadAsStringAsync();
+        string text = await response.Content.ReadAsStringAsync();
+        int bar = text.IndexOf('|');
+        if (bar > 0 && int.TryParse(text.Substring(0, bar), out int skip)) text = text.Substring(bar + 1 + skip);
+        if (text.StartsWith("{") && System.Text.Json.JsonDocument.Parse(text).RootElement.TryGetProperty("html", out var html))
+            foreach (var v in FormValues(html.GetString())) updated[v.Key] = v.Value;
+        return text;
+    }
+
+    readonly Dictionary<string, string> updated = new();
+
+    Dictionary<string, string> CurrentValues(Dictionary<string, string> fields)
+    {
+        var values = FormValues(Html);
+        foreach (var v in updated) values[v.Key] = v.Value;
+        foreach (var f in fields ?? new()) values[f.Key] = f.Value;
+        return values;
     }
 
     async Task<string> Read(HttpResponseMessage response)
     {
         Url = response.RequestMessage.RequestUri;
         Html = await response.Content.ReadAsStringAsync();
+        Response = response;
+        updated.Clear();
         return Html;
     }
+
+    public HttpResponseMessage Response { get; private set; }
 
     /// <summary>The successful controls of the first form: inputs with a value, checked boxes, selected options.</summary>
     public static Dictionary<string, string> FormValues(string html)
