@@ -99,3 +99,105 @@ BEGIN
   RETURN NEXT message;
   RETURN NEXT missing;
 END $$;
+
+-- Text from a page as an int, NULL when it is blank or not a number.
+CREATE FUNCTION IntOrNull(value text) RETURNS int LANGUAGE sql IMMUTABLE AS $$
+  SELECT CASE WHEN trim(value) ~ '^-?[0-9]+$' THEN trim(value)::int END
+$$;
+
+-- Writes one Config_ChargeSetup row per charge type of a brokerage plan; a type the plan already
+-- has is updated, and records who changed it.
+CREATE FUNCTION BrokerageCharge_Save(MainID text, Bases text[], Groups text[], PageSegment text, Segment text,
+                                     UserID text, SavedAt text) RETURNS void
+LANGUAGE plpgsql AS $$
+DECLARE types text[] := ARRAY['ST', 'SX', 'SD', 'DM', 'SF', 'CT', 'RM', 'EF', 'TF', 'XC', 'XS', 'TI'];
+BEGIN
+  FOR i IN 1..12 LOOP
+    INSERT INTO Config_ChargeSetup (ChargeSetup_MainID, ChargeSetup_ChargeType, ChargeSetup_ChargeBasis, ChargeSetup_ChargeGroup,
+           ChargeSetup_PageSegment, ChargeSetup_Segment, ChargeSetup_CreateUser, ChargeSetup_CreateDateTime)
+    VALUES (MainID::int, types[i], IntOrNull(Bases[i]), nullif(trim(Groups[i]), ''), IntOrNull(PageSegment), Segment,
+            IntOrNull(UserID), coalesce(nullif(trim(SavedAt), '')::timestamp, localtimestamp))
+    ON CONFLICT (ChargeSetup_MainID, ChargeSetup_ChargeType) DO UPDATE SET
+      ChargeSetup_ChargeBasis = EXCLUDED.ChargeSetup_ChargeBasis, ChargeSetup_ChargeGroup = EXCLUDED.ChargeSetup_ChargeGroup,
+      ChargeSetup_PageSegment = EXCLUDED.ChargeSetup_PageSegment, ChargeSetup_Segment = EXCLUDED.ChargeSetup_Segment,
+      ChargeSetup_LastModifyUser = EXCLUDED.ChargeSetup_CreateUser, ChargeSetup_LastModifyDateTime = EXCLUDED.ChargeSetup_CreateDateTime;
+  END LOOP;
+END $$;
+
+CREATE FUNCTION BrokerageChargeInsert_dgcx(
+  ChargeSetup_MainID text, ChargeSetup_ServTaxBasis text DEFAULT NULL, ChargeSetup_STTBasis text DEFAULT NULL,
+  ChargeSetup_StampDutyBasis text DEFAULT NULL, ChargeSetup_DematChargeBasis text DEFAULT NULL, ChargeSetup_SEBIFeeBasis text DEFAULT NULL,
+  ChargeSetup_CttBasis text DEFAULT NULL, ChargeSetup_RMSBasis text DEFAULT NULL, ChargeSetup_ExchangeFeeBasis text DEFAULT NULL,
+  ChargeSetup_TradingFeeBasis text DEFAULT NULL, ChargeSetup_ClearingFeeBasis text DEFAULT NULL, ChargeSetup_SettlementFeeBasis text DEFAULT NULL,
+  ChargeSetup_TradeIncentiveBasis text DEFAULT NULL, ChargeSetup_ServTaxGroup text DEFAULT NULL, ChargeSetup_STTGroup text DEFAULT NULL,
+  ChargeSetup_StampDutyGroup text DEFAULT NULL, ChargeSetup_DematChargeGroup text DEFAULT NULL, ChargeSetup_SEBIFeeGroup text DEFAULT NULL,
+  ChargeSetup_CttSchemeGroup text DEFAULT NULL, ChargeSetup_RMSGroup text DEFAULT NULL, ChargeSetup_ExchangeFeeGroup text DEFAULT NULL,
+  ChargeSetup_TradingFeeGroup text DEFAULT NULL, ChargeSetup_ClearingFeeGroup text DEFAULT NULL, ChargeSetup_SettlementFeeGroup text DEFAULT NULL,
+  ChargeSetup_TradeIncentiveGroup text DEFAULT NULL, ChargeSetup_CreateUser text DEFAULT NULL, ChargeSetup_CreateDateTime text DEFAULT NULL,
+  ChargeSetup_PageSegment text DEFAULT NULL, ChargeSetup_segment text DEFAULT NULL) RETURNS void
+LANGUAGE sql AS $$
+  SELECT BrokerageCharge_Save(ChargeSetup_MainID,
+    ARRAY[ChargeSetup_ServTaxBasis, ChargeSetup_STTBasis, ChargeSetup_StampDutyBasis, ChargeSetup_DematChargeBasis, ChargeSetup_SEBIFeeBasis,
+          ChargeSetup_CttBasis, ChargeSetup_RMSBasis, ChargeSetup_ExchangeFeeBasis, ChargeSetup_TradingFeeBasis, ChargeSetup_ClearingFeeBasis,
+          ChargeSetup_SettlementFeeBasis, ChargeSetup_TradeIncentiveBasis],
+    ARRAY[ChargeSetup_ServTaxGroup, ChargeSetup_STTGroup, ChargeSetup_StampDutyGroup, ChargeSetup_DematChargeGroup, ChargeSetup_SEBIFeeGroup,
+          ChargeSetup_CttSchemeGroup, ChargeSetup_RMSGroup, ChargeSetup_ExchangeFeeGroup, ChargeSetup_TradingFeeGroup, ChargeSetup_ClearingFeeGroup,
+          ChargeSetup_SettlementFeeGroup, ChargeSetup_TradeIncentiveGroup],
+    ChargeSetup_PageSegment, ChargeSetup_segment, ChargeSetup_CreateUser, ChargeSetup_CreateDateTime)
+$$;
+
+CREATE FUNCTION BrokerageChargeUpdate_dgcx(
+  ChargeSetup_MainID text, ChargeSetup_ServTaxBasis text DEFAULT NULL, ChargeSetup_STTBasis text DEFAULT NULL,
+  ChargeSetup_StampDutyBasis text DEFAULT NULL, ChargeSetup_DematChargeBasis text DEFAULT NULL, ChargeSetup_SEBIFeeBasis text DEFAULT NULL,
+  ChargeSetup_CttBasis text DEFAULT NULL, ChargeSetup_RMSBasis text DEFAULT NULL, ChargeSetup_ExchangeFeeBasis text DEFAULT NULL,
+  ChargeSetup_TradingFeeBasis text DEFAULT NULL, ChargeSetup_ClearingFeeBasis text DEFAULT NULL, ChargeSetup_SettlementFeeBasis text DEFAULT NULL,
+  ChargeSetup_TradeIncentiveBasis text DEFAULT NULL, ChargeSetup_ServTaxGroup text DEFAULT NULL, ChargeSetup_STTGroup text DEFAULT NULL,
+  ChargeSetup_StampDutyGroup text DEFAULT NULL, ChargeSetup_DematChargeGroup text DEFAULT NULL, ChargeSetup_SEBIFeeGroup text DEFAULT NULL,
+  ChargeSetup_CttSchemeGroup text DEFAULT NULL, ChargeSetup_RMSGroup text DEFAULT NULL, ChargeSetup_ExchangeFeeGroup text DEFAULT NULL,
+  ChargeSetup_TradingFeeGroup text DEFAULT NULL, ChargeSetup_ClearingFeeGroup text DEFAULT NULL, ChargeSetup_SettlementFeeGroup text DEFAULT NULL,
+  ChargeSetup_TradeIncentiveGroup text DEFAULT NULL, ChargeSetup_CreateUser text DEFAULT NULL, ChargeSetup_CreateDateTime text DEFAULT NULL,
+  ChargeSetup_PageSegment text DEFAULT NULL, ChargeSetup_segment text DEFAULT NULL) RETURNS void
+LANGUAGE sql AS $$
+  SELECT BrokerageChargeInsert_dgcx(ChargeSetup_MainID, ChargeSetup_ServTaxBasis, ChargeSetup_STTBasis, ChargeSetup_StampDutyBasis,
+    ChargeSetup_DematChargeBasis, ChargeSetup_SEBIFeeBasis, ChargeSetup_CttBasis, ChargeSetup_RMSBasis, ChargeSetup_ExchangeFeeBasis,
+    ChargeSetup_TradingFeeBasis, ChargeSetup_ClearingFeeBasis, ChargeSetup_SettlementFeeBasis, ChargeSetup_TradeIncentiveBasis,
+    ChargeSetup_ServTaxGroup, ChargeSetup_STTGroup, ChargeSetup_StampDutyGroup, ChargeSetup_DematChargeGroup, ChargeSetup_SEBIFeeGroup,
+    ChargeSetup_CttSchemeGroup, ChargeSetup_RMSGroup, ChargeSetup_ExchangeFeeGroup, ChargeSetup_TradingFeeGroup, ChargeSetup_ClearingFeeGroup,
+    ChargeSetup_SettlementFeeGroup, ChargeSetup_TradeIncentiveGroup, ChargeSetup_CreateUser, ChargeSetup_CreateDateTime,
+    ChargeSetup_PageSegment, ChargeSetup_segment)
+$$;
+
+-- DGCX trading fee rules
+CREATE FUNCTION TradingFeeDG_Insert(
+  TradingFee_CompanyID text, TradingFee_SegmentID text, TradingFee_GroupCode text, TradingFee_AssetType text, TradingFee_ProductType text,
+  TradingFee_ProductID text, TradingFee_ExchangeID text, TradingFee_TradeType text, TradingFee_TranType text, TradingFee_Rate numeric,
+  TradingFee_RateType text, TradingFee_CalculateOn text, TradingFee_Decimals text, TradingFee_RoundOff text, TradingFee_MinPerUnit numeric,
+  TradingFee_MaxPerUnit numeric, TradingFee_ChargeCurrency text, TradingFee_STApplicable text, TradingFee_DateFrom text,
+  TradingFee_CreateUser text, TradingFee_CreateTime text, TradingFee_ModifyUser text) RETURNS void
+LANGUAGE sql AS $$
+  INSERT INTO Config_TradingFee (TradingFee_CompanyID, TradingFee_SegmentID, TradingFee_GroupCode, TradingFee_AssetType, TradingFee_ProductType,
+         TradingFee_ProductID, TradingFee_ExchangeID, TradingFee_TradeType, TradingFee_TranType, TradingFee_Rate, TradingFee_RateType,
+         TradingFee_CalculateOn, TradingFee_Decimals, TradingFee_RoundOff, TradingFee_MinPerUnit, TradingFee_MaxPerUnit, TradingFee_ChargeCurrency,
+         TradingFee_STApplicable, TradingFee_DateFrom, TradingFee_CreateUser, TradingFee_CreateTime, TradingFee_ModifyUser)
+  VALUES (TradingFee_CompanyID, TradingFee_SegmentID, TradingFee_GroupCode, TradingFee_AssetType, TradingFee_ProductType,
+          TradingFee_ProductID, TradingFee_ExchangeID, TradingFee_TradeType, TradingFee_TranType, TradingFee_Rate, TradingFee_RateType,
+          TradingFee_CalculateOn, IntOrNull(TradingFee_Decimals), IntOrNull(TradingFee_RoundOff), TradingFee_MinPerUnit, TradingFee_MaxPerUnit,
+          TradingFee_ChargeCurrency, TradingFee_STApplicable, nullif(TradingFee_DateFrom, '')::timestamp, IntOrNull(TradingFee_CreateUser),
+          nullif(TradingFee_CreateTime, '')::timestamp, IntOrNull(TradingFee_ModifyUser))
+$$;
+
+CREATE FUNCTION TradingFeeDG_Update(
+  TradingFee_CompanyID text, TradingFee_SegmentID text, TradingFee_GroupCode text, TradingFee_AssetType text, TradingFee_ProductType text,
+  TradingFee_ProductID text, TradingFee_ExchangeID text, TradingFee_TradeType text, TradingFee_TranType text, TradingFee_Rate numeric,
+  TradingFee_RateType text, TradingFee_CalculateOn text, TradingFee_Decimals text, TradingFee_RoundOff text, TradingFee_MinPerUnit numeric,
+  TradingFee_MaxPerUnit numeric, TradingFee_ChargeCurrency text, TradingFee_STApplicable text, TradingFee_DateFrom text,
+  TradingFee_ModifyUser text, TradingFee_ModifyDate text, TradingFee_ID text) RETURNS void
+LANGUAGE sql AS $$
+  UPDATE Config_TradingFee SET TradingFee_CompanyID = $1, TradingFee_SegmentID = $2, TradingFee_GroupCode = $3, TradingFee_AssetType = $4,
+         TradingFee_ProductType = $5, TradingFee_ProductID = $6, TradingFee_ExchangeID = $7, TradingFee_TradeType = $8, TradingFee_TranType = $9,
+         TradingFee_Rate = $10, TradingFee_RateType = $11, TradingFee_CalculateOn = $12, TradingFee_Decimals = IntOrNull($13),
+         TradingFee_RoundOff = IntOrNull($14), TradingFee_MinPerUnit = $15, TradingFee_MaxPerUnit = $16, TradingFee_ChargeCurrency = $17,
+         TradingFee_STApplicable = $18, TradingFee_DateFrom = coalesce(nullif($19, '')::timestamp, TradingFee_DateFrom),
+         TradingFee_ModifyUser = IntOrNull($20), TradingFee_ModifyDate = nullif($21, '')::timestamp
+  WHERE TradingFee_ID = $22::int
+$$;

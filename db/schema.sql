@@ -118,3 +118,84 @@ CREATE TABLE Trans_ArbSummary (
   ArbSummary_CycleID int NOT NULL,
   ArbSummary_Amount numeric(18,4)
 );
+
+-- Charge groups, brokerage plans and their charge setup, and the charges' applicability
+CREATE TABLE Master_ChargeGroup (
+  ChargeGroup_ID serial PRIMARY KEY,
+  ChargeGroup_Code varchar(10) NOT NULL UNIQUE,
+  ChargeGroup_Name varchar(100),
+  ChargeGroup_Type varchar(2) NOT NULL,
+  ChargeGroup_IsDefault varchar(3) NOT NULL DEFAULT 'no'
+);
+CREATE TABLE Config_BrokerageMain (
+  BrokerageMain_ID serial PRIMARY KEY,
+  BrokerageMain_CompanyID varchar(10) NOT NULL,
+  BrokerageMain_Name varchar(100) NOT NULL,
+  BrokerageMain_FromDate timestamp NOT NULL
+);
+CREATE TABLE Config_ChargeSetup (
+  ChargeSetup_ID serial PRIMARY KEY,
+  ChargeSetup_MainID int NOT NULL REFERENCES Config_BrokerageMain(BrokerageMain_ID),
+  ChargeSetup_ChargeType varchar(2) NOT NULL,
+  ChargeSetup_ChargeBasis int,
+  ChargeSetup_ChargeGroup varchar(10),
+  ChargeSetup_PageSegment int,
+  ChargeSetup_Segment varchar(50),
+  ChargeSetup_CreateUser int,
+  ChargeSetup_CreateDateTime timestamp,
+  ChargeSetup_LastModifyUser int,
+  ChargeSetup_LastModifyDateTime timestamp,
+  UNIQUE (ChargeSetup_MainID, ChargeSetup_ChargeType)
+);
+CREATE TABLE Config_ServTax (
+  ServTax_ID serial PRIMARY KEY, ServTax_CompanyID varchar(10), ServTax_ExchangeSegmentID varchar(10),
+  ServTax_DateFrom timestamp, ServTax_DateTo timestamp, ServTax_ChargeTo varchar(20), ServTax_ChargeGroupID varchar(10)
+);
+CREATE TABLE Config_SebiFee (
+  SebiFee_ID serial PRIMARY KEY, SebiFee_CompanyID varchar(10), SebiFee_ExchangeSegmentID varchar(10),
+  SebiFee_DateFrom timestamp, SebiFee_DateTo timestamp, SebiFee_ApplicableFor varchar(20), SebiFee_ChargeGroupID varchar(10)
+);
+CREATE TABLE Config_DematCharges (
+  DematCharges_ID serial PRIMARY KEY, DematCharges_CompanyID varchar(10), DematCharges_ExchangeSegmentID varchar(10),
+  DematCharges_DateFrom timestamp, DematCharges_DateTo timestamp, DematCharges_ApplicableFor varchar(20), DematCharges_ChargeGroupID varchar(10)
+);
+CREATE TABLE Config_StampDuty (
+  StampDuty_ID serial PRIMARY KEY, StampDuty_CompanyID varchar(10), StampDuty_ExchangeSegmentID varchar(10),
+  StampDuty_DateFrom timestamp, StampDuty_DateTo timestamp, StampDuty_ApplicableFor varchar(20), StampDuty_ChargeGroupID varchar(10)
+);
+CREATE TABLE Config_STTRates (
+  STTRates_ID serial PRIMARY KEY, STTRates_CompanyID varchar(10), STTRates_ExchangeSegmentID varchar(10),
+  STTRates_DateFrom timestamp, STTRates_DateTo timestamp, STTRates_ApplicableFor varchar(20), STTRates_ChargeGroupID varchar(10)
+);
+CREATE TABLE Config_CTTRates (
+  CTTRates_ID serial PRIMARY KEY, CTTRates_CompanyID varchar(10), CTTRates_ExchangeSegmentID varchar(10),
+  CTTRates_DateFrom timestamp, CTTRates_DateTo timestamp, CTTRates_ApplicableFor varchar(20), CTTRates_ChargeGroupID varchar(10)
+);
+CREATE TABLE Config_RMSFee (
+  RMSFee_ID serial PRIMARY KEY, RMSFee_CompanyID varchar(10), RMSFee_SegmentID varchar(10),
+  RMSFee_DateFrom timestamp, RMSFee_DateTo timestamp, RMSFee_ApplicableFor varchar(20), RMSFee_ChargeGroup varchar(10)
+);
+
+-- Exchanges, currencies and DGCX trading fee rules
+CREATE TABLE Master_Exchange (
+  Exchange_ID serial PRIMARY KEY,
+  Exchange_Name varchar(100) NOT NULL,
+  Exchange_ShortName varchar(20) NOT NULL
+);
+CREATE TABLE Master_Currency (
+  Currency_ID serial PRIMARY KEY,
+  Currency_Name varchar(50) NOT NULL,
+  Currency_Symbol varchar(5),
+  Currency_AlphaCode varchar(3)
+);
+CREATE TABLE Config_TradingFee (
+  TradingFee_ID serial PRIMARY KEY,
+  TradingFee_CompanyID varchar(10), TradingFee_SegmentID varchar(10), TradingFee_GroupCode varchar(10),
+  TradingFee_AssetType varchar(10), TradingFee_ProductType varchar(10), TradingFee_ProductID varchar(10),
+  TradingFee_ExchangeID varchar(10), TradingFee_TradeType varchar(10), TradingFee_TranType varchar(10),
+  TradingFee_Rate numeric(18,6), TradingFee_RateType varchar(2), TradingFee_CalculateOn varchar(2),
+  TradingFee_Decimals int, TradingFee_RoundOff int, TradingFee_MinPerUnit numeric(18,6), TradingFee_MaxPerUnit numeric(18,6),
+  TradingFee_ChargeCurrency varchar(10), TradingFee_STApplicable varchar(2),
+  TradingFee_DateFrom timestamp, TradingFee_DateTo timestamp,
+  TradingFee_CreateUser int, TradingFee_CreateTime timestamp, TradingFee_ModifyUser int, TradingFee_ModifyDate timestamp
+);

@@ -19,3 +19,9 @@ INSERT INTO Config_GlobalSettings (GlobalSettings_SegmentID, GlobalSettings_Key,
 SELECT exch_internalId, 'GS_DEBUGSTATE', 0 FROM tbl_master_companyExchange;
 INSERT INTO Master_Products (Products_Name, Products_ShortName, Products_ISIN) VALUES
   ('Gold', 'GOLD', NULL), ('Silver', 'SILVER', NULL), ('Infosys Ltd', 'INFY', 'INE009A01021'), ('Reliance Industries Ltd', 'RELIANCE', 'INE002A01018');
+INSERT INTO Master_ChargeGroup (ChargeGroup_Code, ChargeGroup_Name, ChargeGroup_Type, ChargeGroup_IsDefault) VALUES
+  ('DEFAULT', 'Default Rates', '2', 'yes'), ('SPECIAL', 'Special Rates', '2', 'no'), ('DGCXFEE', 'DGCX Fees', '2', 'no');
+INSERT INTO Master_Currency (Currency_Name, Currency_Symbol, Currency_AlphaCode) VALUES
+  ('Indian Rupee', 'Rs', 'INR'), ('US Dollar', '$', 'USD'), ('UAE Dirham', 'AED', 'AED');
+INSERT INTO Master_Exchange (Exchange_Name, Exchange_ShortName) VALUES
+  ('National Stock Exchange', 'NSE'), ('Bombay Stock Exchange', 'BSE'), ('Multi Commodity Exchange', 'MCX'), ('Dubai Gold and Commodities Exchange', 'DGCX');

@@ -535,7 +535,7 @@ public partial class management_BrkCharges_dgcx : System.Web.UI.Page, System.Web
                 }
                 else
                 {
-                    myCommand.Parameters.AddWithValue("@ChargeSetup_DematChargeGroupp", " ");
+                    myCommand.Parameters.AddWithValue("@ChargeSetup_DematChargeGroup", " ");
 
                 }
                 if (ddlsebischeme.Value != null)
@@ -2104,7 +2104,7 @@ public partial class management_BrkCharges_dgcx : System.Web.UI.Page, System.Web
                     }
                     else
                     {
-                        cmd3.Parameters.AddWithValue("@ChargeSetup_DematChargeGroupp", " ");
+                        cmd3.Parameters.AddWithValue("@ChargeSetup_DematChargeGroup", " ");
                     }
 
                     if (ddlsebischeme.SelectedItem != null)
@@ -2578,7 +2578,7 @@ public partial class management_BrkCharges_dgcx : System.Web.UI.Page, System.Web
                         }
                         else
                         {
-                            cmd3.Parameters.AddWithValue("@ChargeSetup_DematChargeGroupp", " ");
+                            cmd3.Parameters.AddWithValue("@ChargeSetup_DematChargeGroup", " ");
                         }
 
                         if (ddlsebischeme.SelectedItem != null)
@@ -2744,8 +2744,6 @@ public partial class management_BrkCharges_dgcx : System.Web.UI.Page, System.Web
                             cmd3.Parameters.AddWithValue("@ChargeSetup_ExchangeFeeGroup", " ");
                         }
 
-                        // The page segment is computed from the session at the point of each call.
-                        cmd3.Parameters.AddWithValue("@ChargeSetup_PageSegment", Convert.ToInt32(HttpContext.Current.Session["userlastsegment"].ToString()));
 
                         if (Convert.ToInt32(HttpContext.Current.Session["userlastsegment"].ToString()) == 15 || Convert.ToInt32(HttpContext.Current.Session["userlastsegment"].ToString()) == 30
                                || Convert.ToInt32(HttpContext.Current.Session["userlastsegment"].ToString()) == 33
@@ -2797,7 +2795,6 @@ public partial class management_BrkCharges_dgcx : System.Web.UI.Page, System.Web
                             cmd3.Parameters.AddWithValue("@ChargeSetup_TradingFeeGroup", " ");
                         }
 
-                        cmd3.Parameters.AddWithValue("@ChargeSetup_PageSegment", Convert.ToInt32(HttpContext.Current.Session["userlastsegment"].ToString()));
 
                         if (Convert.ToInt32(HttpContext.Current.Session["userlastsegment"].ToString()) == 15 || Convert.ToInt32(HttpContext.Current.Session["userlastsegment"].ToString()) == 30
                                || Convert.ToInt32(HttpContext.Current.Session["userlastsegment"].ToString()) == 33
@@ -2849,7 +2846,6 @@ public partial class management_BrkCharges_dgcx : System.Web.UI.Page, System.Web
                             cmd3.Parameters.AddWithValue("@ChargeSetup_ClearingFeeGroup", " ");
                         }
 
-                        cmd3.Parameters.AddWithValue("@ChargeSetup_PageSegment", Convert.ToInt32(HttpContext.Current.Session["userlastsegment"].ToString()));
 
                         if (Convert.ToInt32(HttpContext.Current.Session["userlastsegment"].ToString()) == 15 || Convert.ToInt32(HttpContext.Current.Session["userlastsegment"].ToString()) == 30
                                || Convert.ToInt32(HttpContext.Current.Session["userlastsegment"].ToString()) == 33
@@ -2902,7 +2898,6 @@ public partial class management_BrkCharges_dgcx : System.Web.UI.Page, System.Web
                         }
 
 
-                        cmd3.Parameters.AddWithValue("@ChargeSetup_PageSegment", Convert.ToInt32(HttpContext.Current.Session["userlastsegment"].ToString()));
 
                         // As in the update path, this set also includes 52 and 54, which the other
                         // fee sets do not.
@@ -2947,7 +2942,6 @@ public partial class management_BrkCharges_dgcx : System.Web.UI.Page, System.Web
                         else
                         {
                             cmd3.Parameters.AddWithValue("@ChargeSetup_TradeIncentiveBasis", System.Data.SqlTypes.SqlInt16.Null);
-                            cmd3.Parameters.AddWithValue("@ChargeSetup_TradeIncentiveBasis", " ");
                         }
 
                         cmd3.Parameters.AddWithValue("@ChargeSetup_PageSegment", Convert.ToInt32(HttpContext.Current.Session["userlastsegment"].ToString()));

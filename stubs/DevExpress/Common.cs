@@ -45,17 +45,17 @@ var ASPx = {
   assign: function (target, props) { for (var p in props) target[p] = props[p]; },
   handler: function (code) { return code ? eval('(' + code + ')') : null; }
 };
-function ASPxClientComboBox(name, uid, props, events) {
-  var self = this; this.name = name; this.uid = uid; this.el = document.getElementById(name + '_S');
+function ASPxClientComboBox(id, uid, props, events) {
+  var self = this; this.uid = uid; this.el = document.getElementById(id + '_S'); this.input = document.getElementById(id);
   ASPx.assign(this, props);
   this.SelectedIndexChanged = ASPx.handler(events.SelectedIndexChanged);
   this.EndCallback = ASPx.handler(events.EndCallback);
-  if (this.SelectedIndexChanged) this.el.onchange = function () { self.SelectedIndexChanged(self, {}); };
+  if (this.SelectedIndexChanged) this.el.addEventListener('change', function () { self.SelectedIndexChanged(self, {}); });
 }
 ASPxClientComboBox.prototype = {
-  GetValue: function () { return this.el.value; },
+  GetValue: function () { return this.input.value; },
   GetText: function () { var o = this.el.options[this.el.selectedIndex]; return o ? o.text : ''; },
-  SetValue: function (v) { this.el.value = v; },
+  SetValue: function (v) { this.el.value = v; this.input.value = v; },
   GetSelectedIndex: function () { return this.el.selectedIndex; },
   SetEnabled: function (b) { this.el.disabled = !b; },
   GetEnabled: function () { return !this.el.disabled; },
@@ -64,7 +64,7 @@ ASPxClientComboBox.prototype = {
     ASPx.callback(this.uid, arg, function (r) {
       self.el.options.length = 0;
       for (var i = 0; i < r.items.length; i++) self.el.options.add(new Option(r.items[i][0], r.items[i][1]));
-      self.el.value = r.value;
+      self.SetValue(r.value);
       ASPx.assign(self, r.props);
       if (self.EndCallback) self.EndCallback(self, {});
     });

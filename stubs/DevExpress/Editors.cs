@@ -180,22 +180,26 @@ namespace DevExpress.Web.ASPxEditors
             base.OnPreRender(e);
             DevExpress.Web.ASPxClasses.ClientScript.Register(this);
             DevExpress.Web.ASPxClasses.ClientScript.CreateObject(this, ClientInstanceName ?? ClientID, "ASPxClientComboBox",
-                ClientID + "_S", UniqueID, JSProperties(), clientSideEvents);
+                ClientID, UniqueID, JSProperties(), clientSideEvents);
         }
 
+        /// <summary>The value travels in a hidden input, so a disabled list still posts it.</summary>
         protected override void Render(HtmlTextWriter writer)
         {
-            writer.AddAttribute(HtmlTextWriterAttribute.Id, ClientID + "_S");
+            string current = Convert.ToString(Value);
+            writer.AddAttribute(HtmlTextWriterAttribute.Type, "hidden");
+            writer.AddAttribute(HtmlTextWriterAttribute.Id, ClientID);
             writer.AddAttribute(HtmlTextWriterAttribute.Name, UniqueID);
+            writer.AddAttribute(HtmlTextWriterAttribute.Value, current);
+            writer.RenderBeginTag(HtmlTextWriterTag.Input);
+            writer.RenderEndTag();
+            writer.AddAttribute(HtmlTextWriterAttribute.Id, ClientID + "_S");
             if (!Enabled || !ClientEnabled) writer.AddAttribute(HtmlTextWriterAttribute.Disabled, "disabled");
-            if (AutoPostBack) writer.AddAttribute("onchange", Page.ClientScript.GetPostBackEventReference(this, ""));
+            writer.AddAttribute("onchange", "document.getElementById('" + ClientID + "').value=this.value;" +
+                (AutoPostBack ? Page.ClientScript.GetPostBackEventReference(this, "") : ""));
             writer.RenderBeginTag(HtmlTextWriterTag.Select);
             int selected = SelectedIndex;
-            if (selected < 0)
-            {
-                string shown = Convert.ToString(value);
-                Option(writer, text ?? shown, shown, true);
-            }
+            if (selected < 0) Option(writer, text ?? current, current, true);
             for (int i = 0; i < items.Count; i++)
                 Option(writer, items[i].Text, Convert.ToString(items[i].Value), i == selected);
             writer.RenderEndTag();
