@@ -8,8 +8,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using BusinessLogicLayer;
-using EntityLayer.CommonELS;
 public partial class management_TradingTax_DGCX : System.Web.UI.Page, System.Web.UI.ICallbackEventHandler
 {
     DataTable DT = new DataTable();
