@@ -15,6 +15,8 @@ export PGHOST=127.0.0.1 PGPORT
 build() {
   dotnet build "$ROOT/stubs/SqlServer/SqlServer.csproj" -c Release -o "$STATE/sqlserver" -v q -nologo
   mkdir -p "$ROOT/src/Bin"
+  dotnet restore "$ROOT/deps/SitePackages.csproj" -v q
+  cp "${NUGET_PACKAGES:-$HOME/.nuget/packages}/miniexcel/1.47.1/lib/net45/MiniExcel.dll" "$ROOT/src/Bin/"
   if ls "$ROOT"/stubs/DevExpress/*.cs >/dev/null 2>&1; then
     mcs -target:library -nologo -out:"$ROOT/src/Bin/DevExpress.Web.dll" \
       -r:System.Web.dll -r:System.Data.dll -r:System.Drawing.dll -r:System.Web.Extensions.dll "$ROOT"/stubs/DevExpress/*.cs

@@ -201,3 +201,28 @@ LANGUAGE sql AS $$
          TradingFee_ModifyUser = IntOrNull($20), TradingFee_ModifyDate = nullif($21, '')::timestamp
   WHERE TradingFee_ID = $22::int
 $$;
+
+-- Orient ledger balances: a header line, then AccountCode,AccountName,Balance. Returns, for each
+-- account of the file that the books hold for the company and segment: code, name, status, then
+-- the file's entries and balance, the books' entries and balance, debits, credits, and the
+-- differences.
+CREATE FUNCTION Import_Orient_FinBalances(FilePath text, ModifyUser text, ExcSegmt text, CompanyID text) RETURNS SETOF refcursor
+LANGUAGE plpgsql AS $$
+DECLARE report refcursor := 'report';
+BEGIN
+  CREATE TEMP TABLE orient_file (code text, name text, balance numeric) ON COMMIT DROP;
+  EXECUTE format('COPY orient_file FROM %L WITH (FORMAT csv, HEADER true)', FilePath);
+  OPEN report FOR
+    WITH f AS (SELECT trim(code) AS code, max(trim(name)) AS name, count(*) AS n, sum(balance) AS balance FROM orient_file GROUP BY trim(code)),
+         b AS (SELECT AccountLedger_AccountCode AS code, count(*) AS n, sum(AccountLedger_AmountDr - AccountLedger_AmountCr) AS balance,
+                      count(*) FILTER (WHERE AccountLedger_AmountDr > 0) AS debits, sum(AccountLedger_AmountDr) AS debit,
+                      count(*) FILTER (WHERE AccountLedger_AmountCr > 0) AS credits, sum(AccountLedger_AmountCr) AS credit
+               FROM Trans_AccountLedger WHERE AccountLedger_CompanyID = CompanyID AND AccountLedger_ExchangeSegmentID = ExcSegmt
+               GROUP BY AccountLedger_AccountCode)
+    SELECT f.code AS "AccountCode", f.name AS "AccountName", CASE WHEN f.balance = b.balance THEN 'Matched' ELSE 'Difference' END AS "Status",
+           f.n::int AS "FileEntries", f.balance AS "FileBalance", b.n::int AS "BookEntries", b.balance AS "BookBalance",
+           b.debits::int AS "DebitEntries", b.debit AS "Debits", b.credits::int AS "CreditEntries", b.credit AS "Credits",
+           (f.n - b.n)::int AS "EntryDifference", f.balance - b.balance AS "Difference", (f.balance = b.balance)::int AS "Matched"
+    FROM f JOIN b ON b.code = f.code ORDER BY f.code;
+  RETURN NEXT report;
+END $$;

@@ -199,3 +199,14 @@ CREATE TABLE Config_TradingFee (
   TradingFee_DateFrom timestamp, TradingFee_DateTo timestamp,
   TradingFee_CreateUser int, TradingFee_CreateTime timestamp, TradingFee_ModifyUser int, TradingFee_ModifyDate timestamp
 );
+
+-- The books the Orient ledger balances are reconciled with
+CREATE TABLE Trans_AccountLedger (
+  AccountLedger_ID serial PRIMARY KEY,
+  AccountLedger_CompanyID varchar(10) NOT NULL,
+  AccountLedger_ExchangeSegmentID varchar(10) NOT NULL,
+  AccountLedger_AccountCode varchar(20) NOT NULL,
+  AccountLedger_Date date NOT NULL,
+  AccountLedger_AmountDr numeric(18,2) NOT NULL DEFAULT 0,
+  AccountLedger_AmountCr numeric(18,2) NOT NULL DEFAULT 0
+);
