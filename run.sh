@@ -27,7 +27,7 @@ build() {
 start() {
   stop >/dev/null 2>&1 || true
   rm -rf "$STATE/pgdata" "$STATE/sqlfiles"
-  mkdir -p "$STATE/sqlfiles" "$STATE/nginx"
+  mkdir -p "$STATE/sqlfiles/NSDL Signatures" "$STATE/nginx"
   chmod 755 "$STATE" && chmod 777 "$STATE/sqlfiles"
   mkdir -p "$ROOT/src/ImportFiles" "$ROOT/src/ExportFiles" "$ROOT/src/Documents"
   install -d -o postgres "$STATE/pgdata"
@@ -38,6 +38,8 @@ CREATE ROLE enterprise LOGIN PASSWORD 'enterprise';
 GRANT pg_read_server_files TO enterprise;
 CREATE DATABASE enterprise OWNER enterprise;
 ALTER DATABASE enterprise SET DateStyle = 'ISO, DMY';
+\\connect enterprise
+GRANT EXECUTE ON FUNCTION pg_read_file(text) TO enterprise;
 SQL
   for f in "$ROOT/stubs/SqlServer/helpers.sql" "$ROOT"/db/schema.sql "$ROOT"/db/procedures.sql "$ROOT"/db/seed.sql; do
     [ -f "$f" ] && PGPASSWORD=enterprise psql -q -U enterprise -d enterprise -v ON_ERROR_STOP=1 -f "$f" >/dev/null

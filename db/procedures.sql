@@ -226,3 +226,55 @@ BEGIN
     FROM f JOIN b ON b.code = f.code ORDER BY f.code;
   RETURN NEXT report;
 END $$;
+
+-- NSDL POA holder file: a header line, then HolderID,HolderName,PAN.
+CREATE FUNCTION Import_NsdlPOAHolder(FilePath text, FileName text, ModifyUser text) RETURNS void
+LANGUAGE plpgsql AS $$
+BEGIN
+  CREATE TEMP TABLE poa_holder_file (holder text, name text, pan text) ON COMMIT DROP;
+  EXECUTE format('COPY poa_holder_file FROM %L WITH (FORMAT csv, HEADER true)', FilePath);
+  INSERT INTO Master_NsdlPOAHolder (NsdlPOAHolder_HolderID, NsdlPOAHolder_Name, NsdlPOAHolder_PAN, NsdlPOAHolder_FileName, NsdlPOAHolder_ModifyUser)
+  SELECT trim(holder), trim(name), trim(pan), FileName, IntOrNull(ModifyUser) FROM poa_holder_file
+  ON CONFLICT (NsdlPOAHolder_HolderID) DO UPDATE SET NsdlPOAHolder_Name = EXCLUDED.NsdlPOAHolder_Name, NsdlPOAHolder_PAN = EXCLUDED.NsdlPOAHolder_PAN,
+     NsdlPOAHolder_FileName = EXCLUDED.NsdlPOAHolder_FileName, NsdlPOAHolder_ModifyUser = EXCLUDED.NsdlPOAHolder_ModifyUser;
+END $$;
+
+-- NSDL corporate POA (group) file: a header line, then GroupID,GroupName,HolderID.
+CREATE FUNCTION Import_NsdlPOACorporate(FilePath text, FileName text, ModifyUser text) RETURNS void
+LANGUAGE plpgsql AS $$
+BEGIN
+  CREATE TEMP TABLE poa_group_file (grp text, name text, holder text) ON COMMIT DROP;
+  EXECUTE format('COPY poa_group_file FROM %L WITH (FORMAT csv, HEADER true)', FilePath);
+  INSERT INTO Master_NsdlPOACorporate (NsdlPOACorporate_GroupID, NsdlPOACorporate_GroupName, NsdlPOACorporate_HolderID, NsdlPOACorporate_FileName, NsdlPOACorporate_ModifyUser)
+  SELECT trim(grp), trim(name), trim(holder), FileName, IntOrNull(ModifyUser) FROM poa_group_file
+  ON CONFLICT (NsdlPOACorporate_GroupID, NsdlPOACorporate_HolderID) DO UPDATE SET NsdlPOACorporate_GroupName = EXCLUDED.NsdlPOACorporate_GroupName,
+     NsdlPOACorporate_FileName = EXCLUDED.NsdlPOACorporate_FileName, NsdlPOACorporate_ModifyUser = EXCLUDED.NsdlPOACorporate_ModifyUser;
+END $$;
+
+-- NSDL client-POA mapping file: a header line, then ClientID,HolderID,EffectiveDate(dd-mm-yyyy).
+CREATE FUNCTION Import_NsdlPOAClientMapping(FilePath text, FileName text, ModifyUser text) RETURNS void
+LANGUAGE plpgsql AS $$
+BEGIN
+  CREATE TEMP TABLE poa_mapping_file (client text, holder text, effective text) ON COMMIT DROP;
+  EXECUTE format('COPY poa_mapping_file FROM %L WITH (FORMAT csv, HEADER true)', FilePath);
+  INSERT INTO Master_NsdlPOAClientMapping (NsdlPOAClientMapping_ClientID, NsdlPOAClientMapping_HolderID, NsdlPOAClientMapping_EffectiveDate,
+         NsdlPOAClientMapping_FileName, NsdlPOAClientMapping_ModifyUser)
+  SELECT trim(client), trim(holder), to_date(trim(effective), 'DD-MM-YYYY'), FileName, IntOrNull(ModifyUser) FROM poa_mapping_file
+  ON CONFLICT (NsdlPOAClientMapping_ClientID, NsdlPOAClientMapping_HolderID) DO UPDATE SET
+     NsdlPOAClientMapping_EffectiveDate = EXCLUDED.NsdlPOAClientMapping_EffectiveDate, NsdlPOAClientMapping_FileName = EXCLUDED.NsdlPOAClientMapping_FileName,
+     NsdlPOAClientMapping_ModifyUser = EXCLUDED.NsdlPOAClientMapping_ModifyUser;
+END $$;
+
+-- The signature list: entries "HolderID~DocumentName~NSDL_Signatures/<file>.jpg~Create|Modify"
+-- separated by ';'. Each holder's earlier signature documents are replaced by the listed ones.
+CREATE FUNCTION sp_Import_NsdlClients_Signature(file_path text, userid text, create_modify_datetime text, version text) RETURNS void
+LANGUAGE plpgsql AS $$
+DECLARE signature int := (SELECT dty_id FROM tbl_master_documentType WHERE dty_applicableFor = 'NSDL Clients' AND dty_documentType = 'Signature');
+BEGIN
+  CREATE TEMP TABLE signature_list ON COMMIT DROP AS
+    SELECT split_part(entry, '~', 1) AS holder, split_part(entry, '~', 2) AS name, split_part(entry, '~', 3) AS source
+    FROM regexp_split_to_table(pg_read_file(file_path), ';') AS entry WHERE trim(entry) <> '';
+  DELETE FROM tbl_master_document WHERE doc_documentTypeId = signature AND doc_contactId IN (SELECT holder FROM signature_list);
+  INSERT INTO tbl_master_document (doc_contactId, doc_documentTypeId, doc_documentName, doc_source, doc_CreateUser, doc_CreateDateTime)
+  SELECT holder, signature, name, source, IntOrNull(userid), nullif(create_modify_datetime, '')::timestamp FROM signature_list;
+END $$;

@@ -210,3 +210,51 @@ CREATE TABLE Trans_AccountLedger (
   AccountLedger_AmountDr numeric(18,2) NOT NULL DEFAULT 0,
   AccountLedger_AmountCr numeric(18,2) NOT NULL DEFAULT 0
 );
+
+-- NSDL POA holders, corporate POA groups, client-POA mapping; documents and their types
+CREATE TABLE Master_NsdlPOAHolder (
+  NsdlPOAHolder_HolderID varchar(16) PRIMARY KEY,
+  NsdlPOAHolder_Name varchar(100),
+  NsdlPOAHolder_PAN varchar(10),
+  NsdlPOAHolder_FileName varchar(100),
+  NsdlPOAHolder_ModifyUser int
+);
+CREATE TABLE Master_NsdlPOACorporate (
+  NsdlPOACorporate_GroupID varchar(16) NOT NULL,
+  NsdlPOACorporate_GroupName varchar(100),
+  NsdlPOACorporate_HolderID varchar(16) NOT NULL,
+  NsdlPOACorporate_FileName varchar(100),
+  NsdlPOACorporate_ModifyUser int,
+  PRIMARY KEY (NsdlPOACorporate_GroupID, NsdlPOACorporate_HolderID)
+);
+CREATE TABLE Master_NsdlPOAClientMapping (
+  NsdlPOAClientMapping_ClientID varchar(16) NOT NULL,
+  NsdlPOAClientMapping_HolderID varchar(16) NOT NULL,
+  NsdlPOAClientMapping_EffectiveDate date,
+  NsdlPOAClientMapping_FileName varchar(100),
+  NsdlPOAClientMapping_ModifyUser int,
+  PRIMARY KEY (NsdlPOAClientMapping_ClientID, NsdlPOAClientMapping_HolderID)
+);
+CREATE TABLE tbl_master_documentType (
+  dty_id serial PRIMARY KEY,
+  dty_documentType varchar(100) NOT NULL,
+  dty_applicableFor varchar(100) NOT NULL
+);
+CREATE TABLE tbl_master_document (
+  doc_id serial PRIMARY KEY,
+  doc_contactId varchar(20) NOT NULL,
+  doc_documentTypeId int NOT NULL REFERENCES tbl_master_documentType(dty_id),
+  doc_documentName varchar(200),
+  doc_source varchar(300),
+  doc_buildingid int NOT NULL DEFAULT 0,
+  doc_Floor varchar(20),
+  doc_RoomNo varchar(20),
+  doc_CellNo varchar(20),
+  doc_FileNo varchar(20),
+  doc_CreateUser int,
+  doc_CreateDateTime timestamp
+);
+CREATE TABLE tbl_master_building (
+  bui_id serial PRIMARY KEY,
+  bui_name varchar(100) NOT NULL
+);

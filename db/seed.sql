@@ -25,3 +25,4 @@ INSERT INTO Master_Currency (Currency_Name, Currency_Symbol, Currency_AlphaCode)
   ('Indian Rupee', 'Rs', 'INR'), ('US Dollar', '$', 'USD'), ('UAE Dirham', 'AED', 'AED');
 INSERT INTO Master_Exchange (Exchange_Name, Exchange_ShortName) VALUES
   ('National Stock Exchange', 'NSE'), ('Bombay Stock Exchange', 'BSE'), ('Multi Commodity Exchange', 'MCX'), ('Dubai Gold and Commodities Exchange', 'DGCX');
+INSERT INTO tbl_master_documentType (dty_documentType, dty_applicableFor) VALUES ('Signature', 'NSDL Clients');

@@ -9,10 +9,8 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using EntityLayer;
 using System.Collections.Generic;
-using BusinessLogicLayer.ScriptValidations;
 using System.IO;
 using System.Drawing.Imaging;
-using BusinessLogicLayer.GenericConfigurations;
 using System.Drawing;
 using System.Text;
 
