@@ -258,3 +258,44 @@ CREATE TABLE tbl_master_building (
   bui_id serial PRIMARY KEY,
   bui_name varchar(100) NOT NULL
 );
+
+-- NSDL offline client accounts and what hangs off them
+CREATE TABLE tbl_master_branch (
+  branch_id varchar(10) PRIMARY KEY,
+  branch_description varchar(100) NOT NULL
+);
+CREATE TABLE master_nsdlstaticdatacode (
+  nsdlstaticdata_TypeCode varchar(2) NOT NULL,
+  nsdlstaticdata_SubTypeCode varchar(2) NOT NULL,
+  Nsdlstaticdata_Description varchar(100) NOT NULL,
+  PRIMARY KEY (nsdlstaticdata_TypeCode, nsdlstaticdata_SubTypeCode)
+);
+CREATE TABLE Trans_NSDLOfflineAccount (
+  NsdlOfflineAccount_ID serial PRIMARY KEY,
+  NsdlOfflineAccount_ShortName varchar(50) NOT NULL,
+  NsdlOfflineAccount_AccountCategory varchar(2) NOT NULL,
+  NsdlOfflineAccount_BranchID varchar(10) NOT NULL,
+  NsdlOfflineAccount_BeneficiaryType varchar(2) NOT NULL,
+  NsdlOfflineAccount_BeneficiarySubType varchar(2) NOT NULL,
+  NsdlOfflineAccount_BatchNumber varchar(20)
+);
+CREATE TABLE Trans_NSDLOfflineSignature (
+  NsdlOfflineSignature_ID serial PRIMARY KEY,
+  NsdlOfflineSignature_AccountID int NOT NULL,
+  NsdlOfflineSignature_Location varchar(200) NOT NULL
+);
+CREATE TABLE Trans_NSDLOfflineAuthSignatory (
+  NsdlOfflineAuthSignatory_ID serial PRIMARY KEY,
+  NsdlOfflineAuthSignatory_AccountID int NOT NULL,
+  NsdlOfflineAuthSignatory_Name varchar(100)
+);
+CREATE TABLE Trans_NSDLOfflineAddress (
+  NsdlOfflineAddress_ID serial PRIMARY KEY,
+  NsdlOfflineAddress_AccountID int NOT NULL,
+  NsdlOfflineAddress_Address varchar(300)
+);
+CREATE TABLE Trans_NSDLOfflinePOA (
+  NsdlOfflinePOA_ID serial PRIMARY KEY,
+  NsdlOfflinePOA_AccountID int NOT NULL,
+  NsdlOfflinePOA_HolderID varchar(16)
+);

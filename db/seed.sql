@@ -26,3 +26,6 @@ INSERT INTO Master_Currency (Currency_Name, Currency_Symbol, Currency_AlphaCode)
 INSERT INTO Master_Exchange (Exchange_Name, Exchange_ShortName) VALUES
   ('National Stock Exchange', 'NSE'), ('Bombay Stock Exchange', 'BSE'), ('Multi Commodity Exchange', 'MCX'), ('Dubai Gold and Commodities Exchange', 'DGCX');
 INSERT INTO tbl_master_documentType (dty_documentType, dty_applicableFor) VALUES ('Signature', 'NSDL Clients');
+INSERT INTO tbl_master_branch (branch_id, branch_description) VALUES ('BR001', 'Head Office');
+INSERT INTO master_nsdlstaticdatacode (nsdlstaticdata_TypeCode, nsdlstaticdata_SubTypeCode, Nsdlstaticdata_Description) VALUES
+  ('01', '01', 'Resident - Ordinary'), ('02', '01', 'FI - Ordinary'), ('04', '01', 'Body Corporate - Domestic');

@@ -36,8 +36,8 @@ public class BrokerageChargeTests
         var site = await Site.SignIn();
         await site.Get($"management/BrkCharges_dgcx.aspx?id=ADD/{plan}");
         await site.Get($"management/BrkCharges_dgcx.aspx?id={plan}");
-        Assert.Equal("2", Site.FormValues(site.Html)["ASPxPageControl1$ddlsevicetaxbasis"]);
-        await site.Post(new() { ["ASPxPageControl1$ddlsevicetaxbasis"] = "1", ["ASPxPageControl1$ddlservicetaxscheme"] = "SPECIAL", ["btnSave"] = "Save" });
+        Assert.Equal("2", Site.FormValues(site.Html)["ddlsevicetaxbasis"]);
+        await site.Post(new() { ["ddlsevicetaxbasis"] = "1", ["ddlservicetaxscheme"] = "SPECIAL", ["btnSave"] = "Save" });
         Assert.Contains("alert('Successfully Saved')", site.Html);
         Assert.Equal(1, Charge(plan, "ST"));
         Assert.Equal("SPECIAL", Charge(plan, "ST", "ChargeSetup_ChargeGroup"));
@@ -51,9 +51,9 @@ public class BrokerageChargeTests
         var site = await Site.SignIn();
         await site.Get($"management/BrkCharges_dgcx.aspx?id=ADD/{plan}");
         await site.Get($"management/BrkCharges_dgcx.aspx?id={plan}");
-        var answer = JsonDocument.Parse(await site.Callback("ASPxPageControl1$ddlsevicetaxbasis", "DEFAULT")).RootElement;
+        var answer = JsonDocument.Parse(await site.Callback("ddlsevicetaxbasis", "DEFAULT")).RootElement;
         Assert.Equal("2~2", answer.GetProperty("props").GetProperty("cpSerTax").GetString());
-        answer = JsonDocument.Parse(await site.Callback("ASPxPageControl1$ddlsevicetaxbasis", "SPECIAL")).RootElement;
+        answer = JsonDocument.Parse(await site.Callback("ddlsevicetaxbasis", "SPECIAL")).RootElement;
         Assert.Equal("0~0", answer.GetProperty("props").GetProperty("cpSerTax").GetString());
     }
 
@@ -76,7 +76,7 @@ public class BrokerageChargeTests
         await site.Get($"management/BrkCharges_dgcx.aspx?id={plan}");
         Assert.Contains(segmentScript, site.Html);
         Assert.Contains(feeScript, site.Html);
-        var form = Bases.ToDictionary(b => "ASPxPageControl1$" + b, b => "2");
+        var form = Bases.ToDictionary(b => b, b => "2");
         form["btnSave"] = "Save";
         await site.Post(form);
         Assert.Contains("alert('Successfully Saved')", site.Html);

@@ -203,6 +203,7 @@ public partial class management_Contact_OfflineClient : System.Web.UI.Page, Syst
             OfflineClientDataSource.SelectCommand += " (CAST(CODE.nsdlstaticdata_SubTypeCode AS varchar)= ";
             OfflineClientDataSource.SelectCommand += "CAST(NsdlOfflineAccount_BeneficiarySubType AS varchar) )";
             OfflineClientDataSource.SelectCommand += ")";
+            if (filter != null) OfflineClientDataSource.SelectCommand += " where " + filter;
         }
     }
     protected void OfflineClientGrid_RowDeleting(object sender, DevExpress.Web.Data.ASPxDataDeletingEventArgs e)

@@ -86,6 +86,32 @@ namespace DevExpress.Web.ASPxGridView
         public int DisplayIndex { get { return 0; } }
     }
 
+    /// <summary>The data item of a new row's edit form: every field it is asked for is empty.</summary>
+    class NewRowItem : CustomTypeDescriptor
+    {
+        public override PropertyDescriptorCollection GetProperties() { return new AnyFields(); }
+        public override PropertyDescriptorCollection GetProperties(Attribute[] attributes) { return new AnyFields(); }
+
+        class AnyFields : PropertyDescriptorCollection
+        {
+            public AnyFields() : base(new PropertyDescriptor[0]) { }
+            public override PropertyDescriptor Find(string name, bool ignoreCase) { return new EmptyField(name); }
+        }
+
+        class EmptyField : PropertyDescriptor
+        {
+            public EmptyField(string name) : base(name, null) { }
+            public override Type ComponentType { get { return typeof(NewRowItem); } }
+            public override Type PropertyType { get { return typeof(object); } }
+            public override bool IsReadOnly { get { return true; } }
+            public override bool CanResetValue(object component) { return false; }
+            public override object GetValue(object component) { return null; }
+            public override void ResetValue(object component) { }
+            public override void SetValue(object component, object value) { }
+            public override bool ShouldSerializeValue(object component) { return false; }
+        }
+    }
+
     /// <summary>In an edit form template: the Update (or Cancel) command of the grid that holds it.</summary>
     public class ASPxGridViewTemplateReplacement : Control
     {
@@ -327,7 +353,7 @@ namespace DevExpress.Web.ASPxGridView
             DataRowView row = isNew ? null : RowByKey(editKey);
             if (templates.EditForm != null)
             {
-                editForm = new GridViewEditFormTemplateContainer(row);
+                editForm = new GridViewEditFormTemplateContainer(row ?? (object)new NewRowItem());
                 editForm.ID = "EF";
                 templates.EditForm.InstantiateIn(editForm);
                 Controls.Add(editForm);

@@ -8,7 +8,7 @@ using System.Web.UI.WebControls;
 namespace DevExpress.Web.ASPxTabControl
 {
     [ParseChildren(false), PersistChildren(true)]
-    public class ASPxPageControl : WebControl, INamingContainer
+    public class ASPxPageControl : WebControl
     {
         public TabPageCollection TabPages { get { return new TabPageCollection(this); } }
 
@@ -62,9 +62,7 @@ namespace DevExpress.Web.ASPxTabControl
             writer.AddAttribute(HtmlTextWriterAttribute.Id, ClientID);
             if (!Enabled) writer.AddAttribute(HtmlTextWriterAttribute.Disabled, "disabled");
             writer.RenderBeginTag(HtmlTextWriterTag.Fieldset);
-            writer.RenderBeginTag(HtmlTextWriterTag.Legend);
-            writer.WriteEncodedText(Text ?? Name);
-            writer.RenderEndTag();
+            writer.Write("<legend>" + System.Web.HttpUtility.HtmlEncode(Text ?? Name) + "</legend>");
             RenderChildren(writer);
             writer.RenderEndTag();
         }
