@@ -278,3 +278,33 @@ BEGIN
   INSERT INTO tbl_master_document (doc_contactId, doc_documentTypeId, doc_documentName, doc_source, doc_CreateUser, doc_CreateDateTime)
   SELECT holder, signature, name, source, IntOrNull(userid), nullif(create_modify_datetime, '')::timestamp FROM signature_list;
 END $$;
+
+-- Text from a page as a number, NULL when it is blank.
+CREATE FUNCTION NumericOrNull(value text) RETURNS numeric LANGUAGE sql IMMUTABLE AS $$
+  SELECT nullif(trim(value), '')::numeric
+$$;
+
+-- IFS: 'AddOREdit' inserts an IFS, or with IFS_ID updates it; an empty currency or group keeps
+-- the IFS's own, and an empty date of incorporation is stored as 01-01-1900.
+CREATE FUNCTION PRC_IFSINSERTUPDATEFETCHDELETE(ACTION text, IFS_Name text, IFS_Code text, IFS_Description text, IFS_Currency text,
+  IFS_FaceValue text, IFS_DOInc text, IFS_GroupCode text, IFS_Units text, IFS_FundInvested text, IFS_CurrentValue text, IFS_NAV text,
+  UserId text, IFS_ID text DEFAULT NULL) RETURNS void
+LANGUAGE plpgsql AS $$
+DECLARE incorporated timestamp := coalesce(nullif(trim(IFS_DOInc), '')::timestamp, '1900-01-01');
+BEGIN
+  IF ACTION <> 'AddOREdit' THEN
+    RETURN;
+  END IF;
+  IF IFS_ID IS NULL THEN
+    INSERT INTO Master_IFS (IFS_Name, IFS_Code, IFS_Description, IFS_Currency, IFS_FaceValue, IFS_DOInc, IFS_GroupCode, IFS_Units,
+           IFS_FundInvested, IFS_CurrentValue, IFS_NAV, IFS_CreateUser, IFS_CreateDateTime)
+    VALUES ($2, $3, $4, IntOrNull($5), NumericOrNull($6), incorporated, nullif(trim($8), ''), NumericOrNull($9),
+            NumericOrNull($10), NumericOrNull($11), NumericOrNull($12), IntOrNull($13), localtimestamp);
+  ELSE
+    UPDATE Master_IFS m SET IFS_Name = $2, IFS_Code = $3, IFS_Description = $4, IFS_Currency = coalesce(IntOrNull($5), m.IFS_Currency),
+           IFS_FaceValue = NumericOrNull($6), IFS_DOInc = incorporated, IFS_GroupCode = coalesce(nullif(trim($8), ''), m.IFS_GroupCode),
+           IFS_Units = NumericOrNull($9), IFS_FundInvested = NumericOrNull($10), IFS_CurrentValue = NumericOrNull($11), IFS_NAV = NumericOrNull($12),
+           IFS_ModifyUser = IntOrNull($13), IFS_ModifyDateTime = localtimestamp
+    WHERE m.IFS_ID = $14::int;
+  END IF;
+END $$;

@@ -299,3 +299,27 @@ CREATE TABLE Trans_NSDLOfflinePOA (
   NsdlOfflinePOA_AccountID int NOT NULL,
   NsdlOfflinePOA_HolderID varchar(16)
 );
+
+-- IFS master and groups
+CREATE TABLE Master_IfsGroup (
+  IfsGroup_Code varchar(10) PRIMARY KEY,
+  IfsGroup_Name varchar(100) NOT NULL
+);
+CREATE TABLE Master_IFS (
+  IFS_ID serial PRIMARY KEY,
+  IFS_Name varchar(100) NOT NULL,
+  IFS_Code varchar(20) NOT NULL UNIQUE,
+  IFS_Description varchar(300),
+  IFS_Currency int,
+  IFS_FaceValue numeric(18,4),
+  IFS_DOInc timestamp,
+  IFS_GroupCode varchar(10),
+  IFS_Units numeric(18,4),
+  IFS_FundInvested numeric(18,4),
+  IFS_CurrentValue numeric(18,4),
+  IFS_NAV numeric(18,4),
+  IFS_CreateUser int,
+  IFS_CreateDateTime timestamp,
+  IFS_ModifyUser int,
+  IFS_ModifyDateTime timestamp
+);

@@ -29,3 +29,4 @@ INSERT INTO tbl_master_documentType (dty_documentType, dty_applicableFor) VALUES
 INSERT INTO tbl_master_branch (branch_id, branch_description) VALUES ('BR001', 'Head Office');
 INSERT INTO master_nsdlstaticdatacode (nsdlstaticdata_TypeCode, nsdlstaticdata_SubTypeCode, Nsdlstaticdata_Description) VALUES
   ('01', '01', 'Resident - Ordinary'), ('02', '01', 'FI - Ordinary'), ('04', '01', 'Body Corporate - Domestic');
+INSERT INTO Master_IfsGroup (IfsGroup_Code, IfsGroup_Name) VALUES ('EQ', 'Equity Funds'), ('DEBT', 'Debt Funds');

@@ -77,4 +77,13 @@ public class TradingFeeTests
         await site.Get("management/DGCX.aspx?id=ADD");
         Assert.Equal("Scrips~12;Gold,15;Silver", await site.Callback("__Page", "Scrips~12;Gold,15;Silver"));
     }
+
+    [Fact]
+    public async Task The_pickers_list_the_options_matching_what_was_typed()
+    {
+        var site = await Site.SignIn();
+        Assert.Equal("[[\"DGCXFEE\",\"DGCX Fees[DGCXFEE]\"]]", await site.Get("management/Options.ashx?kind=GroupHrchyCH&q=dgcx"));
+        Assert.Equal("[[\"2\",\"US Dollar[USD]\"]]", await site.Get("management/Options.ashx?kind=Currency&q=dollar"));
+        Assert.Equal("[]", await new Site().Get("management/Options.ashx?kind=Currency&q=dollar"));
+    }
 }

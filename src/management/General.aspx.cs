@@ -15,8 +15,6 @@ using System.Data.SqlClient;
 using System.Web.Script.Serialization;
 using DevExpress.Web.ASPxEditors;
 using DevExpress.Web.ASPxGridView;
-using DevExpress.Web.ASPxGridView.Rendering;
-using DevExpress.Web.ASPxHiddenField;
 
 public partial class management_IFS_General : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
 {
