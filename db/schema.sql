@@ -323,3 +323,89 @@ CREATE TABLE Master_IFS (
   IFS_ModifyUser int,
   IFS_ModifyDateTime timestamp
 );
+
+-- Contacts (insurance companies, clients) with their addresses, e-mails and phones; places
+CREATE TABLE tbl_master_contact (
+  cnt_id serial PRIMARY KEY,
+  cnt_internalId varchar(10) NOT NULL UNIQUE,
+  cnt_contactType varchar(2) NOT NULL,
+  cnt_firstName varchar(100) NOT NULL,
+  cnt_middleName varchar(50),
+  cnt_lastName varchar(50),
+  cnt_shortName varchar(50),
+  cnt_ucc varchar(20),
+  cnt_status varchar(20),
+  cnt_registrationNo varchar(50),
+  cnt_PAN varchar(10),
+  cnt_website varchar(100),
+  cnt_IRDACode varchar(20),
+  cnt_CreateDate timestamp NOT NULL DEFAULT localtimestamp
+);
+CREATE TABLE tbl_master_country (
+  cou_id serial PRIMARY KEY,
+  cou_country varchar(100) NOT NULL
+);
+CREATE TABLE tbl_master_state (
+  id serial PRIMARY KEY,
+  state varchar(100) NOT NULL,
+  countryId int NOT NULL REFERENCES tbl_master_country(cou_id)
+);
+CREATE TABLE tbl_master_city (
+  city_id serial PRIMARY KEY,
+  city_name varchar(100) NOT NULL,
+  state_id int NOT NULL REFERENCES tbl_master_state(id)
+);
+CREATE TABLE tbl_master_address (
+  add_id serial PRIMARY KEY,
+  add_cntId varchar(10) NOT NULL,
+  add_addressType varchar(20),
+  add_address1 varchar(200),
+  add_country int,
+  add_state int,
+  add_city int,
+  add_pin varchar(10)
+);
+CREATE TABLE tbl_master_email (
+  eml_id serial PRIMARY KEY,
+  eml_cntId varchar(10) NOT NULL,
+  eml_type varchar(20),
+  eml_email varchar(100),
+  eml_ccEmail varchar(100)
+);
+CREATE TABLE tbl_master_phonefax (
+  phf_id serial PRIMARY KEY,
+  phf_cntId varchar(10) NOT NULL,
+  phf_type varchar(20),
+  phf_phoneNumber varchar(20)
+);
+
+-- Insurance products, policies and their instalments
+CREATE TABLE tbl_master_products (
+  prds_id serial PRIMARY KEY,
+  prds_internalId varchar(10) NOT NULL UNIQUE,
+  prds_description varchar(200) NOT NULL
+);
+CREATE TABLE tbl_trans_InsMain (
+  trn_TransNo varchar(20) PRIMARY KEY,
+  trn_PolicyNo varchar(30) NOT NULL,
+  trn_ContactId varchar(10) NOT NULL,
+  trn_Scheme varchar(10),
+  trn_sumAssured numeric(18,2)
+);
+CREATE TABLE tbl_trans_InsDetail (
+  trn_Id serial PRIMARY KEY,
+  trn_TransNo varchar(20) NOT NULL REFERENCES tbl_trans_InsMain(trn_TransNo),
+  trn_ContactId varchar(10) NOT NULL,
+  trn_instDate timestamp NOT NULL,
+  trn_PreminumAmt numeric(18,2) NOT NULL,
+  trn_ValueDate timestamp,
+  trn_Status varchar(20),
+  trn_Penalty numeric(18,2),
+  trn_PaymentAmt numeric(18,2),
+  trn_payRecDate timestamp,
+  trn_PayMode varchar(20),
+  trn_Bank varchar(50),
+  trn_ChequeNo varchar(20),
+  LastModifyDate timestamp,
+  LastModifyUser int
+);

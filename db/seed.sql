@@ -30,3 +30,7 @@ INSERT INTO tbl_master_branch (branch_id, branch_description) VALUES ('BR001', '
 INSERT INTO master_nsdlstaticdatacode (nsdlstaticdata_TypeCode, nsdlstaticdata_SubTypeCode, Nsdlstaticdata_Description) VALUES
   ('01', '01', 'Resident - Ordinary'), ('02', '01', 'FI - Ordinary'), ('04', '01', 'Body Corporate - Domestic');
 INSERT INTO Master_IfsGroup (IfsGroup_Code, IfsGroup_Name) VALUES ('EQ', 'Equity Funds'), ('DEBT', 'Debt Funds');
+INSERT INTO tbl_master_country (cou_country) VALUES ('India'), ('United Arab Emirates');
+INSERT INTO tbl_master_state (state, countryId) VALUES ('Maharashtra', 1), ('West Bengal', 1), ('Dubai', 2);
+INSERT INTO tbl_master_city (city_name, state_id) VALUES ('Mumbai', 1), ('Pune', 1), ('Kolkata', 2), ('Dubai', 3);
+INSERT INTO tbl_master_documentType (dty_documentType, dty_applicableFor) VALUES ('Registration Certificate', 'Insurance Company');

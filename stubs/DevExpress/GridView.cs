@@ -45,6 +45,12 @@ namespace DevExpress.Web.ASPxGridView
         public string DataSourceID { get; set; }
         public string TextField { get; set; }
         public string ValueField { get; set; }
+        public string ClientInstanceName { get; set; }
+
+        readonly ClientSideEvents clientSideEvents = new ClientSideEvents();
+
+        [PersistenceMode(PersistenceMode.InnerProperty)]
+        public ClientSideEvents ClientSideEvents { get { return clientSideEvents; } }
     }
 
     public class GridViewDataComboBoxColumn : GridViewDataColumn
@@ -371,6 +377,8 @@ namespace DevExpress.Web.ASPxGridView
                 if (combo != null)
                 {
                     ASPxComboBox box = new ASPxComboBox();
+                    box.ClientInstanceName = combo.PropertiesComboBox.ClientInstanceName;
+                    box.ClientSideEvents.SelectedIndexChanged = combo.PropertiesComboBox.ClientSideEvents.SelectedIndexChanged;
                     box.Items.AddRange(ComboItems(combo));
                     box.Value = value is DBNull ? null : value;
                     editor = box;
@@ -456,7 +464,8 @@ namespace DevExpress.Web.ASPxGridView
             foreach (KeyValuePair<GridViewDataColumn, Control> editor in editors)
             {
                 ASPxComboBox box = editor.Value as ASPxComboBox;
-                values[editor.Key.FieldName] = box != null ? box.Value : ((TextBox)editor.Value).Text;
+                string text = box != null ? null : ((TextBox)editor.Value).Text;
+                values[editor.Key.FieldName] = box != null ? box.Value : text == "" ? null : text;
             }
             OrderedDictionary keys = Keys(isNew ? null : editKey);
             ASPxDataValidationEventArgs validation = new ASPxDataValidationEventArgs(keys, values);
