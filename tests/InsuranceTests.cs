@@ -12,9 +12,9 @@ public class InsuranceTests
     }
 
     /// <summary>Signs in and opens the company's edit form.</summary>
-    static async Task<Site> EditCompany(string id)
+    static async Task<Site> EditCompany(string id, string login = "admin")
     {
-        var site = await Site.SignIn();
+        var site = await Site.SignIn(login, login == "admin" ? "admin" : "pw");
         await site.Get(Page);
         await site.Post(new() { ["__EVENTTARGET"] = "InsuranceCompanyGrid", ["__EVENTARGUMENT"] = "EDIT|" + id });
         return site;
@@ -40,11 +40,23 @@ public class InsuranceTests
     }
 
     [Fact]
+    public async Task A_user_who_may_only_view_gets_no_update_button()
+    {
+        NewCompany("IC0000005", "Travel Insurance Co");
+        Site.Scalar("INSERT INTO tbl_master_user (user_name, user_loginId, user_password, user_company, user_lastsegment) " +
+            "VALUES ('Viewer', 'viewer', encode(sha256('pw'::bytea), 'hex'), 'COA0000001', 1)");
+        Site.Scalar("INSERT INTO tbl_trans_PageAccess SELECT user_id, 'management_Insurance.aspx', 'View' FROM tbl_master_user WHERE user_loginId='viewer'");
+        var site = await EditCompany("IC0000005", "viewer");
+        Assert.Contains("Travel Insurance Co", site.Html);
+        Assert.DoesNotContain("InsuranceCompanyGrid&#39;,&#39;UPDATE", site.Html);
+    }
+
+    [Fact]
     public async Task An_address_is_saved_with_the_state_and_city_its_callbacks_list()
     {
         NewCompany("IC0000002", "General Insurance Co");
         var site = await EditCompany("IC0000002");
-        Assert.Contains("UpdateButton1", site.Html.Replace("Update</a>", "UpdateButton1"));
+        Assert.Contains("InsuranceCompanyGrid&#39;,&#39;UPDATE", site.Html);
         await Command(site, "AddressGrid", "ADDNEW");
         var states = JsonDocument.Parse(await site.Callback(Edit + "AddressGrid$E3", "2")).RootElement.GetProperty("items");
         Assert.Equal("Dubai", states[0][0].GetString());
