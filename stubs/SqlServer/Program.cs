@@ -193,7 +193,11 @@ class Session
     void Fail(TdsWriter w, Exception ex, byte doneToken)
     {
         var message = ex is PostgresException pe ? pe.MessageText : ex.Message;
-        if (pg.FullState.HasFlag(System.Data.ConnectionState.Broken)) pg.Open();
+        if (pg.FullState.HasFlag(System.Data.ConnectionState.Broken))
+        {
+            pg.Close();
+            pg.Open();
+        }
         w.Error(message, 16);
         w.Done(doneToken, 2, 0, 0);
     }
