@@ -1,5 +1,4 @@
 using System;
-using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.Security.Cryptography;
@@ -31,12 +30,7 @@ public partial class _Default : System.Web.UI.Page
             where u.user_loginId=@login and u.user_password=@password");
         cmd.Parameters.AddWithValue("@login", txtLogin.Text.Trim());
         cmd.Parameters.AddWithValue("@password", hash);
-        DataTable user = new DataTable();
-        using (SqlConnection con = new SqlConnection(ConfigurationManager.AppSettings["DBConnectionDefault"]))
-        {
-            cmd.Connection = con;
-            new SqlDataAdapter(cmd).Fill(user);
-        }
+        DataTable user = new DBEngine(string.Empty).Fill(cmd);
         if (user.Rows.Count == 0)
         {
             lblMessage.Text = "Invalid login id or password.";

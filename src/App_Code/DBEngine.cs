@@ -94,7 +94,8 @@ namespace DBOperations
             context.Session["PageAccess"] = access.Rows[0][0].ToString();
         }
 
-        DataTable Fill(SqlCommand cmd)
+        /// <summary>The first result set of a command (the caller's SQL and parameters).</summary>
+        public DataTable Fill(SqlCommand cmd)
         {
             using (SqlConnection con = new SqlConnection(connectionString))
             {

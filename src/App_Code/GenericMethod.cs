@@ -1,5 +1,4 @@
 using System;
-using System.Configuration;
 using System.Data.SqlClient;
 using System.IO;
 using System.Web;
@@ -10,20 +9,15 @@ public class GenericMethod
     public int CallGeneric_ScalerFunction_Int(string functionName, string arguments)
     {
         string[] args = arguments.Split('~');
-        using (SqlConnection con = new SqlConnection(ConfigurationManager.AppSettings["DBConnectionDefault"]))
+        SqlCommand cmd = new SqlCommand();
+        string names = "";
+        for (int i = 0; i < args.Length; i++)
         {
-            SqlCommand cmd = new SqlCommand();
-            cmd.Connection = con;
-            string names = "";
-            for (int i = 0; i < args.Length; i++)
-            {
-                names += (i > 0 ? "," : "") + "@p" + i;
-                cmd.Parameters.AddWithValue("@p" + i, args[i]);
-            }
-            cmd.CommandText = "select dbo." + functionName + "(" + names + ")";
-            con.Open();
-            return Convert.ToInt32(cmd.ExecuteScalar());
+            names += (i > 0 ? "," : "") + "@p" + i;
+            cmd.Parameters.AddWithValue("@p" + i, args[i]);
         }
+        cmd.CommandText = "select dbo." + functionName + "(" + names + ")";
+        return Convert.ToInt32(new DBEngine(string.Empty).Fill(cmd).Rows[0][0]);
     }
 
     /// <summary>Writes the text to a path relative to the page, creating its folder.</summary>

@@ -1,4 +1,3 @@
-using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 
@@ -10,16 +9,11 @@ public static class SQLProcedures
     /// </summary>
     public static DataTable SelectProcedureArr(string procedureName, string[] names, string[] types, string[] values)
     {
-        using (SqlConnection con = new SqlConnection(ConfigurationManager.AppSettings["DBConnectionDefault"]))
-        {
-            SqlCommand cmd = new SqlCommand(procedureName, con);
-            cmd.CommandType = CommandType.StoredProcedure;
-            cmd.CommandTimeout = 0;
-            for (int i = 0; i < names.Length && !string.IsNullOrEmpty(names[i]); i++)
-                cmd.Parameters.Add("@" + names[i], types[i] == "I" ? SqlDbType.Int : SqlDbType.VarChar).Value = values[i];
-            DataTable dt = new DataTable();
-            new SqlDataAdapter(cmd).Fill(dt);
-            return dt;
-        }
+        SqlCommand cmd = new SqlCommand(procedureName);
+        cmd.CommandType = CommandType.StoredProcedure;
+        cmd.CommandTimeout = 0;
+        for (int i = 0; i < names.Length && !string.IsNullOrEmpty(names[i]); i++)
+            cmd.Parameters.Add("@" + names[i], types[i] == "I" ? SqlDbType.Int : SqlDbType.VarChar).Value = values[i];
+        return new DBEngine(string.Empty).Fill(cmd);
     }
 }
