@@ -110,6 +110,28 @@ ASPxClientGridView.prototype = {
     }
 }
 
+namespace DevExpress.Web.ASPxClasses
+{
+    /// <summary>Finds a control by id in the naming containers from a control up to the page.</summary>
+    internal static class DataSources
+    {
+        public static Control Find(Control from, string id)
+        {
+            for (Control c = from.NamingContainer; c != null; c = c.NamingContainer)
+            {
+                Control found = c.FindControl(id);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        public static DataSourceView View(Control from, string id)
+        {
+            return ((IDataSource)Find(from, id)).GetView("");
+        }
+    }
+}
+
 namespace DevExpress.Web.Data
 {
     public class ASPxDataDeletingEventArgs : EventArgs

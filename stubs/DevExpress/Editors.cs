@@ -30,6 +30,16 @@ namespace DevExpress.Web.ASPxEditors
             Add(item);
             return item;
         }
+
+        /// <summary>Adds an item for each row of the data source <paramref name="sourceID"/>.</summary>
+        internal void AddFromSource(Control from, string sourceID, string textField, string valueField)
+        {
+            DataSources.View(from, sourceID).Select(DataSourceSelectArguments.Empty, delegate (IEnumerable data)
+            {
+                foreach (object row in data)
+                    Add(Convert.ToString(DataBinder.Eval(row, textField)), DataBinder.Eval(row, valueField));
+            });
+        }
     }
 
     /// <summary>
@@ -99,16 +109,7 @@ namespace DevExpress.Web.ASPxEditors
         {
             base.OnLoad(e);
             if (!Page.IsPostBack && !string.IsNullOrEmpty(DataSourceID))
-            {
-                Control source = null;
-                for (Control c = NamingContainer; source == null && c != null; c = c.NamingContainer)
-                    source = c.FindControl(DataSourceID);
-                ((IDataSource)source).GetView("").Select(DataSourceSelectArguments.Empty, delegate (IEnumerable data)
-                {
-                    foreach (object row in data)
-                        items.Add(DataBinder.Eval(row, TextField).ToString(), DataBinder.Eval(row, ValueField));
-                });
-            }
+                items.AddFromSource(this, DataSourceID, TextField, ValueField);
         }
 
         protected override object SaveViewState()

@@ -9,6 +9,7 @@ using System.Security;
 using System.Text;
 using System.Web;
 using System.Web.UI;
+using DevExpress.Web.ASPxClasses;
 
 namespace DevExpress.Web.ASPxGridView
 {
@@ -19,7 +20,7 @@ namespace DevExpress.Web.ASPxGridView
         List<string[]> Lines()
         {
             List<string> headers;
-            List<string[]> rows = ((ASPxGridView)ASPxGridView.FindSource(this, GridViewID)).Table(out headers);
+            List<string[]> rows = ((ASPxGridView)DataSources.Find(this, GridViewID)).Table(out headers);
             rows.Insert(0, headers.ToArray());
             return rows;
         }

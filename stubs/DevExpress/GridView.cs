@@ -286,21 +286,11 @@ namespace DevExpress.Web.ASPxGridView
             if (BeforePerformDataSelect != null) BeforePerformDataSelect(this, EventArgs.Empty);
             IEnumerable data = DataSource as IEnumerable;
             if (DataSource == null && !string.IsNullOrEmpty(DataSourceID))
-                ((IDataSource)FindSource(this, DataSourceID)).GetView("").Select(DataSourceSelectArguments.Empty, delegate (IEnumerable d) { data = d; });
+                DataSources.View(this, DataSourceID).Select(DataSourceSelectArguments.Empty, delegate (IEnumerable d) { data = d; });
             DataTable table = data is DataView ? ((DataView)data).ToTable() : data is DataTable ? (DataTable)data : new DataTable();
             rows = new DataView(table);
             rows.RowFilter = filterExpression;
             return rows;
-        }
-
-        internal static Control FindSource(Control from, string id)
-        {
-            for (Control c = from.NamingContainer; c != null; c = c.NamingContainer)
-            {
-                Control found = c.FindControl(id);
-                if (found != null) return found;
-            }
-            return null;
         }
 
         DataRowView RowByKey(object key)
@@ -396,16 +386,13 @@ namespace DevExpress.Web.ASPxGridView
             }
         }
 
-        List<ListEditItem> ComboItems(GridViewDataComboBoxColumn column)
+        ListEditItemCollection ComboItems(GridViewDataComboBoxColumn column)
         {
             ComboBoxProperties p = column.PropertiesComboBox;
-            List<ListEditItem> items = new List<ListEditItem>(p.Items);
+            ListEditItemCollection items = new ListEditItemCollection();
+            items.AddRange(p.Items);
             if (!string.IsNullOrEmpty(p.DataSourceID))
-                ((IDataSource)FindSource(this, p.DataSourceID)).GetView("").Select(DataSourceSelectArguments.Empty, delegate (IEnumerable data)
-                {
-                    foreach (object r in data)
-                        items.Add(new ListEditItem(Convert.ToString(DataBinder.Eval(r, p.TextField)), DataBinder.Eval(r, p.ValueField)));
-                });
+                items.AddFromSource(this, p.DataSourceID, p.TextField, p.ValueField);
             return items;
         }
 
@@ -440,7 +427,7 @@ namespace DevExpress.Web.ASPxGridView
 
         DataSourceView View()
         {
-            return string.IsNullOrEmpty(DataSourceID) ? null : ((IDataSource)FindSource(this, DataSourceID)).GetView("");
+            return string.IsNullOrEmpty(DataSourceID) ? null : DataSources.View(this, DataSourceID);
         }
 
         void Delete(string key)
@@ -600,6 +587,8 @@ namespace DevExpress.Web.ASPxGridView
             if (rowError != null)
                 w.Write("<tr><td colspan=\"" + shown.Count + "\" class=\"dxgvEditingErrorRow\">" + HttpUtility.HtmlEncode(rowError) + "</td></tr>");
             if (isNew) RenderEditRow(w, shown, js);
+            Dictionary<GridViewDataComboBoxColumn, ListEditItemCollection> comboItems = columns.OfType<GridViewDataComboBoxColumn>()
+                .Where(c => c.Visible).ToDictionary(c => c, c => ComboItems(c));
             foreach (DataRowView row in EnsureRows())
             {
                 string key = KeyFieldName != null ? Convert.ToString(row[KeyFieldName]) : "";
@@ -628,7 +617,7 @@ namespace DevExpress.Web.ASPxGridView
                     GridViewDataComboBoxColumn combo = data as GridViewDataComboBoxColumn;
                     if (combo != null)
                     {
-                        ListEditItem item = ComboItems(combo).FirstOrDefault(i => Convert.ToString(i.Value) == text);
+                        ListEditItem item = comboItems[combo].FirstOrDefault(i => Convert.ToString(i.Value) == text);
                         if (item != null) text = item.Text;
                     }
                     TableCell cell = new TableCell();
