@@ -34,3 +34,23 @@ INSERT INTO tbl_master_country (cou_country) VALUES ('India'), ('United Arab Emi
 INSERT INTO tbl_master_state (state, countryId) VALUES ('Maharashtra', 1), ('West Bengal', 1), ('Dubai', 2);
 INSERT INTO tbl_master_city (city_name, state_id) VALUES ('Mumbai', 1), ('Pune', 1), ('Kolkata', 2), ('Dubai', 3);
 INSERT INTO tbl_master_documentType (dty_documentType, dty_applicableFor) VALUES ('Registration Certificate', 'Insurance Company');
+-- What other parts of the back office create, so that the jobs that list or edit it can be tried:
+-- a brokerage plan, ARB cycles, an insurance company, a client's policy (transaction no TR0001)
+-- with its instalments, and ledger entries for the Orient reconciliation.
+INSERT INTO Config_BrokerageMain (BrokerageMain_CompanyID, BrokerageMain_Name, BrokerageMain_FromDate) VALUES
+  ('COA0000001', 'Retail Plan', '2026-04-01');
+INSERT INTO Master_ArbCycle (ArbCycle_FinYear, ArbCycle_StartDate, ArbCycle_EndDate) VALUES
+  ('2026-2027', '2026-04-01', '2026-09-30'), ('2026-2027', '2026-10-01', '2027-03-31');
+INSERT INTO tbl_master_contact (cnt_internalId, cnt_contactType, cnt_firstName, cnt_middleName, cnt_lastName, cnt_shortName, cnt_ucc, cnt_status, cnt_IRDACode) VALUES
+  ('IC0000010', 'IC', 'National Life Insurance Co', NULL, NULL, 'NLIC', NULL, 'Active', '512'),
+  ('CL0000001', 'CL', 'Ravi', 'K', 'Shah', 'RKS', 'U100', 'Active', NULL);
+INSERT INTO tbl_master_products (prds_internalId, prds_description) VALUES ('PRD0000001', 'Term Life 20');
+INSERT INTO tbl_trans_InsMain (trn_TransNo, trn_PolicyNo, trn_ContactId, trn_Scheme, trn_sumAssured) VALUES
+  ('TR0001', 'POL-100001', 'CL0000001', 'PRD0000001', 5000000);
+INSERT INTO tbl_trans_InsDetail (trn_TransNo, trn_ContactId, trn_instDate, trn_PreminumAmt, trn_Status) VALUES
+  ('TR0001', 'CL0000001', '2026-04-01', 25000, 'Due'), ('TR0001', 'CL0000001', '2027-04-01', 25000, 'Due'),
+  ('TR0001', 'CL0000001', '2028-04-01', 25000, 'Due');
+INSERT INTO Trans_AccountLedger (AccountLedger_CompanyID, AccountLedger_ExchangeSegmentID, AccountLedger_AccountCode,
+  AccountLedger_Date, AccountLedger_AmountDr, AccountLedger_AmountCr) VALUES
+  ('COA0000001', '1', 'AC001', '2026-04-01', 5000, 0), ('COA0000001', '1', 'AC001', '2026-04-10', 0, 1500),
+  ('COA0000001', '1', 'AC002', '2026-04-01', 2000, 0), ('COA0000001', '1', 'AC003', '2026-04-02', 0, 750);

@@ -45,6 +45,24 @@ public class BrokerageChargeTests
     }
 
     [Fact]
+    public async Task An_edit_that_leaves_the_schemes_alone_keeps_them()
+    {
+        int plan = NewPlan();
+        var site = await Site.SignIn();
+        await site.Get($"management/BrkCharges_dgcx.aspx?id=ADD/{plan}");
+        await site.Get($"management/BrkCharges_dgcx.aspx?id={plan}");
+        await site.Post(new() { ["ddlsebischeme"] = "SPECIAL", ["btnSave"] = "Save" });
+        await site.Get($"management/BrkCharges_dgcx.aspx?id={plan}");
+        Assert.Matches("<option value=\"SPECIAL\" selected", site.Html);
+        await site.Post(new() { ["ddlstampbasis"] = "1", ["btnSave"] = "Save" });
+        Assert.Contains("alert('Successfully Saved')", site.Html);
+        Assert.Equal(1, Charge(plan, "SD"));
+        Assert.Equal("SPECIAL", Charge(plan, "SF", "ChargeSetup_ChargeGroup"));
+        Assert.Equal(4L, Site.Scalar("SELECT count(*) FROM Config_ChargeSetup WHERE ChargeSetup_MainID=$1 AND ChargeSetup_ChargeGroup='DEFAULT' " +
+            "AND ChargeSetup_ChargeType IN ('ST', 'SX', 'SD', 'DM')", plan));
+    }
+
+    [Fact]
     public async Task A_scheme_change_answers_the_basis_and_its_enabling_from_the_applicability()
     {
         int plan = NewPlan();

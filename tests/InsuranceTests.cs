@@ -29,7 +29,7 @@ public class InsuranceTests
     }
 
     [Fact]
-    public async Task Companies_are_listed_without_the_segment_3_column()
+    public async Task The_IRDA_code_column_shows_only_to_segment_3_users_and_stays_hidden_across_postbacks()
     {
         NewCompany("IC0000001", "Life Assurance Co");
         var site = await Site.SignIn();
@@ -37,6 +37,22 @@ public class InsuranceTests
         Assert.Contains("<td>IC0000001</td><td>Life Assurance Co</td>", site.Html);
         Assert.DoesNotContain("IRDA Code", site.Html);
         Assert.Contains("\"cpEND\":\"2\"", site.Html);
+        await site.Post(new() { ["btnShowFilter"] = "Filter" });
+        Assert.DoesNotContain("IRDA Code", site.Html);
+        await site.Post(new() { ["__EVENTTARGET"] = "InsuranceCompanyGrid", ["__EVENTARGUMENT"] = "EDIT|IC0000001" });
+        await site.Post(new() { ["__EVENTTARGET"] = "InsuranceCompanyGrid", ["__EVENTARGUMENT"] = "CANCEL" });
+        Assert.DoesNotContain("IRDA Code", site.Html);
+        await site.Post(new() { ["cmbExport"] = "4" });
+        Assert.Contains("\"Life Assurance Co\"", site.Html);
+        Assert.DoesNotContain("IRDA", site.Html);
+
+        Site.Scalar("INSERT INTO tbl_master_segment (seg_id, seg_name, seg_exchangeSegmentId) VALUES (3, 'NSE-CDX', 3) ON CONFLICT DO NOTHING");
+        Site.Scalar("INSERT INTO tbl_master_user (user_name, user_loginId, user_password, user_company, user_lastsegment) " +
+            "VALUES ('Segment 3', 'seg3', encode(sha256('pw'::bytea), 'hex'), 'COA0000001', 3)");
+        Site.Scalar("INSERT INTO tbl_trans_PageAccess SELECT user_id, 'management_Insurance.aspx', 'All' FROM tbl_master_user WHERE user_loginId='seg3'");
+        site = await Site.SignIn("seg3", "pw");
+        await site.Get(Page);
+        Assert.Contains("IRDA Code", site.Html);
     }
 
     [Fact]
@@ -106,19 +122,39 @@ public class InsuranceTests
 
 public class PolicyTests
 {
+    /// <summary>A policy of one 1,25,000 instalment, due; returns the instalment's id.</summary>
+    static int NewPolicy(string transNo, string contact)
+    {
+        Site.Scalar("INSERT INTO tbl_trans_InsMain (trn_TransNo, trn_PolicyNo, trn_ContactId, trn_Scheme, trn_sumAssured) " +
+            "VALUES ($1, 'POL-' || $1, $2, 'PR001', 5000000)", transNo, contact);
+        return (int)Site.Scalar("INSERT INTO tbl_trans_InsDetail (trn_TransNo, trn_ContactId, trn_instDate, trn_PreminumAmt, trn_Status) " +
+            "VALUES ($1, $2, '2027-04-01', 125000, 'Due') RETURNING trn_Id", transNo, contact);
+    }
+
+    static async Task<Site> EditInstalment(string transNo, int id)
+    {
+        var site = await Site.SignIn();
+        await site.Get("management/frm_TransInsuranceDetail.aspx?id=" + transNo);
+        await site.Post(new() { ["__EVENTTARGET"] = "grdDetail", ["__EVENTARGUMENT"] = "EDIT|" + id });
+        return site;
+    }
+
+    static Task<string> Update(Site site, string status, string amount) => site.Post(new()
+    {
+        ["grdDetail$E3"] = status, ["grdDetail$E5"] = amount, ["grdDetail$E7"] = "Cash",
+        ["__EVENTTARGET"] = "grdDetail", ["__EVENTARGUMENT"] = "UPDATE",
+    });
+
     [Fact]
     public async Task The_policy_shows_its_header_and_formatted_amounts_and_an_instalment_edit_is_stored()
     {
         Site.Scalar("INSERT INTO tbl_master_contact (cnt_internalId, cnt_contactType, cnt_firstName, cnt_middleName, cnt_lastName, cnt_ucc) " +
-            "VALUES ('CL0000001', 'CL', 'Ravi', 'K', 'Shah', 'U100')");
-        Site.Scalar("INSERT INTO tbl_master_products (prds_internalId, prds_description) VALUES ('PR001', 'Term Life 20')");
-        Site.Scalar("INSERT INTO tbl_trans_InsMain (trn_TransNo, trn_PolicyNo, trn_ContactId, trn_Scheme, trn_sumAssured) " +
-            "VALUES ('TR0001', 'POL-778899', 'CL0000001', 'PR001', 5000000)");
-        int id = (int)Site.Scalar("INSERT INTO tbl_trans_InsDetail (trn_TransNo, trn_ContactId, trn_instDate, trn_PreminumAmt, trn_Status) " +
-            "VALUES ('TR0001', 'CL0000001', '2027-04-01', 125000, 'Due') RETURNING trn_Id");
+            "VALUES ('CL0000101', 'CL', 'Ravi', 'K', 'Shah', 'U100')");
+        Site.Scalar("INSERT INTO tbl_master_products (prds_internalId, prds_description) VALUES ('PR001', 'Term Life 20') ON CONFLICT DO NOTHING");
+        int id = NewPolicy("TR0101", "CL0000101");
         var site = await Site.SignIn();
-        await site.Get("management/frm_TransInsuranceDetail.aspx?id=TR0001");
-        Assert.Contains("<span id=\"lblPolicy\">POL-778899</span>", site.Html);
+        await site.Get("management/frm_TransInsuranceDetail.aspx?id=TR0101");
+        Assert.Contains("<span id=\"lblPolicy\">POL-TR0101</span>", site.Html);
         Assert.Contains("<span id=\"lblClient\">Ravi K Shah [U100]</span>", site.Html);
         Assert.Contains("<span id=\"lblProduct\">Term Life 20</span>", site.Html);
         Assert.Contains("<td>01-04-2027</td><td>1,25,000.00</td>", site.Html);
@@ -133,5 +169,29 @@ public class PolicyTests
         Assert.Contains("<td>Paid</td><td>250.00</td><td>1,25,250.00</td><td>03-04-2027</td>", site.Html);
         Assert.Equal(250m, Site.Scalar("SELECT trn_Penalty FROM tbl_trans_InsDetail WHERE trn_Id=$1", id));
         Assert.Equal(1, Site.Scalar("SELECT LastModifyUser FROM tbl_trans_InsDetail WHERE trn_Id=$1", id));
+    }
+
+    [Fact]
+    public async Task An_instalment_saved_with_empty_dates_gets_1_Jan_1900()
+    {
+        int id = NewPolicy("TR0102", "CL0000102");
+        var site = await EditInstalment("TR0102", id);
+        await Update(site, "Paid", "5000");
+        Assert.Contains("<td>01-04-2027</td><td>1,25,000.00</td><td>01-01-1900</td><td>Paid</td><td></td><td>5,000.00</td><td>01-01-1900</td><td>Cash</td>", site.Html);
+        Assert.Equal(new DateTime(1900, 1, 1), Site.Scalar("SELECT trn_ValueDate FROM tbl_trans_InsDetail WHERE trn_Id=$1", id));
+        Assert.Equal(new DateTime(1900, 1, 1), Site.Scalar("SELECT trn_payRecDate FROM tbl_trans_InsDetail WHERE trn_Id=$1", id));
+        Assert.Equal(5000m, Site.Scalar("SELECT trn_PaymentAmt FROM tbl_trans_InsDetail WHERE trn_Id=$1", id));
+    }
+
+    [Fact]
+    public async Task A_refused_update_shows_the_database_message_and_keeps_the_row_in_edit()
+    {
+        int id = NewPolicy("TR0103", "CL0000103");
+        var site = await EditInstalment("TR0103", id);
+        Assert.Contains("<td>125000.00</td>", site.Html);
+        await Update(site, "Paid", "five thousand");
+        Assert.Contains("class=\"dxgvEditingErrorRow\">invalid input syntax for type numeric", site.Html);
+        Assert.Contains("value=\"five thousand\"", site.Html);
+        Assert.Equal("Due", Site.Scalar("SELECT trn_Status FROM tbl_trans_InsDetail WHERE trn_Id=$1", id));
     }
 }

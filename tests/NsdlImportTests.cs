@@ -40,19 +40,25 @@ public class NsdlImportTests
     }
 
     [Fact]
-    public async Task A_holders_tiff_pages_become_jpegs_and_signature_documents()
+    public async Task Each_holders_tiff_pages_become_jpegs_and_signature_documents_named_from_its_own_text_file()
     {
         Directory.CreateDirectory(SignatureFolder);
-        File.WriteAllBytes(Path.Combine(SignatureFolder, "9200001.tif"), Tiff(2));
-        File.WriteAllText(Path.Combine(SignatureFolder, "9200001.txt"),
-            "00000001" + "1" + "S" + "Ravi Kumar".PadRight(80) + "\n" + "00000002" + "2" + "S" + "Asha Kumar".PadRight(80) + "\n");
-        var site = await Import("1", "10000000000775_POA_Hldr_Auth_DWLD_20270216123718_F_DONE.txt", "HolderID,HolderName,PAN\n9200001,Kumar Family,ABCDE9999F\n", true);
+        foreach (var (id, first, second) in new[] { ("9200001", "Ravi Kumar", "Anil Shah"), ("9200002", "Asha Rao", "Bina Rao") })
+        {
+            File.WriteAllBytes(Path.Combine(SignatureFolder, id + ".tif"), Tiff(2));
+            File.WriteAllText(Path.Combine(SignatureFolder, id + ".txt"),
+                "00000001" + "1" + "S" + first.PadRight(80) + "\n" + "00000002" + "2" + "S" + second.PadRight(80) + "\n");
+        }
+        var site = await Import("1", "10000000000775_POA_Hldr_Auth_DWLD_20270216123718_F_DONE.txt",
+            "HolderID,HolderName,PAN\n9200001,Kumar Family,ABCDE9999F\n9200002,Rao Family,ABCDE8888F\n", true);
         Assert.Contains("Successfully", site.Html);
         string jpegs = Path.Combine(Site.SourceRoot, "Documents", "NSDL_Signatures");
         Assert.True(File.Exists(Path.Combine(jpegs, "9200001_1.jpg")));
-        Assert.True(File.Exists(Path.Combine(jpegs, "9200001_2.jpg")));
-        Assert.Equal(2L, Site.Scalar("SELECT count(*) FROM tbl_master_document d JOIN tbl_master_documentType t ON t.dty_id=d.doc_documentTypeId " +
-            "WHERE d.doc_contactId='9200001' AND t.dty_documentType='Signature' AND d.doc_source LIKE 'NSDL_Signatures/9200001__.jpg'"));
+        Assert.True(File.Exists(Path.Combine(jpegs, "9200002_2.jpg")));
+        foreach (var (id, name) in new[] { ("9200001", "Anil Shah"), ("9200002", "Bina Rao") })
+            Assert.Equal($"Second Holder - {name}|Second Holder - {name}", Site.Scalar("SELECT string_agg(d.doc_documentName, '|') " +
+                "FROM tbl_master_document d JOIN tbl_master_documentType t ON t.dty_id=d.doc_documentTypeId " +
+                "WHERE d.doc_contactId=$1 AND t.dty_documentType='Signature' AND d.doc_source LIKE 'NSDL_Signatures/' || $1 || '__.jpg'", id));
     }
 
     /// <summary>An uncompressed 8-bit grey TIFF of 4 x 4 pixels with the given number of pages.</summary>

@@ -441,6 +441,7 @@ public partial class management_frmImportNsdlClients : System.Web.UI.Page, Syste
             }
 
             strReader = File.OpenText(txtFilePath);
+            NsdlClientSignList.Clear();
             FName = name;
 
             while (strReader.Peek() != -1)

@@ -43,8 +43,9 @@ namespace DevExpress.Web.ASPxEditors
     }
 
     /// <summary>
-    /// A select list. Value selects the item with that value; a value no item has is kept (and shown)
-    /// with no item selected. Items, value and enabling survive postbacks in view state.
+    /// A select list. Value selects the item with that value, else the item with that text; a value
+    /// that is neither is kept (and shown) with no item selected. Items, value and enabling survive
+    /// postbacks in view state.
     /// </summary>
     [ParseChildren(true), PersistChildren(false)]
     public class ASPxComboBox : WebControl, IPostBackDataHandler, ICallbackEventHandler
@@ -95,7 +96,11 @@ namespace DevExpress.Web.ASPxEditors
             get
             {
                 if (value != null)
-                    return items.FindIndex(i => Convert.ToString(i.Value) == Convert.ToString(value));
+                {
+                    string given = Convert.ToString(value);
+                    int index = items.FindIndex(i => Convert.ToString(i.Value) == given);
+                    return index >= 0 ? index : items.FindIndex(i => i.Text == given);
+                }
                 return text != null ? items.FindIndex(i => i.Text == text) : -1;
             }
             set

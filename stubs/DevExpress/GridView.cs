@@ -1,7 +1,7 @@
 // Stands in for DevExpress web controls (commercial, not served): the grid, rendered as a plain
-// table. Its state (filter row, filter values, row being edited) travels in a hidden field, so it
-// survives both postbacks and client callbacks. Row commands post back; PerformCallback and the
-// filter row use ASP.NET client callbacks.
+// table. Its state (filter row, filter values, row being edited, columns shown) travels in a
+// hidden field, so it survives both postbacks and client callbacks. Row commands post back;
+// PerformCallback and the filter row use ASP.NET client callbacks.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -255,6 +255,8 @@ namespace DevExpress.Web.ASPxGridView
                 isNew = (bool)s["n"];
                 filterExpression = (string)s["x"];
                 filterValues = ((Dictionary<string, object>)s["v"]).ToDictionary(p => p.Key, p => (string)p.Value);
+                string visible = (string)s["c"];
+                for (int i = 0; i < columns.Count && i < visible.Length; i++) columns[i].Visible = visible[i] == '1';
             }
         }
 
@@ -266,6 +268,7 @@ namespace DevExpress.Web.ASPxGridView
             s["n"] = isNew;
             s["x"] = filterExpression;
             s["v"] = filterValues;
+            s["c"] = string.Concat(columns.Select(c => c.Visible ? '1' : '0'));
             return ClientScript.Json.Serialize(s);
         }
 
@@ -433,9 +436,13 @@ namespace DevExpress.Web.ASPxGridView
         void Delete(string key)
         {
             ASPxDataDeletingEventArgs args = new ASPxDataDeletingEventArgs(Keys(key));
-            if (RowDeleting != null) RowDeleting(this, args);
-            if (!args.Cancel && View() != null)
-                View().Delete(args.Keys, new OrderedDictionary(), delegate (int n, Exception ex) { return ex == null; });
+            try
+            {
+                if (RowDeleting != null) RowDeleting(this, args);
+                if (!args.Cancel && View() != null)
+                    View().Delete(args.Keys, new OrderedDictionary(), delegate (int n, Exception ex) { return ex == null; });
+            }
+            catch (Exception ex) { rowError = ex.Message; }
             DataBind();
         }
 
@@ -463,16 +470,24 @@ namespace DevExpress.Web.ASPxGridView
                 return;
             }
             DataSourceView view = View();
-            if (isNew)
+            try
             {
-                if (view != null) view.Insert(values, delegate (int n, Exception ex) { return ex == null; });
+                if (isNew)
+                {
+                    if (view != null) view.Insert(values, delegate (int n, Exception ex) { return ex == null; });
+                }
+                else
+                {
+                    ASPxDataUpdatingEventArgs args = new ASPxDataUpdatingEventArgs(keys, values);
+                    if (RowUpdating != null) RowUpdating(this, args);
+                    if (!args.Cancel && view != null && view.CanUpdate)
+                        view.Update(keys, values, new OrderedDictionary(), delegate (int n, Exception ex) { return ex == null; });
+                }
             }
-            else
+            catch (Exception ex)
             {
-                ASPxDataUpdatingEventArgs args = new ASPxDataUpdatingEventArgs(keys, values);
-                if (RowUpdating != null) RowUpdating(this, args);
-                if (!args.Cancel && view != null && view.CanUpdate)
-                    view.Update(keys, values, new OrderedDictionary(), delegate (int n, Exception ex) { return ex == null; });
+                rowError = ex.Message;
+                return;
             }
             EndEdit();
         }
@@ -586,7 +601,7 @@ namespace DevExpress.Web.ASPxGridView
             }
             if (rowError != null)
                 w.Write("<tr><td colspan=\"" + shown.Count + "\" class=\"dxgvEditingErrorRow\">" + HttpUtility.HtmlEncode(rowError) + "</td></tr>");
-            if (isNew) RenderEditRow(w, shown, js);
+            if (isNew) RenderEditRow(w, shown, js, null);
             Dictionary<GridViewDataComboBoxColumn, ListEditItemCollection> comboItems = columns.OfType<GridViewDataComboBoxColumn>()
                 .Where(c => c.Visible).ToDictionary(c => c, c => ComboItems(c));
             foreach (DataRowView row in EnsureRows())
@@ -594,7 +609,7 @@ namespace DevExpress.Web.ASPxGridView
                 string key = KeyFieldName != null ? Convert.ToString(row[KeyFieldName]) : "";
                 if (!isNew && key == editKey)
                 {
-                    RenderEditRow(w, shown, js);
+                    RenderEditRow(w, shown, js, row);
                     continue;
                 }
                 if (HtmlRowCreated != null) HtmlRowCreated(this, new ASPxGridViewTableRowEventArgs());
@@ -630,7 +645,8 @@ namespace DevExpress.Web.ASPxGridView
             w.Write("</table>");
         }
 
-        void RenderEditRow(HtmlTextWriter w, List<GridViewColumn> shown, string js)
+        /// <summary>The edit form, or the row's editors with its read-only values as text.</summary>
+        void RenderEditRow(HtmlTextWriter w, List<GridViewColumn> shown, string js, DataRowView row)
         {
             if (editForm != null)
             {
@@ -648,6 +664,8 @@ namespace DevExpress.Web.ASPxGridView
                     w.Write("<a href=\"javascript:" + js + ".UpdateEdit()\">Update</a> <a href=\"javascript:" + js + ".CancelEdit()\">Cancel</a>");
                 else if (editors.TryGetValue((GridViewDataColumn)c, out editor))
                     editor.RenderControl(w);
+                else if (row != null)
+                    w.Write(HttpUtility.HtmlEncode(Convert.ToString(row[((GridViewDataColumn)c).FieldName])));
                 w.Write("</td>");
             }
             w.Write("</tr>");

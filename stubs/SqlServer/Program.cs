@@ -151,12 +151,24 @@ class Session
         var w = new TdsWriter();
         try
         {
-            using var cmd = new NpgsqlCommand(TSql.Translate(sql), pg);
+            using var cmd = new NpgsqlCommand(TSql.EmptyDates(TSql.Translate(sql), DateColumns), pg);
             Execute(cmd, sql, w, false);
             w.Done(0xFD, 0x10, 0, 0);
         }
         catch (Exception ex) { Fail(w, ex, 0xFD); }
         Send(w);
+    }
+
+    /// <summary>The date and timestamp columns of a table, lower case.</summary>
+    ICollection<string> DateColumns(string table)
+    {
+        using var cmd = new NpgsqlCommand("SELECT lower(column_name) FROM information_schema.columns WHERE table_name = lower($1) " +
+            "AND (data_type = 'date' OR data_type LIKE 'timestamp%')", pg);
+        cmd.Parameters.AddWithValue(table);
+        var columns = new HashSet<string>();
+        using var reader = cmd.ExecuteReader();
+        while (reader.Read()) columns.Add(reader.GetString(0));
+        return columns;
     }
 
     void Rpc(byte[] p)

@@ -73,6 +73,25 @@ static class TSql
         return o.ToString();
     }
 
+    /// <summary>
+    /// In an UPDATE, an empty string set to a date or timestamp column becomes 1 Jan 1900, as SQL
+    /// Server stores it. <paramref name="dateColumns"/> gives a table's such columns, lower case.
+    /// </summary>
+    public static string EmptyDates(string sql, Func<string, ICollection<string>> dateColumns)
+    {
+        var update = Regex.Match(sql, @"^\s*update\s+(\w+)\s+set\s", RegexOptions.IgnoreCase);
+        if (!update.Success || !sql.Contains("''")) return sql;
+        string plain = Regex.Replace(sql, "'(?:[^']|'')*'", m => "'" + new string('x', m.Length - 2) + "'");
+        var where = Regex.Match(plain, @"\bwhere\b", RegexOptions.IgnoreCase);
+        int end = where.Success ? where.Index : plain.Length;
+        var columns = dateColumns(update.Groups[1].Value);
+        var o = new StringBuilder(sql);
+        var empties = Regex.Matches(plain.Substring(0, end), @"(\w+)\s*=\s*''").Where(m => columns.Contains(m.Groups[1].Value.ToLowerInvariant()));
+        foreach (Match m in empties.Reverse())
+            o.Insert(m.Index + m.Length - 1, "1900-01-01");
+        return o.ToString();
+    }
+
     static int StringEnd(string sql, int i)
     {
         i++;
