@@ -86,9 +86,7 @@ public class BrokerageChargeTests
     {
         Site.Scalar("INSERT INTO tbl_master_segment (seg_id, seg_name, seg_exchangeSegmentId) VALUES ($1, $2, $3) ON CONFLICT DO NOTHING", segment, segmentName, exchangeSegment);
         string login = "seg" + segment;
-        Site.Scalar("INSERT INTO tbl_master_user (user_name, user_loginId, user_password, user_company, user_lastsegment) " +
-            "VALUES ($1, $1, encode(sha256('pw'::bytea), 'hex'), 'COA0000001', $2) ON CONFLICT DO NOTHING", login, segment);
-        Site.Scalar("INSERT INTO tbl_trans_PageAccess SELECT user_id, 'BrkCharges_dgcx.aspx', 'All' FROM tbl_master_user WHERE user_loginId=$1 ON CONFLICT DO NOTHING", login);
+        Site.NewUser(login, segment, "BrkCharges_dgcx.aspx", "All");
         int plan = NewPlan();
         var site = await Site.SignIn(login, "pw");
         await site.Get($"management/BrkCharges_dgcx.aspx?id={plan}");

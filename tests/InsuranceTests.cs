@@ -47,9 +47,7 @@ public class InsuranceTests
         Assert.DoesNotContain("IRDA", site.Html);
 
         Site.Scalar("INSERT INTO tbl_master_segment (seg_id, seg_name, seg_exchangeSegmentId) VALUES (3, 'NSE-CDX', 3) ON CONFLICT DO NOTHING");
-        Site.Scalar("INSERT INTO tbl_master_user (user_name, user_loginId, user_password, user_company, user_lastsegment) " +
-            "VALUES ('Segment 3', 'seg3', encode(sha256('pw'::bytea), 'hex'), 'COA0000001', 3)");
-        Site.Scalar("INSERT INTO tbl_trans_PageAccess SELECT user_id, 'management_Insurance.aspx', 'All' FROM tbl_master_user WHERE user_loginId='seg3'");
+        Site.NewUser("seg3", 3, "management_Insurance.aspx", "All");
         site = await Site.SignIn("seg3", "pw");
         await site.Get(Page);
         Assert.Contains("IRDA Code", site.Html);
@@ -59,9 +57,7 @@ public class InsuranceTests
     public async Task A_user_who_may_only_view_gets_no_update_button()
     {
         NewCompany("IC0000005", "Travel Insurance Co");
-        Site.Scalar("INSERT INTO tbl_master_user (user_name, user_loginId, user_password, user_company, user_lastsegment) " +
-            "VALUES ('Viewer', 'viewer', encode(sha256('pw'::bytea), 'hex'), 'COA0000001', 1)");
-        Site.Scalar("INSERT INTO tbl_trans_PageAccess SELECT user_id, 'management_Insurance.aspx', 'View' FROM tbl_master_user WHERE user_loginId='viewer'");
+        Site.NewUser("viewer", 1, "management_Insurance.aspx", "View");
         var site = await EditCompany("IC0000005", "viewer");
         Assert.Contains("Travel Insurance Co", site.Html);
         Assert.DoesNotContain("InsuranceCompanyGrid&#39;,&#39;UPDATE", site.Html);

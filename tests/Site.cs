@@ -121,6 +121,14 @@ public class Site
         return Path.Combine(dir.FullName, "src");
     }
 
+    /// <summary>A user of the seeded company, password "pw", last in <paramref name="segment"/>, with one page right.</summary>
+    public static void NewUser(string login, int segment, string page, string access)
+    {
+        Scalar("INSERT INTO tbl_master_user (user_name, user_loginId, user_password, user_company, user_lastsegment) " +
+            "VALUES ($1, $1, encode(sha256('pw'::bytea), 'hex'), 'COA0000001', $2) ON CONFLICT DO NOTHING", login, segment);
+        Scalar("INSERT INTO tbl_trans_PageAccess SELECT user_id, $2, $3 FROM tbl_master_user WHERE user_loginId=$1 ON CONFLICT DO NOTHING", login, page, access);
+    }
+
     public static object Scalar(string sql, params object[] args)
     {
         using var con = new NpgsqlConnection(Db);
