@@ -52,6 +52,19 @@ public class FileImportTests
         Assert.Equal(4, Site.Scalar("SELECT NSEScrips_ProductID FROM Master_NSEScrips WHERE NSEScrips_Symbol='RELIANCE'"));
         var written = Directory.GetFiles(folder, "Import_BerkeleyTrades*.txt");
         Assert.True(written.Length > before);
-        Assert.StartsWith("EXEC Import_BerkeleyTrades @Module='NSE_SCRIPS'", File.ReadAllText(written.OrderBy(File.GetLastWriteTime).Last()));
+        Assert.StartsWith("EXEC Import_NSE_Scrips @Module='NSE_SCRIPS'", File.ReadAllText(written.OrderBy(File.GetLastWriteTime).Last()));
+    }
+
+    [Theory]
+    [InlineData("ARBMClosingRates.aspx", "Date,ProductCode,ClosePrice", "02-01-2027,GOLD,high")]
+    [InlineData("Import_CDSLMarginPledge.aspx", "BOID,ISIN,Quantity,PledgeType,Date", "1201090000123456,INE009A01021,many,MARGIN,03-01-2027")]
+    [InlineData("NSEScrips.aspx", "Symbol,Series,CompanyName,ISIN,FaceValue", "RELIANCE,EQ,Reliance Industries Ltd,INE002A01018,ten")]
+    public async Task A_file_that_fails_to_import_is_reported_and_no_copy_of_it_stays(string page, string header, string row)
+    {
+        string name = "failed_" + page;
+        var site = await Import(page, name, Csv(header, row));
+        Assert.Contains("invalid input syntax for type numeric", site.Html);
+        Assert.False(File.Exists(Path.Combine(Site.SourceRoot, "ImportFiles", name)));
+        Assert.False(File.Exists(Path.Combine("/tmp/ea/sqlfiles", name)));
     }
 }

@@ -35,4 +35,19 @@ public class ImportTests
         await site.Post(new() { ["BtnSave"] = "Import" }, "MCXSelectFile", "empty.csv", new byte[0]);
         Assert.Contains("alert('Selected File Cannot Be Blank!')", site.Html);
     }
+
+    [Theory]
+    [InlineData("frm_MCEXContracts.aspx", "MCXSelectFile", "Symbol,InstrumentType,ExpiryDate,LotSize,TickSize", "BADGOLD,FUTCOM,05-02-2027,hundred,1")]
+    [InlineData("frm_ImportMG02.aspx", "MarketStatsSelectFile", "Date,Symbol,Series,VaRMargin,ELM,ApplicableMargin", "05-01-2027,BADINFY,EQ,high,3.5,16")]
+    public async Task A_file_that_fails_to_import_is_reported_and_no_copy_of_it_stays(string page, string fileField, string header, string row)
+    {
+        string name = "failed_" + page;
+        var site = await Site.SignIn();
+        await site.Get("management/" + page);
+        await site.Post(new() { ["BtnSave"] = "Import" }, fileField, name, Csv(header, row));
+        Assert.Contains("invalid input syntax for type numeric", site.Html);
+        Assert.DoesNotContain("Imported Successfully", site.Html);
+        Assert.False(File.Exists(Path.Combine(Site.SourceRoot, "ImportFiles", name)));
+        Assert.False(File.Exists(Path.Combine("/tmp/ea/sqlfiles", name)));
+    }
 }

@@ -32,8 +32,11 @@ public class NsdlImportTests
     [Fact]
     public async Task A_file_whose_name_does_not_fit_the_kind_or_no_file_is_refused()
     {
-        var site = await Import("2", "10000000000775_POA_Hldr_Auth_DWLD_20270215123718_F_DONE.txt", "GroupID,GroupName,HolderID\nG99,Wrong,1\n");
+        string name = "10000000000775_POA_Hldr_Auth_DWLD_20270215123718_F_DONE.txt";
+        var site = await Import("2", name, "GroupID,GroupName,HolderID\nG99,Wrong,1\n");
         Assert.Contains("Please Select The porper File", site.Html);
+        Assert.False(File.Exists(Path.Combine(Site.SourceRoot, "ImportFiles", name)));
+        Assert.False(File.Exists(Path.Combine("/tmp/ea/sqlfiles", name)));
         Assert.Equal(0L, Site.Scalar("SELECT count(*) FROM Master_NsdlPOACorporate WHERE NsdlPOACorporate_GroupID='G99'"));
         await site.Post(new() { ["btnImport"] = "Import" });
         Assert.Contains("Please select a file to import...", site.Html);
@@ -59,6 +62,43 @@ public class NsdlImportTests
             Assert.Equal($"Second Holder - {name}|Second Holder - {name}", Site.Scalar("SELECT string_agg(d.doc_documentName, '|') " +
                 "FROM tbl_master_document d JOIN tbl_master_documentType t ON t.dty_id=d.doc_documentTypeId " +
                 "WHERE d.doc_contactId=$1 AND t.dty_documentType='Signature' AND d.doc_source LIKE 'NSDL_Signatures/' || $1 || '__.jpg'", id));
+    }
+
+    [Fact]
+    public async Task Holders_with_one_signature_page_and_several_lines_each_get_their_later_lines()
+    {
+        Directory.CreateDirectory(SignatureFolder);
+        foreach (var (id, name) in new[] { ("9300001", "Chetan"), ("9300002", "Deepa") })
+        {
+            File.WriteAllBytes(Path.Combine(SignatureFolder, id + ".tif"), Tiff(1));
+            File.WriteAllText(Path.Combine(SignatureFolder, id + ".txt"), string.Concat(new[] { ("1", "Senior"), ("2", "Junior"), ("3", "Minor") }
+                .Select(l => "0000000" + l.Item1 + l.Item1 + "S" + (name + " " + l.Item2).PadRight(80) + "\n")));
+        }
+        var site = await Import("1", "10000000000775_POA_Hldr_Auth_DWLD_20270217123718_F_DONE.txt",
+            "HolderID,HolderName,PAN\n9300001,Chetan Family,ABCDE7777F\n9300002,Deepa Family,ABCDE6666F\n", true);
+        Assert.Contains("Successfully", site.Html);
+        foreach (var (id, name) in new[] { ("9300001", "Chetan"), ("9300002", "Deepa") })
+            Assert.Equal($"Second Holder - {name} Junior|Third Holder - {name} Minor", Site.Scalar("SELECT string_agg(d.doc_documentName, '|' " +
+                "ORDER BY d.doc_documentName) FROM tbl_master_document d WHERE d.doc_contactId=$1 AND d.doc_source=$2", id, $"NSDL_Signatures/{id}_1.jpg"));
+    }
+
+    [Fact]
+    public async Task A_holder_without_its_signature_text_stops_the_update_with_the_error()
+    {
+        string tif = Path.Combine(SignatureFolder, "9300003.tif");
+        Directory.CreateDirectory(SignatureFolder);
+        File.WriteAllBytes(tif, Tiff(1));
+        try
+        {
+            var site = await Import("1", "10000000000775_POA_Hldr_Auth_DWLD_20270218123718_F_DONE.txt",
+                "HolderID,HolderName,PAN\n9300003,Eshwar Family,ABCDE5555F\n", true);
+            Assert.Contains("9300003.txt", site.Html);
+            Assert.DoesNotContain("Successfully", site.Html);
+        }
+        finally
+        {
+            File.Delete(tif);
+        }
     }
 
     /// <summary>An uncompressed 8-bit grey TIFF of 4 x 4 pixels with the given number of pages.</summary>

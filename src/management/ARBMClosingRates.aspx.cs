@@ -51,6 +51,7 @@ public partial class management_frm_ARBMClosingRates : System.Web.UI.Page
     protected void BtnSave_Click(object sender, EventArgs e)
     {
         string CSVFilepath = string.Empty;
+        String destFile = string.Empty;
         oGenericMethod = new GenericMethod();
         oGenericStoreProcedure = new GenericStoreProcedure();
         try
@@ -61,11 +62,11 @@ public partial class management_frm_ARBMClosingRates : System.Web.UI.Page
             string fileLocation = System.IO.Path.GetFullPath(this.OFDSelectFile.PostedFile.FileName);
             String fileName = System.IO.Path.GetFileName(OFDSelectFile.PostedFile.FileName);
 
-            CSVFilepath = Server.MapPath(ConfigurationManager.AppSettings["SaveCSV"].ToString() + fileName);
+            CSVFilepath = Server.MapPath(ConfigurationManager.AppSettings["SaveCSV"].ToString() + Guid.NewGuid().ToString("N"));
             OFDSelectFile.PostedFile.SaveAs(CSVFilepath);
 
             FileInfo finfo = new FileInfo(CSVFilepath);
-            String destFile = System.IO.Path.Combine(ConfigurationManager.AppSettings["SaveCSVsql"], fileName);
+            destFile = System.IO.Path.Combine(ConfigurationManager.AppSettings["SaveCSVsql"], fileName);
             FileInfo CSVsqlFileinfo = new FileInfo(CSVFilepath);
 
             var FileCopy = new string[3];
@@ -99,7 +100,7 @@ public partial class management_frm_ARBMClosingRates : System.Web.UI.Page
                         string DateString = oDBEngine.GetDate().ToString("yyyyMMddHHmmss");
 
                         string filepath = "../ExportFiles/ServerDebugging/Import_EDF_Trades" + DateString + ".txt";
-                        oGenericMethod.WriteFile(oGenericStoreProcedure.PrepareExecuteSpContent(FileCopy, "Import_EDF_Trades"), filepath, false);
+                        oGenericMethod.WriteFile(oGenericStoreProcedure.PrepareExecuteSpContent(FileCopy, "Import_ARBMCloseRates"), filepath, false);
                     }
 
                     if (DataSet_ARBMClosingRates.Tables.Count > 0)
@@ -116,22 +117,24 @@ public partial class management_frm_ARBMClosingRates : System.Web.UI.Page
                         }
                     }
                 }
-
-                // Check for the CSV file.        
-                if (System.IO.File.Exists(CSVFilepath))
-                {
-                    System.IO.File.Delete(CSVFilepath);
-                }
-                // Check for the CSV file in SQL Path.
-                if (System.IO.File.Exists(destFile))
-                {
-                    System.IO.File.Delete(destFile);
-                }
             }
         }
         catch (Exception ex)
         {
-
+            this.Page.ClientScript.RegisterStartupScript(this.GetType(), "JScriptError", "<script language='javascript'>alert('" + HttpUtility.JavaScriptStringEncode(ex.Message) + "');</script>");
+        }
+        finally
+        {
+            // Check for the CSV file.        
+            if (System.IO.File.Exists(CSVFilepath))
+            {
+                System.IO.File.Delete(CSVFilepath);
+            }
+            // Check for the CSV file in SQL Path.
+            if (System.IO.File.Exists(destFile))
+            {
+                System.IO.File.Delete(destFile);
+            }
         }
     
     }

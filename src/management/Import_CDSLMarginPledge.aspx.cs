@@ -38,17 +38,19 @@ public partial class management_Import_CDSLMarginPledge : System.Web.UI.Page
     {
         oGenericMethod = new GenericMethod();
         oGenericStoreProcedure = new GenericStoreProcedure();
+        string s = string.Empty;
+        string path = string.Empty;
         try
         {
             string fileExtension;
             fileExtension = System.IO.Path.GetExtension(OFDSelectFile.FileName);
             string pathEx = System.IO.Path.GetFullPath(OFDSelectFile.PostedFile.FileName);
             string fileName = System.IO.Path.GetFileName(OFDSelectFile.PostedFile.FileName);
-            string s = Server.MapPath(System.Configuration.ConfigurationManager.AppSettings["SaveCSV"].ToString() + Guid.NewGuid().ToString("N"));
+            s = Server.MapPath(System.Configuration.ConfigurationManager.AppSettings["SaveCSV"].ToString() + Guid.NewGuid().ToString("N"));
 
             OFDSelectFile.PostedFile.SaveAs(s);
             FileInfo f3 = new FileInfo(s);
-            string path = System.IO.Path.Combine(System.Configuration.ConfigurationManager.AppSettings["SaveCSVsql"], fileName);
+            path = System.IO.Path.Combine(System.Configuration.ConfigurationManager.AppSettings["SaveCSVsql"], fileName);
             FileInfo FIICXCSV = new FileInfo(s);
             string[] InputValue = new string[4];
             System.IO.File.Copy(s, path, true);
@@ -92,16 +94,6 @@ public partial class management_Import_CDSLMarginPledge : System.Web.UI.Page
 
 
                 }
-                if (File.Exists(s))
-                {
-                    File.Delete(s);
-                }
-
-
-                if (File.Exists(path))
-                {
-                    File.Delete(path);
-                }
             }
 
 
@@ -112,7 +104,20 @@ public partial class management_Import_CDSLMarginPledge : System.Web.UI.Page
 
         catch (Exception ex)
         {
+            Page.ClientScript.RegisterStartupScript(GetType(), "JScriptError", "<script language='javascript'>alert('" + HttpUtility.JavaScriptStringEncode(ex.Message) + "');</script>");
+        }
+        finally
+        {
+            if (File.Exists(s))
+            {
+                File.Delete(s);
+            }
 
+
+            if (File.Exists(path))
+            {
+                File.Delete(path);
+            }
         }
     }
    

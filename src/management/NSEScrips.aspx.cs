@@ -37,6 +37,7 @@ public partial class management_Import_NSEScrips : System.Web.UI.Page
     protected void BtnSave_Click(object sender, EventArgs e)
     {
         string strFullpath = string.Empty;
+        string path = string.Empty;
         oGenericMethod = new GenericMethod();
         oGenericStoreProcedure = new GenericStoreProcedure();
         try
@@ -44,10 +45,10 @@ public partial class management_Import_NSEScrips : System.Web.UI.Page
             string xtn = System.IO.Path.GetExtension(OFDSelectFile.FileName);
             string ServerPath = System.IO.Path.GetFullPath(OFDSelectFile.PostedFile.FileName);
             string SelectedFileName = System.IO.Path.GetFileName(OFDSelectFile.PostedFile.FileName);
-            strFullpath = Server.MapPath(ConfigurationManager.AppSettings["SaveCSV"].ToString() + SelectedFileName);
+            strFullpath = Server.MapPath(ConfigurationManager.AppSettings["SaveCSV"].ToString() + Guid.NewGuid().ToString("N"));
             OFDSelectFile.PostedFile.SaveAs(strFullpath);
             System.IO.FileInfo FileInf = new System.IO.FileInfo(strFullpath);
-            string path = System.IO.Path.Combine(ConfigurationManager.AppSettings["SaveCSVsql"], SelectedFileName);
+            path = System.IO.Path.Combine(ConfigurationManager.AppSettings["SaveCSVsql"], SelectedFileName);
             System.IO.FileInfo info = new System.IO.FileInfo(strFullpath);
             string[] strSplitArr = new string[3];
             System.IO.File.Copy(strFullpath, path, true);
@@ -68,7 +69,7 @@ public partial class management_Import_NSEScrips : System.Web.UI.Page
                     {
                         string FCommTime = oDBEngine.GetDate().ToString("yyyyMMddHHmmss");
                         string FIdentity = "../ExportFiles/ServerDebugging/Import_BerkeleyTrades" + FCommTime + ".txt";
-                        oGenericMethod.WriteFile(oGenericStoreProcedure.PrepareExecuteSpContent(strSplitArr, "Import_BerkeleyTrades"), FIdentity, false);
+                        oGenericMethod.WriteFile(oGenericStoreProcedure.PrepareExecuteSpContent(strSplitArr, "Import_NSE_Scrips"), FIdentity, false);
                     }
                     if (dsNseScrip.Tables.Count > 0)
                     {
@@ -84,19 +85,22 @@ public partial class management_Import_NSEScrips : System.Web.UI.Page
                         }
                     }
                 }
-                if (System.IO.File.Exists(strFullpath))
-                {
-                    System.IO.File.Delete(strFullpath);
-                }
-                if (System.IO.File.Exists(path))
-                {
-                    System.IO.File.Delete(path);
-                }
             }
         }
         catch (Exception ex)
         {
-
+            Page.ClientScript.RegisterStartupScript(GetType(), "JScriptError", "<script language='javascript'>alert('" + HttpUtility.JavaScriptStringEncode(ex.Message) + "');</script>");
+        }
+        finally
+        {
+            if (System.IO.File.Exists(strFullpath))
+            {
+                System.IO.File.Delete(strFullpath);
+            }
+            if (System.IO.File.Exists(path))
+            {
+                System.IO.File.Delete(path);
+            }
         }
     }
 }

@@ -52,6 +52,8 @@ public class management_Reco_OrientLedger : System.Web.UI.Page, System.Web.Sessi
 
     protected void BtnGenerate_Click(object sender, EventArgs e)
     {
+        string SaveFilename = "";
+        string vnames = "";
         try
         {
             DataTable dtCheckboq = new DataTable();
@@ -69,12 +71,12 @@ public class management_Reco_OrientLedger : System.Web.UI.Page, System.Web.Sessi
             // The upload is stored under a fresh GUID name, so concurrent uploads never overwrite
             // each other and the client's name never becomes part of a server path.
             string StoredFileName = Guid.NewGuid().ToString("N");
-            string SaveFilename = Server.MapPath(System.Configuration.ConfigurationManager.AppSettings["SaveCSV"].ToString() + StoredFileName);
+            SaveFilename = Server.MapPath(System.Configuration.ConfigurationManager.AppSettings["SaveCSV"].ToString() + StoredFileName);
             string vname = SaveFilename.ToString();
             OFDSelectFile.PostedFile.SaveAs(SaveFilename);
             FileInfo file = new FileInfo(SaveFilename);
             // The procedure receives the path of this second copy, not the one under the web root.
-            string vnames = System.IO.Path.Combine(System.Configuration.ConfigurationManager.AppSettings["SaveCSVsql"], StoredFileName);
+            vnames = System.IO.Path.Combine(System.Configuration.ConfigurationManager.AppSettings["SaveCSVsql"], StoredFileName);
             System.IO.File.Copy(vname, vnames, true);
             System.IO.File.AppendAllText(vnames, "");
             string FinEndYear = Session["userlastsegment"].ToString();
@@ -124,18 +126,6 @@ public class management_Reco_OrientLedger : System.Web.UI.Page, System.Web.Sessi
                     dt = dtCheckboq.Copy();
                     dt.AcceptChanges();
 
-                    // Both stored copies are deleted once the import has returned, before the
-                    // export.
-                    if (File.Exists(SaveFilename))
-                    {
-                        File.Delete(SaveFilename);
-                    }
-                    if (File.Exists(vnames))
-                    {
-                        File.Delete(vnames);
-                    }
-
-
                     GenericExcelExport mydownloadexcel = new GenericExcelExport();
 
                     if (dt.Rows.Count > 0)
@@ -160,6 +150,18 @@ public class management_Reco_OrientLedger : System.Web.UI.Page, System.Web.Sessi
             // The exception text is shown to the user, followed by a line break.
             importstatus.Text = ex.Message.ToString() + "<br>";
             importstatus.Text += "Error Generating. Please try again";
+        }
+        finally
+        {
+            // Both stored copies are deleted whether the import and export succeeded or not.
+            if (File.Exists(SaveFilename))
+            {
+                File.Delete(SaveFilename);
+            }
+            if (File.Exists(vnames))
+            {
+                File.Delete(vnames);
+            }
         }
     }
     protected DefaultProfile Profile

@@ -69,65 +69,75 @@ public partial class management_frmImportNsdlClients : System.Web.UI.Page, Syste
 
         if (FileUpload1.HasFile)
         {
-            FilePath = Path.GetFullPath(FileUpload1.PostedFile.FileName);
-            FileName = Path.GetFileName(FileUpload1.PostedFile.FileName);
-            ViewState["FileName"] = FileName;            
-            UploadPath = Server.MapPath(ConfigurationManager.AppSettings["SaveCSV"].ToString() + FileName);
-
-            FileUpload1.PostedFile.SaveAs(UploadPath);
-
-            path = Path.Combine(ConfigurationManager.AppSettings["SaveCSVsql"], FileName);
-            File.Copy(UploadPath, path, true);
-
-            uid = Session["userid"].ToString();
-            cur_datetime = oDBEngine.GetDate().ToString();
-
-            if (ddlVersion.SelectedValue == "1")//POA Holder
+            try
             {
-                if (FileName.Length >= 23 && FileName.Substring(19, 4) == "Hldr")
-                    ImportFile_POAHolder(path);
-                else
+                FilePath = Path.GetFullPath(FileUpload1.PostedFile.FileName);
+                FileName = Path.GetFileName(FileUpload1.PostedFile.FileName);
+                ViewState["FileName"] = FileName;            
+                UploadPath = Server.MapPath(ConfigurationManager.AppSettings["SaveCSV"].ToString() + Guid.NewGuid().ToString("N"));
+
+                FileUpload1.PostedFile.SaveAs(UploadPath);
+
+                path = Path.Combine(ConfigurationManager.AppSettings["SaveCSVsql"], FileName);
+                File.Copy(UploadPath, path, true);
+
+                uid = Session["userid"].ToString();
+                cur_datetime = oDBEngine.GetDate().ToString();
+
+                if (ddlVersion.SelectedValue == "1")//POA Holder
                 {
-                    lblImportStatus.Text = "Please Select The porper File ";
-                    return;
+                    if (FileName.Length >= 23 && FileName.Substring(19, 4) == "Hldr")
+                        ImportFile_POAHolder(path);
+                    else
+                    {
+                        lblImportStatus.Text = "Please Select The porper File ";
+                        return;
+                    }
                 }
-            }
-            else if (ddlVersion.SelectedValue == "2")//Corporate POA
-            {
-                if (FileName.Length >= 22 && FileName.Substring(19, 3) == "GRP")
-                    ImportFile_CorporatePOA(path);
-                else
+                else if (ddlVersion.SelectedValue == "2")//Corporate POA
                 {
-                    lblImportStatus.Text = "Please Select The porper File ";
-                    return;
+                    if (FileName.Length >= 22 && FileName.Substring(19, 3) == "GRP")
+                        ImportFile_CorporatePOA(path);
+                    else
+                    {
+                        lblImportStatus.Text = "Please Select The porper File ";
+                        return;
+                    }
                 }
-            }
-            else if (ddlVersion.SelectedValue == "3")//POA Mapping
-            {
-                if (FileName.Length >= 22 && FileName.Substring(18, 4) == "Mapp")
-                    ImportFile_ClientPOAMapping(path);
-                else
+                else if (ddlVersion.SelectedValue == "3")//POA Mapping
                 {
-                    lblImportStatus.Text = "Please Select The porper File ";
-                    return;
+                    if (FileName.Length >= 22 && FileName.Substring(18, 4) == "Mapp")
+                        ImportFile_ClientPOAMapping(path);
+                    else
+                    {
+                        lblImportStatus.Text = "Please Select The porper File ";
+                        return;
+                    }
                 }
-            }
 
-            #region File or Dir delete
-            if (File.Exists(path))
-            {
-                File.Delete(path);
+                lblImportStatus.Text = "File " + FileName + " Successfully Impoted ";
             }
-            if (File.Exists(txtPath))
+            catch (Exception ex)
             {
-                File.Delete(txtPath);
+                lblImportStatus.Text = ex.Message;
             }
-            if (File.Exists(UploadPath))
+            finally
             {
-                File.Delete(UploadPath);
+                #region File or Dir delete
+                if (File.Exists(path))
+                {
+                    File.Delete(path);
+                }
+                if (File.Exists(txtPath))
+                {
+                    File.Delete(txtPath);
+                }
+                if (File.Exists(UploadPath))
+                {
+                    File.Delete(UploadPath);
+                }
+                #endregion
             }
-            #endregion
-            lblImportStatus.Text = "File " + FileName + " Successfully Impoted ";
         }
         else
         {
@@ -331,6 +341,7 @@ public partial class management_frmImportNsdlClients : System.Web.UI.Page, Syste
             {
                 j = 0;
                 fileid = imgList[j].Tag.ToString();
+                k = j;
                 if (NsdlClientSignList.Count == 1)
                 {
                     k = j;
@@ -351,6 +362,11 @@ public partial class management_frmImportNsdlClients : System.Web.UI.Page, Syste
                     strBuilder.Append(name + '~' + docName + "~NSDL_Signatures/" + fileid + "~" + createModify + ';');
                     k++;
                 }
+            }
+
+            foreach (System.Drawing.Image img in imgList)
+            {
+                img.Dispose();
             }
         }
     }
@@ -498,6 +514,14 @@ public partial class management_frmImportNsdlClients : System.Web.UI.Page, Syste
         catch (Exception ex)
         {
             lblImportStatus.Text = ex.ToString();            
+            throw;
+        }
+        finally
+        {
+            if (strReader != null)
+            {
+                strReader.Close();
+            }
         }
     }
     #endregion

@@ -19,12 +19,12 @@ public partial class management_frm_ImportMG02 : System.Web.UI.Page, System.Web.
     public string[] InputValue1 = new string[20];
     DataTable dt1 = new DataTable();
     FileInfo FIICXCSV;
-    private static String path;
-    private static String path1;
-    private static String FileName;
-    private static String s;
-    private static String time;
-    private static String cannotParse;
+    private String path;
+    private String path1;
+    private String FileName;
+    private String s;
+    private String time;
+    private String cannotParse;
     private string FilePath = "";
     DBEngine oDBEngine = new DBEngine(string.Empty);
     protected void Page_PreInit(object sender, EventArgs e)
@@ -54,6 +54,7 @@ public partial class management_frm_ImportMG02 : System.Web.UI.Page, System.Web.
     }
     protected void BtnSave_Click(object sender, EventArgs e)
     {
+        String filepath = string.Empty;
         try
         {
             if (MarketStatsSelectFile.FileContent.Length != 0)
@@ -70,7 +71,7 @@ public partial class management_frm_ImportMG02 : System.Web.UI.Page, System.Web.
                 hdfname.Value = FileName;
 
 
-                String filepath = Server.MapPath(ConfigurationSettings.AppSettings["SaveCSV"].ToString() + FileName);
+                filepath = Server.MapPath(ConfigurationSettings.AppSettings["SaveCSV"].ToString() + Guid.NewGuid().ToString("N"));
 
                 MarketStatsSelectFile.PostedFile.SaveAs(filepath);
 
@@ -101,14 +102,6 @@ public partial class management_frm_ImportMG02 : System.Web.UI.Page, System.Web.
 
 
                 SQLProcedures.SelectProcedureArr("[Import_NSECM_MG02]", InputName, InputType, InputValue);
-                if (System.IO.File.Exists(filepath))
-                {
-                    System.IO.File.Delete(filepath);
-                };
-                if (System.IO.File.Exists(path))
-                {
-                    System.IO.File.Delete(path);
-                };
                 this.Page.ClientScript.RegisterStartupScript(this.GetType(), "PageScript", "<script language='javascript'>alert('File Imported Successfully!');</script>");
 
             }
@@ -119,6 +112,18 @@ public partial class management_frm_ImportMG02 : System.Web.UI.Page, System.Web.
         }
         catch (Exception Ex)
         {
+            this.Page.ClientScript.RegisterStartupScript(this.GetType(), "JScriptError", "<script language='javascript'>alert('" + HttpUtility.JavaScriptStringEncode(Ex.Message) + "');</script>");
+        }
+        finally
+        {
+            if (System.IO.File.Exists(filepath))
+            {
+                System.IO.File.Delete(filepath);
+            };
+            if (System.IO.File.Exists(path))
+            {
+                System.IO.File.Delete(path);
+            };
         }
     }
     public void ClearArray()

@@ -36,15 +36,15 @@ public partial class frm_MCEXContracts : System.Web.UI.Page
     private DBEngine oDBEngine = new DBEngine(string.Empty);
 
     #endregion
-    private static string path;
-    private static string path1;
-    private static string FileName;
+    private string path;
+    private string path1;
+    private string FileName;
 
-    private static string s;
-    private static string pathHolding;
-    private static string pathRemat;
-    private static string time;
-    private static string cannotParse;
+    private string s;
+    private string pathHolding;
+    private string pathRemat;
+    private string time;
+    private string cannotParse;
 
     #region PageEvents
     protected void Page_PreInit(object sender, System.EventArgs e)
@@ -66,6 +66,7 @@ public partial class frm_MCEXContracts : System.Web.UI.Page
 
     protected void BtnSave_Click(object sender, EventArgs e)
     {
+        string serverFile = string.Empty;
         try
         {
             if (MCXSelectFile.FileContent.Length != 0)
@@ -80,7 +81,7 @@ public partial class frm_MCEXContracts : System.Web.UI.Page
                 TransctionDescription td = new TransctionDescription();
                 string pathEx = Path.GetFullPath(MCXSelectFile.PostedFile.FileName);
                 FileName = Path.GetFileName(MCXSelectFile.PostedFile.FileName);
-                string serverFile = Server.MapPath(System.Configuration.ConfigurationManager.AppSettings["SaveCSV"].ToString() + Guid.NewGuid().ToString("N"));
+                serverFile = Server.MapPath(System.Configuration.ConfigurationManager.AppSettings["SaveCSV"].ToString() + Guid.NewGuid().ToString("N"));
 
                 MCXSelectFile.PostedFile.SaveAs(serverFile);
                 FileInfo f3 = new FileInfo(serverFile);
@@ -111,15 +112,6 @@ public partial class frm_MCEXContracts : System.Web.UI.Page
 
                 Page.ClientScript.RegisterStartupScript(GetType(), "PageScript", "<script language='javascript'>alert('File Imported Successfully!');</script>");
 
-                if (File.Exists(serverFile))
-                {
-                    File.Delete(serverFile);
-                }
-                if (File.Exists(path))
-                {
-                    File.Delete(path);
-                }
-
             }
             else
             {
@@ -129,6 +121,18 @@ public partial class frm_MCEXContracts : System.Web.UI.Page
         }
         catch (Exception ex)
         {
+            Page.ClientScript.RegisterStartupScript(GetType(), "JScriptError", "<script language='javascript'>alert('" + HttpUtility.JavaScriptStringEncode(ex.Message) + "');</script>");
+        }
+        finally
+        {
+            if (File.Exists(serverFile))
+            {
+                File.Delete(serverFile);
+            }
+            if (File.Exists(path))
+            {
+                File.Delete(path);
+            }
         }
     }
     public void ClearArray()
