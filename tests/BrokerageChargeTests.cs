@@ -79,10 +79,10 @@ public class BrokerageChargeTests
         "ddlrmsbasic", "ddlExchangeFeebasic", "ddlTradingFeebasic", "ddlClearingFeebasic", "ddlSettlementFeebasic", "ddlTradeIncentivebasic" };
 
     [Theory]
-    [InlineData(1, "NSE-CM", 1, null, "Segmenthideshow('cm')", "ExchageFeehideshow('1')")]
-    [InlineData(38, "LME-COMM", 38, 2, "Segmenthideshow('commint')", "ExchageFeehideshow('2')")]
+    [InlineData(1, "NSE-CM", 1, null, "Segmenthideshow('cm')", "ExchageFeehideshow('1')", "2", null)]
+    [InlineData(38, "LME-COMM", 38, 2, "Segmenthideshow('commint')", "ExchageFeehideshow('2')", "3", "SPECIAL")]
     public async Task Saving_a_plan_without_rows_inserts_its_setup(int segment, string segmentName, int exchangeSegment, int? exchangeFeeBasis,
-        string segmentScript, string feeScript)
+        string segmentScript, string feeScript, string serviceTaxBasis, string incentiveGroup)
     {
         Site.Scalar("INSERT INTO tbl_master_segment (seg_id, seg_name, seg_exchangeSegmentId) VALUES ($1, $2, $3) ON CONFLICT DO NOTHING", segment, segmentName, exchangeSegment);
         string login = "seg" + segment;
@@ -92,12 +92,29 @@ public class BrokerageChargeTests
         await site.Get($"management/BrkCharges_dgcx.aspx?id={plan}");
         Assert.Contains(segmentScript, site.Html);
         Assert.Contains(feeScript, site.Html);
+        Assert.Equal(serviceTaxBasis, Site.FormValues(site.Html)["ddlsevicetaxbasis"]);
         var form = Bases.ToDictionary(b => b, b => "2");
+        form["ddlTradeIncentiveScheme"] = "SPECIAL";
         form["btnSave"] = "Save";
         await site.Post(form);
         Assert.Contains("alert('Successfully Saved')", site.Html);
         Assert.Equal(12L, Site.Scalar("SELECT count(*) FROM Config_ChargeSetup WHERE ChargeSetup_MainID=$1", plan));
         Assert.Equal(segment, Charge(plan, "EF", "ChargeSetup_PageSegment"));
         Assert.Equal(exchangeFeeBasis, Charge(plan, "EF") is DBNull ? null : (int?)Charge(plan, "EF"));
+        Assert.Equal(incentiveGroup, Charge(plan, "TI", "ChargeSetup_ChargeGroup") as string);
+    }
+
+    [Fact]
+    public async Task Saving_the_charges_of_a_plan_deleted_meanwhile_shows_the_error()
+    {
+        int plan = NewPlan();
+        var site = await Site.SignIn();
+        await site.Get($"management/BrkCharges_dgcx.aspx?id={plan}");
+        Site.Scalar("DELETE FROM Config_BrokerageMain WHERE BrokerageMain_ID=$1", plan);
+        var form = Bases.ToDictionary(b => b, b => "2");
+        form["btnSave"] = "Save";
+        await site.Post(form);
+        Assert.Contains("foreign key", site.Html);
+        Assert.DoesNotContain("Successfully Saved", site.Html);
     }
 }

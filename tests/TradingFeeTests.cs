@@ -27,6 +27,11 @@ public class TradingFeeTests
         Assert.Contains("ALERT('')", site.Html);
         Assert.DoesNotContain("<script>winclose();</script>", site.Html);
         Assert.Equal(1L, Site.Scalar("SELECT count(*) FROM Config_TradingFee WHERE TradingFee_DateFrom='2040-01-01'"));
+
+        await site.Get("management/DGCX.aspx?id=ADD");
+        await site.Post(Rule("01-02-2040", "1.2.5"));
+        Assert.Contains("alert('Input string was not in a correct format.')", site.Html);
+        Assert.DoesNotContain("<script>winclose();</script>", site.Html);
     }
 
     [Theory]
@@ -68,6 +73,11 @@ public class TradingFeeTests
         Assert.Contains("<script>winclose();</script>", site.Html);
         Assert.Equal(7.75m, Site.Scalar("SELECT TradingFee_Rate FROM Config_TradingFee WHERE TradingFee_ID=$1", id));
         Assert.Equal(1, Site.Scalar("SELECT TradingFee_ModifyUser FROM Config_TradingFee WHERE TradingFee_ID=$1", id));
+
+        await site.Get("management/DGCX.aspx?id=" + id);
+        await site.Post(new() { ["TxtFeeRate"] = "7.75.1", ["Button1"] = "Save" });
+        Assert.Contains("alert('Input string was not in a correct format.')", site.Html);
+        Assert.DoesNotContain("<script>winclose();</script>", site.Html);
     }
 
     [Fact]

@@ -148,7 +148,7 @@ public partial class management_BrkCharges_dgcx : System.Web.UI.Page, System.Web
     {
 
         string id;
-        id = Request.QueryString["id"].ToString();
+        id = Convert.ToString(Request.QueryString["id"]);
         string LastCompany;
         LastCompany = Session["LastCompany"].ToString();
         string ExchSegment = null;
@@ -1252,7 +1252,7 @@ public partial class management_BrkCharges_dgcx : System.Web.UI.Page, System.Web
                 ddlrmsScheme.Value = schemename[0, 0];
 
                 System.Web.HttpContext.Current.Session["KeyVal"] = 0;
-                string[,] BrokerageDate = oDBEngine.GetFieldValue("Config_BrokerageMain", "BrokerageMain_FromDate", "BrokerageMain_ID='" + Session["KeyVal"].ToString() + "'", 1);
+                string[,] BrokerageDate = oDBEngine.GetFieldValue("Config_BrokerageMain", "BrokerageMain_FromDate", "BrokerageMain_ID='" + ID + "'", 1);
                 if (BrokerageDate[0, 0] != "n")
                 {
 
@@ -2455,7 +2455,7 @@ public partial class management_BrkCharges_dgcx : System.Web.UI.Page, System.Web
         }
         else
         {
-            // Every failure in the insert branch ends in the catch below, which shows nothing.
+            // Every failure in the insert branch ends in the catch below, which shows its message.
             // This includes a missing id, a parse error and a database error. The success alert
             // and the tab change are reached only when ExecuteNonQuery returned normally.
             try
@@ -2928,8 +2928,6 @@ public partial class management_BrkCharges_dgcx : System.Web.UI.Page, System.Web
                                || Convert.ToInt32(HttpContext.Current.Session["userlastsegment"].ToString()) == 69
                        )
                         {
-                            // Only the incentive basis is read here. No incentive group parameter
-                            // is added on insert.
                             if (ddlTradeIncentivebasic.SelectedItem != null)
                             {
                                 cmd3.Parameters.AddWithValue("@ChargeSetup_TradeIncentiveBasis", ddlTradeIncentivebasic.Value);
@@ -2938,10 +2936,19 @@ public partial class management_BrkCharges_dgcx : System.Web.UI.Page, System.Web
                             {
                                 cmd3.Parameters.AddWithValue("@ChargeSetup_TradeIncentiveBasis", System.Data.SqlTypes.SqlInt16.Null);
                             }
+                            if (ddlTradeIncentiveScheme.SelectedItem != null)
+                            {
+                                cmd3.Parameters.AddWithValue("@ChargeSetup_TradeIncentiveGroup", ddlTradeIncentiveScheme.SelectedItem.Value);
+                            }
+                            else
+                            {
+                                cmd3.Parameters.AddWithValue("@ChargeSetup_TradeIncentiveGroup", " ");
+                            }
                         }
                         else
                         {
                             cmd3.Parameters.AddWithValue("@ChargeSetup_TradeIncentiveBasis", System.Data.SqlTypes.SqlInt16.Null);
+                            cmd3.Parameters.AddWithValue("@ChargeSetup_TradeIncentiveGroup", " ");
                         }
 
                         cmd3.Parameters.AddWithValue("@ChargeSetup_PageSegment", Convert.ToInt32(HttpContext.Current.Session["userlastsegment"].ToString()));
@@ -2967,7 +2974,7 @@ public partial class management_BrkCharges_dgcx : System.Web.UI.Page, System.Web
             }
             catch (Exception ex)
             {
-
+                ClientScript.RegisterStartupScript(GetType(), "JScriptError", "<script language='javascript'>alert('" + HttpUtility.JavaScriptStringEncode(ex.Message) + "');</script>");
             }
         }
     }

@@ -473,8 +473,9 @@ public partial class management_TradingTax_DGCX : System.Web.UI.Page, System.Web
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Page.ClientScript.RegisterStartupScript(GetType(), "JScriptError", "<script>alert('" + HttpUtility.JavaScriptStringEncode(ex.Message) + "');</script>");
             }
         }
         else
@@ -513,7 +514,7 @@ public partial class management_TradingTax_DGCX : System.Web.UI.Page, System.Web
                         Page.ClientScript.RegisterStartupScript(GetType(), "JScript21", "<script>ALERT('');</script>");
                         // After the alert postback, the rate-type panels are shown again so the
                         // form looks the same as before the save was tried.
-                        if (ddlRateType.SelectedItem.ToString() == "2")
+                        if (ddlRateType.SelectedItem.Value.ToString() == "2")
                         {
                             Page.ClientScript.RegisterStartupScript(GetType(), "JScript2176", "<script>OnTaxChangedFromPage('2');</script>");
                         }
@@ -751,9 +752,9 @@ public partial class management_TradingTax_DGCX : System.Web.UI.Page, System.Web
 
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                Page.ClientScript.RegisterStartupScript(GetType(), "JScriptError", "<script>alert('" + HttpUtility.JavaScriptStringEncode(ex.Message) + "');</script>");
             }
         }
 
