@@ -46,4 +46,26 @@ public class IfsTests
         Assert.Equal("EQ", Site.Scalar("SELECT IFS_GroupCode FROM Master_IFS WHERE IFS_ID=$1", id));
         Assert.Equal(12m, Site.Scalar("SELECT IFS_NAV FROM Master_IFS WHERE IFS_ID=$1", id));
     }
+
+    [Fact]
+    public async Task An_IFS_saved_without_a_date_of_incorporation_edits_with_an_empty_date()
+    {
+        var site = await Site.SignIn();
+        await site.Get("management/General.aspx?id=ADD");
+        var ifs = Ifs("GF03");
+        ifs["txtDOInc"] = "";
+        await site.Post(ifs);
+        await site.Get("management/General.aspx?id=" + Site.Scalar("SELECT IFS_ID FROM Master_IFS WHERE IFS_Code='GF03'"));
+        Assert.Equal("Growth Fund GF03", Site.FormValues(site.Html)["txtName"]);
+        Assert.Equal("", Site.FormValues(site.Html)["txtDOInc"]);
+    }
+
+    [Fact]
+    public async Task An_expired_session_gets_the_sign_off_script()
+    {
+        var site = new Site();
+        await site.Get("management/General.aspx?id=ADD");
+        Assert.True(site.Response.IsSuccessStatusCode);
+        Assert.Contains("<script>SignOff();</script>", site.Html);
+    }
 }

@@ -94,6 +94,8 @@ public class InsuranceTests
         Assert.Equal(1L, Site.Scalar("SELECT count(*) FROM tbl_master_email WHERE eml_cntId='IC0000003' AND eml_email='claims@health.example'"));
 
         await Command(site, "PhoneGrid", "ADDNEW");
+        await Command(site, "PhoneGrid", "UPDATE", new() { [Edit + "PhoneGrid$E0"] = "Mobile", [Edit + "PhoneGrid$E1"] = "" });
+        Assert.Contains("Enter Valid Mobile Number", site.Html);
         await Command(site, "PhoneGrid", "UPDATE", new() { [Edit + "PhoneGrid$E0"] = "Mobile", [Edit + "PhoneGrid$E1"] = "987654321" });
         Assert.Contains("Enter Valid Mobile Number", site.Html);
         await Command(site, "PhoneGrid", "UPDATE", new() { [Edit + "PhoneGrid$E0"] = "Mobile", [Edit + "PhoneGrid$E1"] = "9876543210" });

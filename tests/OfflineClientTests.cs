@@ -14,16 +14,21 @@ public class OfflineClientTests
     {
         NewAccount("ALPHAOFF");
         NewAccount("BETAOFF");
+        Site.Scalar("UPDATE Trans_NSDLOfflineAccount SET NsdlOfflineAccount_BatchNumber='B001' WHERE NsdlOfflineAccount_ID=$1", NewAccount("ALPHACLOSED"));
         var site = await Site.SignIn();
         await site.Get(Page);
         Assert.Contains("<td>ALPHAOFF</td><td>House Account</td><td>Head Office</td><td>Resident - Ordinary</td><td>Open</td>", site.Html);
         Assert.Contains("BETAOFF", site.Html);
 
         var typed = new Dictionary<string, string> { ["txtName"] = "ALPHA" };
-        await site.Callback("OfflineClientGrid", "C|s", typed);
+        var other = await Site.SignIn();
+        await other.Get(Page);
         var filtered = await site.Callback("OfflineClientGrid", "C|s", typed);
         Assert.Contains("ALPHAOFF", filtered);
+        Assert.Contains("<td>ALPHACLOSED</td><td>House Account</td><td>Head Office</td><td>Resident - Ordinary</td><td>Close</td>",
+            System.Text.Json.JsonDocument.Parse(filtered).RootElement.GetProperty("html").GetString());
         Assert.DoesNotContain("BETAOFF", filtered);
+        Assert.Contains("BETAOFF", await other.Callback("OfflineClientGrid", "", typed));
         var all = await site.Callback("OfflineClientGrid", "C|All", typed);
         Assert.Contains("BETAOFF", all);
     }

@@ -116,6 +116,8 @@ public partial class management_Contact_OfflineClient : System.Web.UI.Page, Syst
         if (e.Parameters == "s")
         {
             Checking = "s";
+            FilterQuery();
+            OfflineClientGrid.DataBind();
         }
 
         if (e.Parameters == "All")
@@ -125,7 +127,12 @@ public partial class management_Contact_OfflineClient : System.Web.UI.Page, Syst
         }
     }
 
-    static private string Checking;
+    // The filter mode is kept per user, in the session, from one request to the next.
+    private string Checking
+    {
+        get { return Convert.ToString(Session["Checking"]); }
+        set { Session["Checking"] = value; }
+    }
     public void FilterQuery()
     {
         string filter = null;
@@ -192,7 +199,7 @@ public partial class management_Contact_OfflineClient : System.Web.UI.Page, Syst
             OfflineClientDataSource.SelectCommand += "NsdlOfflineAccount_BeneficiaryType as a1, ";
             OfflineClientDataSource.SelectCommand += "NsdlOfflineAccount_BeneficiarySubType as a2, ";
             OfflineClientDataSource.SelectCommand += "Nsdlstaticdata_Description as BeneficiaryTypeSubtype, ";
-            OfflineClientDataSource.SelectCommand += " 'Open'  as Status  ";
+            OfflineClientDataSource.SelectCommand += " Case when NsdlOfflineAccount_BatchNumber is null then 'Open' else 'Close' end as Status  ";
             OfflineClientDataSource.SelectCommand += "from Trans_NSDLOfflineAccount NSDL  ";
             OfflineClientDataSource.SelectCommand += "INNER JOIN  tbl_master_branch BRN  ";
             OfflineClientDataSource.SelectCommand += "ON NSDL.NsdlOfflineAccount_BranchID =  BRN.branch_id ";
@@ -209,48 +216,50 @@ public partial class management_Contact_OfflineClient : System.Web.UI.Page, Syst
     protected void OfflineClientGrid_RowDeleting(object sender, DevExpress.Web.Data.ASPxDataDeletingEventArgs e)
     {
         int NsdlOfflineAccount_ID = Convert.ToInt32(e.Keys["Id"].ToString(), 10);
-        SqlConnection con = new SqlConnection(System.Configuration.ConfigurationManager.AppSettings["DBConnectionDefault"]);
-        if (con.State == System.Data.ConnectionState.Open)
+        using (SqlConnection con = new SqlConnection(System.Configuration.ConfigurationManager.AppSettings["DBConnectionDefault"]))
         {
+            if (con.State == System.Data.ConnectionState.Open)
+            {
+                con.Close();
+            }
+            con.Open();
+            SqlCommand Delcom = new SqlCommand();
+            Delcom.Connection = con;
+
+            DataTable Dt = new DataTable();
+            string filePath = string.Empty;
+            Dt = oDBEngine.GetDataTable("Trans_NSDLOfflineSignature", " NsdlOfflineSignature_ID  as id ,  NsdlOfflineSignature_Location  as path", "NsdlOfflineSignature_AccountID = " + NsdlOfflineAccount_ID);
+            if (Dt.Rows.Count > 0)
+            {
+                for (int i = 0; i < Dt.Rows.Count; i++)
+                {
+                    int SigId = Convert.ToInt32(Dt.Rows[i]["id"]);
+                    filePath = Convert.ToString(Dt.Rows[i]["path"]);
+
+                    DeleteSignatureFile(filePath);
+
+                    #region Delete query
+
+
+                    oDBEngine.DeleteValue("Trans_NSDLOfflineSignature", " NsdlOfflineSignature_ID= " + SigId);
+                    #endregion
+
+
+                }
+            }
+
+            Delcom.CommandText = "Delete From Trans_NSDLOfflineAuthSignatory Where NsdlOfflineAuthSignatory_AccountID = " + NsdlOfflineAccount_ID;
+            Delcom.ExecuteNonQuery();
+
+
+            Delcom.CommandText = "Delete From Trans_NSDLOfflineAddress Where NsdlOfflineAddress_AccountID = " + NsdlOfflineAccount_ID;
+            Delcom.ExecuteNonQuery();
+
+
+            Delcom.CommandText = "Delete From Trans_NSDLOfflinePOA Where NsdlOfflinePOA_AccountID = " + NsdlOfflineAccount_ID;
+            Delcom.ExecuteNonQuery();
             con.Close();
         }
-        con.Open();
-        SqlCommand Delcom = new SqlCommand();
-        Delcom.Connection = con;
-
-        DataTable Dt = new DataTable();
-        string filePath = string.Empty;
-        Dt = oDBEngine.GetDataTable("Trans_NSDLOfflineSignature", " NsdlOfflineSignature_ID  as id ,  NsdlOfflineSignature_Location  as path", "NsdlOfflineSignature_AccountID = " + NsdlOfflineAccount_ID);
-        if (Dt.Rows.Count > 0)
-        {
-            for (int i = 0; i < Dt.Rows.Count; i++)
-            {
-                int SigId = Convert.ToInt32(Dt.Rows[i]["id"]);
-                filePath = Convert.ToString(Dt.Rows[i]["path"]);
-
-                DeleteSignatureFile(filePath);
-
-                #region Delete query
-
-
-                oDBEngine.DeleteValue("Trans_NSDLOfflineSignature", " NsdlOfflineSignature_ID= " + SigId);
-                #endregion
-
-
-            }
-        }
-
-        Delcom.CommandText = "Delete From Trans_NSDLOfflineAuthSignatory Where NsdlOfflineAuthSignatory_AccountID = " + NsdlOfflineAccount_ID;
-        Delcom.ExecuteNonQuery();
-
-
-        Delcom.CommandText = "Delete From Trans_NSDLOfflineAddress Where NsdlOfflineAddress_AccountID = " + NsdlOfflineAccount_ID;
-        Delcom.ExecuteNonQuery();
-
-
-        Delcom.CommandText = "Delete From Trans_NSDLOfflinePOA Where NsdlOfflinePOA_AccountID = " + NsdlOfflineAccount_ID;
-        Delcom.ExecuteNonQuery();
-        con.Close();
 
 
 

@@ -37,11 +37,11 @@ public partial class management_IFS_General : System.Web.UI.Page, System.Web.Ses
 
 
                 DisabledTabPage();
-                base.OnPreInit(e);
 
             }
 
         }
+        base.OnPreInit(e);
     }
 
     int ID;
@@ -59,6 +59,7 @@ public partial class management_IFS_General : System.Web.UI.Page, System.Web.Ses
         if (HttpContext.Current.Session["userid"] == null)
         {
             this.Page.ClientScript.RegisterStartupScript(this.GetType(), "SighOff", "<script>SignOff();</script>");
+            return;
         }
 
         oDBEngine.GetDate();
@@ -268,11 +269,62 @@ public partial class management_IFS_General : System.Web.UI.Page, System.Web.Ses
 
                 string conString = ConfigurationSettings.AppSettings["DBConnectionDefault"];
 
-                SqlConnection conn = new SqlConnection(conString);
+                using (SqlConnection conn = new SqlConnection(conString))
+                {
+                    conn.Open();
+                    SqlCommand cmd = new SqlCommand("PRC_IFSINSERTUPDATEFETCHDELETE", conn);
+                    cmd.CommandType = CommandType.StoredProcedure;
+                    cmd.Parameters.AddWithValue("@ACTION", "AddOREdit");
+                    cmd.Parameters.AddWithValue("@IFS_Name", txtName.Text);
+                    cmd.Parameters.AddWithValue("@IFS_Code", txtCode.Text);
+                    cmd.Parameters.AddWithValue("@IFS_Description", txtDescription.Text);
+                    cmd.Parameters.AddWithValue("@IFS_Currency", txtCurrency_hidden.Value);
+                    cmd.Parameters.AddWithValue("@IFS_FaceValue", txtFaceValue.Text);
+                    if (txtDOInc.Value != null)
+                    {
+                        cmd.Parameters.AddWithValue("@IFS_DOInc", txtDOInc.Value);
+                    }
+                    else
+                    {
+                        cmd.Parameters.AddWithValue("@IFS_DOInc", "");
+                    }
+                    cmd.Parameters.AddWithValue("@IFS_GroupCode", txtIFSGroup_hidden.Value);
+                    cmd.Parameters.AddWithValue("@IFS_Units", txtUnitsIssued.Text);
+                    cmd.Parameters.AddWithValue("@IFS_FundInvested", txtFundInvested.Text);
+                    cmd.Parameters.AddWithValue("@IFS_CurrentValue", txtFundValue.Text);
+                    cmd.Parameters.AddWithValue("@IFS_NAV", txtCurrentNAV.Text);
+                    cmd.Parameters.AddWithValue("@UserId", HttpContext.Current.Session["userid"]);
+
+
+
+                    cmd.ExecuteNonQuery();
+
+                    if (conn != null)
+                    {
+                        if (conn.State == ConnectionState.Open)
+                        {
+                            conn.Close();
+                        }
+                    }
+                }
+                this.Page.ClientScript.RegisterStartupScript(this.GetType(), "JScript3", "<script language='javascript'>PageLoad();</script>");
+                this.Page.ClientScript.RegisterStartupScript(this.GetType(), "JScript", "<script>alert('Saved Succesfully')</script>");
+                string strScript = "";
+                strScript = "<script language='javascript'>window.close();</script>";
+                ClientScript.RegisterStartupScript(this.GetType(), "PopupScript", strScript);
+            }
+        }
+        if (Request.QueryString["id"] != "ADD")
+        {
+            string conString = ConfigurationSettings.AppSettings["DBConnectionDefault"];
+
+            using (SqlConnection conn = new SqlConnection(conString))
+            {
                 conn.Open();
                 SqlCommand cmd = new SqlCommand("PRC_IFSINSERTUPDATEFETCHDELETE", conn);
                 cmd.CommandType = CommandType.StoredProcedure;
                 cmd.Parameters.AddWithValue("@ACTION", "AddOREdit");
+                cmd.Parameters.AddWithValue("@IFS_ID", Request.QueryString["id"].ToString());
                 cmd.Parameters.AddWithValue("@IFS_Name", txtName.Text);
                 cmd.Parameters.AddWithValue("@IFS_Code", txtCode.Text);
                 cmd.Parameters.AddWithValue("@IFS_Description", txtDescription.Text);
@@ -303,53 +355,6 @@ public partial class management_IFS_General : System.Web.UI.Page, System.Web.Ses
                     {
                         conn.Close();
                     }
-                }
-                this.Page.ClientScript.RegisterStartupScript(this.GetType(), "JScript3", "<script language='javascript'>PageLoad();</script>");
-                this.Page.ClientScript.RegisterStartupScript(this.GetType(), "JScript", "<script>alert('Saved Succesfully')</script>");
-                string strScript = "";
-                strScript = "<script language='javascript'>window.close();</script>";
-                ClientScript.RegisterStartupScript(this.GetType(), "PopupScript", strScript);
-            }
-        }
-        if (Request.QueryString["id"] != "ADD")
-        {
-            string conString = ConfigurationSettings.AppSettings["DBConnectionDefault"];
-
-            SqlConnection conn = new SqlConnection(conString);
-            conn.Open();
-            SqlCommand cmd = new SqlCommand("PRC_IFSINSERTUPDATEFETCHDELETE", conn);
-            cmd.CommandType = CommandType.StoredProcedure;
-            cmd.Parameters.AddWithValue("@ACTION", "AddOREdit");
-            cmd.Parameters.AddWithValue("@IFS_ID", Request.QueryString["id"].ToString());
-            cmd.Parameters.AddWithValue("@IFS_Name", txtName.Text);
-            cmd.Parameters.AddWithValue("@IFS_Code", txtCode.Text);
-            cmd.Parameters.AddWithValue("@IFS_Description", txtDescription.Text);
-            cmd.Parameters.AddWithValue("@IFS_Currency", txtCurrency_hidden.Value);
-            cmd.Parameters.AddWithValue("@IFS_FaceValue", txtFaceValue.Text);
-            if (txtDOInc.Value != null)
-            {
-                cmd.Parameters.AddWithValue("@IFS_DOInc", txtDOInc.Value);
-            }
-            else
-            {
-                cmd.Parameters.AddWithValue("@IFS_DOInc", "");
-            }
-            cmd.Parameters.AddWithValue("@IFS_GroupCode", txtIFSGroup_hidden.Value);
-            cmd.Parameters.AddWithValue("@IFS_Units", txtUnitsIssued.Text);
-            cmd.Parameters.AddWithValue("@IFS_FundInvested", txtFundInvested.Text);
-            cmd.Parameters.AddWithValue("@IFS_CurrentValue", txtFundValue.Text);
-            cmd.Parameters.AddWithValue("@IFS_NAV", txtCurrentNAV.Text);
-            cmd.Parameters.AddWithValue("@UserId", HttpContext.Current.Session["userid"]);
-
-
-
-            cmd.ExecuteNonQuery();
-
-            if (conn != null)
-            {
-                if (conn.State == ConnectionState.Open)
-                {
-                    conn.Close();
                 }
             }
             this.Page.ClientScript.RegisterStartupScript(this.GetType(), "JScript3", "<script language='javascript'>PageLoad();</script>");
@@ -384,7 +389,7 @@ public partial class management_IFS_General : System.Web.UI.Page, System.Web.Ses
         txtName.Text = DR_Result.Rows[0]["IFS_Name"].ToString();
         txtCode.Text = DR_Result.Rows[0]["IFS_Code"].ToString();
         txtDescription.Text = DR_Result.Rows[0]["IFS_Description"].ToString();
-        if (DR_Result.Rows[0]["DOInc"].ToString().Trim() != "1/1/1900 12:00:00 AM")
+        if (DR_Result.Rows[0]["DOInc"].ToString().Trim() != "01-01-1900")
         {
             txtDOInc.Value = Convert.ToDateTime(DR_Result.Rows[0]["DOInc"]);
         }

@@ -98,7 +98,7 @@ public partial class management_insurance : System.Web.UI.Page, System.Web.Sessi
             {
                 object Country = new Object();
                 Country = gridView.GetRowValues(0, "Country");
-                if (Country == null)
+                if (Country != null && Country != System.DBNull.Value)
                 {
                     int CountryID = Convert.ToInt32(Country);
                     ASPxComboBox cmbState = e.Editor as ASPxComboBox;
@@ -136,7 +136,7 @@ public partial class management_insurance : System.Web.UI.Page, System.Web.Sessi
 
                 object State = new Object();
                 State = gridView.GetRowValues(0, "State");
-                if (State == null)
+                if (State != null && State != System.DBNull.Value)
                 {
                     int StateID = Convert.ToInt32(State);
                     ASPxComboBox cmbCity = e.Editor as ASPxComboBox;
@@ -463,11 +463,11 @@ public partial class management_insurance : System.Web.UI.Page, System.Web.Sessi
         ASPxPageControl EmailPhoneControl = pageControl.FindControl("pageControl1") as ASPxPageControl;
         ASPxGridView PhoneGrid = EmailPhoneControl.FindControl("PhoneGrid") as ASPxGridView;
 
-        string phoneType = e.NewValues["phf_type"].ToString();
+        string phoneType = Convert.ToString(e.NewValues["phf_type"]);
 
         if (phoneType == "Mobile")
         {
-            string mobileNo = e.NewValues["phf_phoneNumber"].ToString();
+            string mobileNo = Convert.ToString(e.NewValues["phf_phoneNumber"]);
             if (mobileNo.Length != 10)
             {
                 e.RowError = "Enter Valid Mobile Number";
