@@ -69,7 +69,7 @@ public partial class management_frm_ARBMClosingRates : System.Web.UI.Page
             destFile = System.IO.Path.Combine(ConfigurationManager.AppSettings["SaveCSVsql"], fileName);
             FileInfo CSVsqlFileinfo = new FileInfo(CSVFilepath);
 
-            var FileCopy = new string[3];
+            var InputValue = new string[3];
             System.IO.File.Copy(CSVFilepath, destFile, true);
 
             if (OFDSelectFile.HasFile)
@@ -80,19 +80,19 @@ public partial class management_frm_ARBMClosingRates : System.Web.UI.Page
 
                 if (Session["userid"] != null)
                 {
-                    FileCopy[0] = "Module|"
+                    InputValue[0] = "Module|"
                             + GenericStoreProcedure.ParamDBType.Varchar + "|" + 100
                             + "|ARBMClosingRates|" + GenericStoreProcedure.ParamType.Value;
 
-                    FileCopy[1] = "FilePath|" + GenericStoreProcedure.ParamDBType.Varchar + "|" + 250
+                    InputValue[1] = "FilePath|" + GenericStoreProcedure.ParamDBType.Varchar + "|" + 250
                             + "|" + destFile.ToString().Trim() + "|" + GenericStoreProcedure.ParamType.Value;
 
-                    FileCopy[2] = "ModifyUser|" + GenericStoreProcedure.ParamDBType.Varchar + "|50|"
+                    InputValue[2] = "ModifyUser|" + GenericStoreProcedure.ParamDBType.Varchar + "|50|"
                             + Session["userid"].ToString() + "|" + GenericStoreProcedure.ParamType.Value;
 
                     // Set the datasource of grid view
                     DataSet DataSet_ARBMClosingRates = new DataSet();
-                    DataSet_ARBMClosingRates = oGenericStoreProcedure.Procedure_DataSet(FileCopy, "Import_ARBMCloseRates");
+                    DataSet_ARBMClosingRates = oGenericStoreProcedure.Procedure_DataSet(InputValue, "Import_ARBMCloseRates");
                     ViewState["dataset"] = DataSet_ARBMClosingRates;
 
                     if ((oGenericMethod.CallGeneric_ScalerFunction_Int("GetGlobalSettingsValue", Session["UserSegID"].ToString() + "~GS_DEBUGSTATE") == 1))
@@ -100,7 +100,7 @@ public partial class management_frm_ARBMClosingRates : System.Web.UI.Page
                         string DateString = oDBEngine.GetDate().ToString("yyyyMMddHHmmss");
 
                         string filepath = "../ExportFiles/ServerDebugging/Import_EDF_Trades" + DateString + ".txt";
-                        oGenericMethod.WriteFile(oGenericStoreProcedure.PrepareExecuteSpContent(FileCopy, "Import_ARBMCloseRates"), filepath, false);
+                        oGenericMethod.WriteFile(oGenericStoreProcedure.PrepareExecuteSpContent(InputValue, "Import_ARBMCloseRates"), filepath, false);
                     }
 
                     if (DataSet_ARBMClosingRates.Tables.Count > 0)

@@ -1500,15 +1500,15 @@ public partial class management_BrkCharges_dgcx : System.Web.UI.Page, System.Web
         string grpkey = e.Parameter.ToString();
         string compname = Session["LastCompany"].ToString().Replace("'", "''");
         string ExchSegmentID = null;
-        string[,] id = oDBEngine.GetFieldValue("(select A.EXCH_INTERNALID AS SEGMENTID ,isnull((TME.EXH_ShortName + '-' + A.EXCH_SEGMENTID),exch_membershipType) AS EXCHANGENAME from (SELECT TMCE.* FROM TBL_MASTER_COMPANYEXCHANGE AS TMCE WHERE  TMCE.EXCH_COMPID='" + compname + "' ) AS A LEFT OUTER JOIN   TBL_MASTER_EXCHANGE AS TME ON TME.EXH_CNTID=A.EXCH_EXCHID) as D ", "SEGMENTID", " EXCHANGENAME in(select seg_name from tbl_master_segment where seg_id='" + System.Web.HttpContext.Current.Session["userlastsegment"].ToString().Replace("'", "''") + "')", 1);
-        if (id[0, 0] != "n")
+        string[,] ExchangeName = oDBEngine.GetFieldValue("(select A.EXCH_INTERNALID AS SEGMENTID ,isnull((TME.EXH_ShortName + '-' + A.EXCH_SEGMENTID),exch_membershipType) AS EXCHANGENAME from (SELECT TMCE.* FROM TBL_MASTER_COMPANYEXCHANGE AS TMCE WHERE  TMCE.EXCH_COMPID='" + compname + "' ) AS A LEFT OUTER JOIN   TBL_MASTER_EXCHANGE AS TME ON TME.EXH_CNTID=A.EXCH_EXCHID) as D ", "SEGMENTID", " EXCHANGENAME in(select seg_name from tbl_master_segment where seg_id='" + System.Web.HttpContext.Current.Session["userlastsegment"].ToString().Replace("'", "''") + "')", 1);
+        if (ExchangeName[0, 0] != "n")
         {
-            ExchSegmentID = id[0, 0].ToString().Replace("'", "''");
+            ExchSegmentID = ExchangeName[0, 0].ToString().Replace("'", "''");
         }
-        string[,] strDataloadingfrom = oDBEngine.GetFieldValue("Config_BrokerageMain", "BrokerageMain_FromDate", "BrokerageMain_ID='" + Session["KeyVal"].ToString().Replace("'", "''") + "'", 1);
-        if (strDataloadingfrom[0, 0] != "n")
+        string[,] BrokerageDate = oDBEngine.GetFieldValue("Config_BrokerageMain", "BrokerageMain_FromDate", "BrokerageMain_ID='" + Session["KeyVal"].ToString().Replace("'", "''") + "'", 1);
+        if (BrokerageDate[0, 0] != "n")
         {
-            string[,] strData = oDBEngine.GetFieldValue("Config_ServTax", "ServTax_ChargeTo ", "ServTax_DateFrom<='" + strDataloadingfrom[0, 0] + "' and isnull(ServTax_DateTo,'" + strDataloadingfrom[0, 0] + "')>='" + strDataloadingfrom[0, 0] + "' and ltrim(rtrim(ServTax_ChargeGroupID))='" + grpkey.Trim().Replace("'", "''") + "' and ServTax_CompanyID='" + compname + "' and ServTax_ExchangeSegmentID='" + ExchSegmentID + "'", 1);
+            string[,] strData = oDBEngine.GetFieldValue("Config_ServTax", "ServTax_ChargeTo ", "ServTax_DateFrom<='" + BrokerageDate[0, 0] + "' and isnull(ServTax_DateTo,'" + BrokerageDate[0, 0] + "')>='" + BrokerageDate[0, 0] + "' and ltrim(rtrim(ServTax_ChargeGroupID))='" + grpkey.Trim().Replace("'", "''") + "' and ServTax_CompanyID='" + compname + "' and ServTax_ExchangeSegmentID='" + ExchSegmentID + "'", 1);
             if (strData[0, 0] != "n")
             {
                 if (strData[0, 0] == "All But Selected")
@@ -1555,15 +1555,15 @@ public partial class management_BrkCharges_dgcx : System.Web.UI.Page, System.Web
         string grpkey = e.Parameter.ToString();
         string compname = Session["LastCompany"].ToString().Replace("'", "''");
         string ExchSegmentID = null;
-        string[,] id = oDBEngine.GetFieldValue("(select A.EXCH_INTERNALID AS SEGMENTID ,isnull((TME.EXH_ShortName + '-' + A.EXCH_SEGMENTID),exch_membershipType) AS EXCHANGENAME from (SELECT TMCE.* FROM TBL_MASTER_COMPANYEXCHANGE AS TMCE WHERE  TMCE.EXCH_COMPID='" + compname + "' ) AS A LEFT OUTER JOIN   TBL_MASTER_EXCHANGE AS TME ON TME.EXH_CNTID=A.EXCH_EXCHID) as D ", "SEGMENTID", " EXCHANGENAME in(select seg_name from tbl_master_segment where seg_id='" + System.Web.HttpContext.Current.Session["userlastsegment"].ToString().Replace("'", "''") + "')", 1);
-        if (id[0, 0] != "n")
+        string[,] ExchangeName = oDBEngine.GetFieldValue("(select A.EXCH_INTERNALID AS SEGMENTID ,isnull((TME.EXH_ShortName + '-' + A.EXCH_SEGMENTID),exch_membershipType) AS EXCHANGENAME from (SELECT TMCE.* FROM TBL_MASTER_COMPANYEXCHANGE AS TMCE WHERE  TMCE.EXCH_COMPID='" + compname + "' ) AS A LEFT OUTER JOIN   TBL_MASTER_EXCHANGE AS TME ON TME.EXH_CNTID=A.EXCH_EXCHID) as D ", "SEGMENTID", " EXCHANGENAME in(select seg_name from tbl_master_segment where seg_id='" + System.Web.HttpContext.Current.Session["userlastsegment"].ToString().Replace("'", "''") + "')", 1);
+        if (ExchangeName[0, 0] != "n")
         {
-            ExchSegmentID = id[0, 0].ToString().Replace("'", "''");
+            ExchSegmentID = ExchangeName[0, 0].ToString().Replace("'", "''");
         }
-        string[,] strDataloadingfrom = oDBEngine.GetFieldValue("Config_BrokerageMain", "BrokerageMain_FromDate", "BrokerageMain_ID='" + Session["KeyVal"].ToString().Replace("'", "''") + "'", 1);
-        if (strDataloadingfrom[0, 0] != "n")
+        string[,] BrokerageDate = oDBEngine.GetFieldValue("Config_BrokerageMain", "BrokerageMain_FromDate", "BrokerageMain_ID='" + Session["KeyVal"].ToString().Replace("'", "''") + "'", 1);
+        if (BrokerageDate[0, 0] != "n")
         {
-            string[,] strData = oDBEngine.GetFieldValue("Config_STTRates", "STTRates_ApplicableFor ", "STTRates_DateFrom<='" + strDataloadingfrom[0, 0] + "' and isnull(STTRates_DateTo,'" + strDataloadingfrom[0, 0] + "')>='" + strDataloadingfrom[0, 0] + "' and ltrim(rtrim(STTRates_ChargeGroupID))='" + grpkey.Trim().Replace("'", "''") + "' and STTRates_CompanyID='" + compname + "' and STTRates_ExchangeSegmentID='" + ExchSegmentID + "'", 1);
+            string[,] strData = oDBEngine.GetFieldValue("Config_STTRates", "STTRates_ApplicableFor ", "STTRates_DateFrom<='" + BrokerageDate[0, 0] + "' and isnull(STTRates_DateTo,'" + BrokerageDate[0, 0] + "')>='" + BrokerageDate[0, 0] + "' and ltrim(rtrim(STTRates_ChargeGroupID))='" + grpkey.Trim().Replace("'", "''") + "' and STTRates_CompanyID='" + compname + "' and STTRates_ExchangeSegmentID='" + ExchSegmentID + "'", 1);
             if (strData[0, 0] != "n")
             {
                 if (strData[0, 0] == "All But Selected")
@@ -1610,15 +1610,15 @@ public partial class management_BrkCharges_dgcx : System.Web.UI.Page, System.Web
         string grpkey = e.Parameter.ToString();
         string compname = Session["LastCompany"].ToString().Replace("'", "''");
         string ExchSegmentID = null;
-        string[,] id = oDBEngine.GetFieldValue("(select A.EXCH_INTERNALID AS SEGMENTID ,isnull((TME.EXH_ShortName + '-' + A.EXCH_SEGMENTID),exch_membershipType) AS EXCHANGENAME from (SELECT TMCE.* FROM TBL_MASTER_COMPANYEXCHANGE AS TMCE WHERE  TMCE.EXCH_COMPID='" + compname + "' ) AS A LEFT OUTER JOIN   TBL_MASTER_EXCHANGE AS TME ON TME.EXH_CNTID=A.EXCH_EXCHID) as D ", "SEGMENTID", " EXCHANGENAME in(select seg_name from tbl_master_segment where seg_id='" + System.Web.HttpContext.Current.Session["userlastsegment"].ToString().Replace("'", "''") + "')", 1);
-        if (id[0, 0] != "n")
+        string[,] ExchangeName = oDBEngine.GetFieldValue("(select A.EXCH_INTERNALID AS SEGMENTID ,isnull((TME.EXH_ShortName + '-' + A.EXCH_SEGMENTID),exch_membershipType) AS EXCHANGENAME from (SELECT TMCE.* FROM TBL_MASTER_COMPANYEXCHANGE AS TMCE WHERE  TMCE.EXCH_COMPID='" + compname + "' ) AS A LEFT OUTER JOIN   TBL_MASTER_EXCHANGE AS TME ON TME.EXH_CNTID=A.EXCH_EXCHID) as D ", "SEGMENTID", " EXCHANGENAME in(select seg_name from tbl_master_segment where seg_id='" + System.Web.HttpContext.Current.Session["userlastsegment"].ToString().Replace("'", "''") + "')", 1);
+        if (ExchangeName[0, 0] != "n")
         {
-            ExchSegmentID = id[0, 0].ToString().Replace("'", "''");
+            ExchSegmentID = ExchangeName[0, 0].ToString().Replace("'", "''");
         }
-        string[,] strDataloadingfrom = oDBEngine.GetFieldValue("Config_BrokerageMain", "BrokerageMain_FromDate", "BrokerageMain_ID='" + Session["KeyVal"].ToString().Replace("'", "''") + "'", 1);
-        if (strDataloadingfrom[0, 0] != "n")
+        string[,] BrokerageDate = oDBEngine.GetFieldValue("Config_BrokerageMain", "BrokerageMain_FromDate", "BrokerageMain_ID='" + Session["KeyVal"].ToString().Replace("'", "''") + "'", 1);
+        if (BrokerageDate[0, 0] != "n")
         {
-            string[,] strData = oDBEngine.GetFieldValue("Config_StampDuty", "StampDuty_ApplicableFor", "StampDuty_DateFrom<='" + strDataloadingfrom[0, 0] + "' and isnull(StampDuty_DateTo,'" + strDataloadingfrom[0, 0] + "')>='" + strDataloadingfrom[0, 0] + "' and ltrim(rtrim(StampDuty_ChargeGroupID))='" + grpkey.Trim().Replace("'", "''") + "' and StampDuty_CompanyID='" + compname + "' and StampDuty_ExchangeSegmentID='" + ExchSegmentID + "'", 1);
+            string[,] strData = oDBEngine.GetFieldValue("Config_StampDuty", "StampDuty_ApplicableFor", "StampDuty_DateFrom<='" + BrokerageDate[0, 0] + "' and isnull(StampDuty_DateTo,'" + BrokerageDate[0, 0] + "')>='" + BrokerageDate[0, 0] + "' and ltrim(rtrim(StampDuty_ChargeGroupID))='" + grpkey.Trim().Replace("'", "''") + "' and StampDuty_CompanyID='" + compname + "' and StampDuty_ExchangeSegmentID='" + ExchSegmentID + "'", 1);
             if (strData[0, 0] != "n")
             {
                 if (strData[0, 0] == "All But Selected")
@@ -1663,15 +1663,15 @@ public partial class management_BrkCharges_dgcx : System.Web.UI.Page, System.Web
         string grpkey = e.Parameter.ToString();
         string compname = Session["LastCompany"].ToString().Replace("'", "''");
         string ExchSegmentID = null;
-        string[,] id = oDBEngine.GetFieldValue("(select A.EXCH_INTERNALID AS SEGMENTID ,isnull((TME.EXH_ShortName + '-' + A.EXCH_SEGMENTID),exch_membershipType) AS EXCHANGENAME from (SELECT TMCE.* FROM TBL_MASTER_COMPANYEXCHANGE AS TMCE WHERE  TMCE.EXCH_COMPID='" + compname + "' ) AS A LEFT OUTER JOIN   TBL_MASTER_EXCHANGE AS TME ON TME.EXH_CNTID=A.EXCH_EXCHID) as D ", "SEGMENTID", " EXCHANGENAME in(select seg_name from tbl_master_segment where seg_id='" + System.Web.HttpContext.Current.Session["userlastsegment"].ToString().Replace("'", "''") + "')", 1);
-        if (id[0, 0] != "n")
+        string[,] ExchangeName = oDBEngine.GetFieldValue("(select A.EXCH_INTERNALID AS SEGMENTID ,isnull((TME.EXH_ShortName + '-' + A.EXCH_SEGMENTID),exch_membershipType) AS EXCHANGENAME from (SELECT TMCE.* FROM TBL_MASTER_COMPANYEXCHANGE AS TMCE WHERE  TMCE.EXCH_COMPID='" + compname + "' ) AS A LEFT OUTER JOIN   TBL_MASTER_EXCHANGE AS TME ON TME.EXH_CNTID=A.EXCH_EXCHID) as D ", "SEGMENTID", " EXCHANGENAME in(select seg_name from tbl_master_segment where seg_id='" + System.Web.HttpContext.Current.Session["userlastsegment"].ToString().Replace("'", "''") + "')", 1);
+        if (ExchangeName[0, 0] != "n")
         {
-            ExchSegmentID = id[0, 0].ToString().Replace("'", "''");
+            ExchSegmentID = ExchangeName[0, 0].ToString().Replace("'", "''");
         }
-        string[,] strDataloadingfrom = oDBEngine.GetFieldValue("Config_BrokerageMain", "BrokerageMain_FromDate", "BrokerageMain_ID='" + Session["KeyVal"].ToString().Replace("'", "''") + "'", 1);
-        if (strDataloadingfrom[0, 0] != "n")
+        string[,] BrokerageDate = oDBEngine.GetFieldValue("Config_BrokerageMain", "BrokerageMain_FromDate", "BrokerageMain_ID='" + Session["KeyVal"].ToString().Replace("'", "''") + "'", 1);
+        if (BrokerageDate[0, 0] != "n")
         {
-            string[,] strData = oDBEngine.GetFieldValue("Config_DematCharges", "DematCharges_ApplicableFor", "DematCharges_DateFrom<='" + strDataloadingfrom[0, 0] + "' and isnull(DematCharges_DateTo,'" + strDataloadingfrom[0, 0] + "')>='" + strDataloadingfrom[0, 0] + "' and ltrim(rtrim(DematCharges_ChargeGroupID))='" + grpkey.Trim().Replace("'", "''") + "' and DematCharges_CompanyID='" + compname + "' and DematCharges_ExchangeSegmentID='" + ExchSegmentID + "'", 1);
+            string[,] strData = oDBEngine.GetFieldValue("Config_DematCharges", "DematCharges_ApplicableFor", "DematCharges_DateFrom<='" + BrokerageDate[0, 0] + "' and isnull(DematCharges_DateTo,'" + BrokerageDate[0, 0] + "')>='" + BrokerageDate[0, 0] + "' and ltrim(rtrim(DematCharges_ChargeGroupID))='" + grpkey.Trim().Replace("'", "''") + "' and DematCharges_CompanyID='" + compname + "' and DematCharges_ExchangeSegmentID='" + ExchSegmentID + "'", 1);
             if (strData[0, 0] != "n")
             {
                 if (strData[0, 0] == "All But Selected")
@@ -1716,15 +1716,15 @@ public partial class management_BrkCharges_dgcx : System.Web.UI.Page, System.Web
         string grpkey = e.Parameter.ToString();
         string compname = Session["LastCompany"].ToString().Replace("'", "''");
         string ExchSegmentID = null;
-        string[,] id = oDBEngine.GetFieldValue("(select A.EXCH_INTERNALID AS SEGMENTID ,isnull((TME.EXH_ShortName + '-' + A.EXCH_SEGMENTID),exch_membershipType) AS EXCHANGENAME from (SELECT TMCE.* FROM TBL_MASTER_COMPANYEXCHANGE AS TMCE WHERE  TMCE.EXCH_COMPID='" + compname + "' ) AS A LEFT OUTER JOIN   TBL_MASTER_EXCHANGE AS TME ON TME.EXH_CNTID=A.EXCH_EXCHID) as D ", "SEGMENTID", " EXCHANGENAME in(select seg_name from tbl_master_segment where seg_id='" + System.Web.HttpContext.Current.Session["userlastsegment"].ToString().Replace("'", "''") + "')", 1);
-        if (id[0, 0] != "n")
+        string[,] ExchangeName = oDBEngine.GetFieldValue("(select A.EXCH_INTERNALID AS SEGMENTID ,isnull((TME.EXH_ShortName + '-' + A.EXCH_SEGMENTID),exch_membershipType) AS EXCHANGENAME from (SELECT TMCE.* FROM TBL_MASTER_COMPANYEXCHANGE AS TMCE WHERE  TMCE.EXCH_COMPID='" + compname + "' ) AS A LEFT OUTER JOIN   TBL_MASTER_EXCHANGE AS TME ON TME.EXH_CNTID=A.EXCH_EXCHID) as D ", "SEGMENTID", " EXCHANGENAME in(select seg_name from tbl_master_segment where seg_id='" + System.Web.HttpContext.Current.Session["userlastsegment"].ToString().Replace("'", "''") + "')", 1);
+        if (ExchangeName[0, 0] != "n")
         {
-            ExchSegmentID = id[0, 0].ToString().Replace("'", "''");
+            ExchSegmentID = ExchangeName[0, 0].ToString().Replace("'", "''");
         }
-        string[,] strDataloadingfrom = oDBEngine.GetFieldValue("Config_BrokerageMain", "BrokerageMain_FromDate", "BrokerageMain_ID='" + Session["KeyVal"].ToString().Replace("'", "''") + "'", 1);
-        if (strDataloadingfrom[0, 0] != "n")
+        string[,] BrokerageDate = oDBEngine.GetFieldValue("Config_BrokerageMain", "BrokerageMain_FromDate", "BrokerageMain_ID='" + Session["KeyVal"].ToString().Replace("'", "''") + "'", 1);
+        if (BrokerageDate[0, 0] != "n")
         {
-            string[,] strData = oDBEngine.GetFieldValue("Config_SebiFee", "SebiFee_ApplicableFor ", "SebiFee_DateFrom<='" + strDataloadingfrom[0, 0] + "' and isnull(SebiFee_DateTo,'" + strDataloadingfrom[0, 0] + "')>='" + strDataloadingfrom[0, 0] + "' and ltrim(rtrim(SebiFee_ChargeGroupID))='" + grpkey.Trim().Replace("'", "''") + "' and SebiFee_CompanyID='" + compname + "' and SebiFee_ExchangeSegmentID='" + ExchSegmentID + "'", 1);
+            string[,] strData = oDBEngine.GetFieldValue("Config_SebiFee", "SebiFee_ApplicableFor ", "SebiFee_DateFrom<='" + BrokerageDate[0, 0] + "' and isnull(SebiFee_DateTo,'" + BrokerageDate[0, 0] + "')>='" + BrokerageDate[0, 0] + "' and ltrim(rtrim(SebiFee_ChargeGroupID))='" + grpkey.Trim().Replace("'", "''") + "' and SebiFee_CompanyID='" + compname + "' and SebiFee_ExchangeSegmentID='" + ExchSegmentID + "'", 1);
             if (strData[0, 0] != "n")
             {
                 if (strData[0, 0] == "All But Selected")
@@ -1769,15 +1769,15 @@ public partial class management_BrkCharges_dgcx : System.Web.UI.Page, System.Web
         string grpkey = e.Parameter.ToString();
         string compname = Session["LastCompany"].ToString().Replace("'", "''");
         string ExchSegmentID = null;
-        string[,] id = oDBEngine.GetFieldValue("(select A.EXCH_INTERNALID AS SEGMENTID ,isnull((TME.EXH_ShortName + '-' + A.EXCH_SEGMENTID),exch_membershipType) AS EXCHANGENAME from (SELECT TMCE.* FROM TBL_MASTER_COMPANYEXCHANGE AS TMCE WHERE  TMCE.EXCH_COMPID='" + compname + "' ) AS A LEFT OUTER JOIN   TBL_MASTER_EXCHANGE AS TME ON TME.EXH_CNTID=A.EXCH_EXCHID) as D ", "SEGMENTID", " EXCHANGENAME in(select seg_name from tbl_master_segment where seg_id='" + System.Web.HttpContext.Current.Session["userlastsegment"].ToString().Replace("'", "''") + "')", 1);
-        if (id[0, 0] != "n")
+        string[,] ExchangeName = oDBEngine.GetFieldValue("(select A.EXCH_INTERNALID AS SEGMENTID ,isnull((TME.EXH_ShortName + '-' + A.EXCH_SEGMENTID),exch_membershipType) AS EXCHANGENAME from (SELECT TMCE.* FROM TBL_MASTER_COMPANYEXCHANGE AS TMCE WHERE  TMCE.EXCH_COMPID='" + compname + "' ) AS A LEFT OUTER JOIN   TBL_MASTER_EXCHANGE AS TME ON TME.EXH_CNTID=A.EXCH_EXCHID) as D ", "SEGMENTID", " EXCHANGENAME in(select seg_name from tbl_master_segment where seg_id='" + System.Web.HttpContext.Current.Session["userlastsegment"].ToString().Replace("'", "''") + "')", 1);
+        if (ExchangeName[0, 0] != "n")
         {
-            ExchSegmentID = id[0, 0].ToString().Replace("'", "''");
+            ExchSegmentID = ExchangeName[0, 0].ToString().Replace("'", "''");
         }
-        string[,] strDataloadingfrom = oDBEngine.GetFieldValue("Config_BrokerageMain", "BrokerageMain_FromDate", "BrokerageMain_ID='" + Session["KeyVal"].ToString().Replace("'", "''") + "'", 1);
-        if (strDataloadingfrom[0, 0] != "n")
+        string[,] BrokerageDate = oDBEngine.GetFieldValue("Config_BrokerageMain", "BrokerageMain_FromDate", "BrokerageMain_ID='" + Session["KeyVal"].ToString().Replace("'", "''") + "'", 1);
+        if (BrokerageDate[0, 0] != "n")
         {
-            string[,] strData = oDBEngine.GetFieldValue("Config_CTTRates", "CTTRates_ApplicableFor ", "CTTRates_DateFrom<='" + strDataloadingfrom[0, 0] + "' and isnull(CTTRates_DateTo,'" + strDataloadingfrom[0, 0] + "')>='" + strDataloadingfrom[0, 0] + "' and ltrim(rtrim(CTTRates_ChargeGroupID))='" + grpkey.Trim().Replace("'", "''") + "' and CTTRates_CompanyID='" + compname + "' and CTTRates_ExchangeSegmentID='" + ExchSegmentID + "'", 1);
+            string[,] strData = oDBEngine.GetFieldValue("Config_CTTRates", "CTTRates_ApplicableFor ", "CTTRates_DateFrom<='" + BrokerageDate[0, 0] + "' and isnull(CTTRates_DateTo,'" + BrokerageDate[0, 0] + "')>='" + BrokerageDate[0, 0] + "' and ltrim(rtrim(CTTRates_ChargeGroupID))='" + grpkey.Trim().Replace("'", "''") + "' and CTTRates_CompanyID='" + compname + "' and CTTRates_ExchangeSegmentID='" + ExchSegmentID + "'", 1);
             if (strData[0, 0] != "n")
             {
                 if (strData[0, 0] == "All But Selected")
@@ -1822,15 +1822,15 @@ public partial class management_BrkCharges_dgcx : System.Web.UI.Page, System.Web
         string grpkey = e.Parameter.ToString();
         string compname = Session["LastCompany"].ToString().Replace("'", "''");
         string ExchSegmentID = null;
-        string[,] id = oDBEngine.GetFieldValue("(select A.EXCH_INTERNALID AS SEGMENTID ,isnull((TME.EXH_ShortName + '-' + A.EXCH_SEGMENTID),exch_membershipType) AS EXCHANGENAME from (SELECT TMCE.* FROM TBL_MASTER_COMPANYEXCHANGE AS TMCE WHERE  TMCE.EXCH_COMPID='" + compname + "' ) AS A LEFT OUTER JOIN   TBL_MASTER_EXCHANGE AS TME ON TME.EXH_CNTID=A.EXCH_EXCHID) as D ", "SEGMENTID", " EXCHANGENAME in(select seg_name from tbl_master_segment where seg_id='" + System.Web.HttpContext.Current.Session["userlastsegment"].ToString().Replace("'", "''") + "')", 1);
-        if (id[0, 0] != "n")
+        string[,] ExchangeName = oDBEngine.GetFieldValue("(select A.EXCH_INTERNALID AS SEGMENTID ,isnull((TME.EXH_ShortName + '-' + A.EXCH_SEGMENTID),exch_membershipType) AS EXCHANGENAME from (SELECT TMCE.* FROM TBL_MASTER_COMPANYEXCHANGE AS TMCE WHERE  TMCE.EXCH_COMPID='" + compname + "' ) AS A LEFT OUTER JOIN   TBL_MASTER_EXCHANGE AS TME ON TME.EXH_CNTID=A.EXCH_EXCHID) as D ", "SEGMENTID", " EXCHANGENAME in(select seg_name from tbl_master_segment where seg_id='" + System.Web.HttpContext.Current.Session["userlastsegment"].ToString().Replace("'", "''") + "')", 1);
+        if (ExchangeName[0, 0] != "n")
         {
-            ExchSegmentID = id[0, 0].ToString().Replace("'", "''");
+            ExchSegmentID = ExchangeName[0, 0].ToString().Replace("'", "''");
         }
-        string[,] strDataloadingfrom = oDBEngine.GetFieldValue("Config_BrokerageMain", "BrokerageMain_FromDate", "BrokerageMain_ID='" + Session["KeyVal"].ToString().Replace("'", "''") + "'", 1);
-        if (strDataloadingfrom[0, 0] != "n")
+        string[,] BrokerageDate = oDBEngine.GetFieldValue("Config_BrokerageMain", "BrokerageMain_FromDate", "BrokerageMain_ID='" + Session["KeyVal"].ToString().Replace("'", "''") + "'", 1);
+        if (BrokerageDate[0, 0] != "n")
         {
-            string[,] strData = oDBEngine.GetFieldValue("Config_RMSFee", "RMSFee_ApplicableFor ", "RMSFee_DateFrom<='" + strDataloadingfrom[0, 0] + "' and isnull(RMSFee_DateTo,'" + strDataloadingfrom[0, 0] + "')>='" + strDataloadingfrom[0, 0] + "' and ltrim(rtrim(RMSFee_ChargeGroup))='" + grpkey.Trim().Replace("'", "''") + "' and RMSFee_CompanyID='" + compname + "' and RMSFee_SegmentID='" + ExchSegmentID + "'", 1);
+            string[,] strData = oDBEngine.GetFieldValue("Config_RMSFee", "RMSFee_ApplicableFor ", "RMSFee_DateFrom<='" + BrokerageDate[0, 0] + "' and isnull(RMSFee_DateTo,'" + BrokerageDate[0, 0] + "')>='" + BrokerageDate[0, 0] + "' and ltrim(rtrim(RMSFee_ChargeGroup))='" + grpkey.Trim().Replace("'", "''") + "' and RMSFee_CompanyID='" + compname + "' and RMSFee_SegmentID='" + ExchSegmentID + "'", 1);
             if (strData[0, 0] != "n")
             {
                 if (strData[0, 0] == "All But Selected")
@@ -1875,13 +1875,13 @@ public partial class management_BrkCharges_dgcx : System.Web.UI.Page, System.Web
         string grpkey = e.Parameter.ToString();
         string compname = Session["LastCompany"].ToString().Replace("'", "''");
         string ExchSegmentID = null;
-        string[,] id = oDBEngine.GetFieldValue("(select A.EXCH_INTERNALID AS SEGMENTID ,isnull((TME.EXH_ShortName + '-' + A.EXCH_SEGMENTID),exch_membershipType) AS EXCHANGENAME from (SELECT TMCE.* FROM TBL_MASTER_COMPANYEXCHANGE AS TMCE WHERE  TMCE.EXCH_COMPID='" + compname + "' ) AS A LEFT OUTER JOIN   TBL_MASTER_EXCHANGE AS TME ON TME.EXH_CNTID=A.EXCH_EXCHID) as D ", "SEGMENTID", " EXCHANGENAME in(select seg_name from tbl_master_segment where seg_id='" + System.Web.HttpContext.Current.Session["userlastsegment"].ToString().Replace("'", "''") + "')", 1);
-        if (id[0, 0] != "n")
+        string[,] ExchangeName = oDBEngine.GetFieldValue("(select A.EXCH_INTERNALID AS SEGMENTID ,isnull((TME.EXH_ShortName + '-' + A.EXCH_SEGMENTID),exch_membershipType) AS EXCHANGENAME from (SELECT TMCE.* FROM TBL_MASTER_COMPANYEXCHANGE AS TMCE WHERE  TMCE.EXCH_COMPID='" + compname + "' ) AS A LEFT OUTER JOIN   TBL_MASTER_EXCHANGE AS TME ON TME.EXH_CNTID=A.EXCH_EXCHID) as D ", "SEGMENTID", " EXCHANGENAME in(select seg_name from tbl_master_segment where seg_id='" + System.Web.HttpContext.Current.Session["userlastsegment"].ToString().Replace("'", "''") + "')", 1);
+        if (ExchangeName[0, 0] != "n")
         {
-            ExchSegmentID = id[0, 0].ToString().Replace("'", "''");
+            ExchSegmentID = ExchangeName[0, 0].ToString().Replace("'", "''");
         }
-        string[,] strDataloadingfrom = oDBEngine.GetFieldValue("Config_BrokerageMain", "BrokerageMain_FromDate", "BrokerageMain_ID='" + Session["KeyVal"].ToString().Replace("'", "''") + "'", 1);
-        if (strDataloadingfrom[0, 0] != "n")
+        string[,] BrokerageDate = oDBEngine.GetFieldValue("Config_BrokerageMain", "BrokerageMain_FromDate", "BrokerageMain_ID='" + Session["KeyVal"].ToString().Replace("'", "''") + "'", 1);
+        if (BrokerageDate[0, 0] != "n")
         {
             val = "2";
             CliEna = "1";
@@ -1896,13 +1896,13 @@ public partial class management_BrkCharges_dgcx : System.Web.UI.Page, System.Web
         string grpkey = e.Parameter.ToString();
         string compname = Session["LastCompany"].ToString().Replace("'", "''");
         string ExchSegmentID = null;
-        string[,] id = oDBEngine.GetFieldValue("(select A.EXCH_INTERNALID AS SEGMENTID ,isnull((TME.EXH_ShortName + '-' + A.EXCH_SEGMENTID),exch_membershipType) AS EXCHANGENAME from (SELECT TMCE.* FROM TBL_MASTER_COMPANYEXCHANGE AS TMCE WHERE  TMCE.EXCH_COMPID='" + compname + "' ) AS A LEFT OUTER JOIN   TBL_MASTER_EXCHANGE AS TME ON TME.EXH_CNTID=A.EXCH_EXCHID) as D ", "SEGMENTID", " EXCHANGENAME in(select seg_name from tbl_master_segment where seg_id='" + System.Web.HttpContext.Current.Session["userlastsegment"].ToString().Replace("'", "''") + "')", 1);
-        if (id[0, 0] != "n")
+        string[,] ExchangeName = oDBEngine.GetFieldValue("(select A.EXCH_INTERNALID AS SEGMENTID ,isnull((TME.EXH_ShortName + '-' + A.EXCH_SEGMENTID),exch_membershipType) AS EXCHANGENAME from (SELECT TMCE.* FROM TBL_MASTER_COMPANYEXCHANGE AS TMCE WHERE  TMCE.EXCH_COMPID='" + compname + "' ) AS A LEFT OUTER JOIN   TBL_MASTER_EXCHANGE AS TME ON TME.EXH_CNTID=A.EXCH_EXCHID) as D ", "SEGMENTID", " EXCHANGENAME in(select seg_name from tbl_master_segment where seg_id='" + System.Web.HttpContext.Current.Session["userlastsegment"].ToString().Replace("'", "''") + "')", 1);
+        if (ExchangeName[0, 0] != "n")
         {
-            ExchSegmentID = id[0, 0].ToString().Replace("'", "''");
+            ExchSegmentID = ExchangeName[0, 0].ToString().Replace("'", "''");
         }
-        string[,] strDataloadingfrom = oDBEngine.GetFieldValue("Config_BrokerageMain", "BrokerageMain_FromDate", "BrokerageMain_ID='" + Session["KeyVal"].ToString().Replace("'", "''") + "'", 1);
-        if (strDataloadingfrom[0, 0] != "n")
+        string[,] BrokerageDate = oDBEngine.GetFieldValue("Config_BrokerageMain", "BrokerageMain_FromDate", "BrokerageMain_ID='" + Session["KeyVal"].ToString().Replace("'", "''") + "'", 1);
+        if (BrokerageDate[0, 0] != "n")
         {
             val = "2";
             CliEna = "1";
@@ -1917,13 +1917,13 @@ public partial class management_BrkCharges_dgcx : System.Web.UI.Page, System.Web
         string grpkey = e.Parameter.ToString();
         string compname = Session["LastCompany"].ToString().Replace("'", "''");
         string ExchSegmentID = null;
-        string[,] id = oDBEngine.GetFieldValue("(select A.EXCH_INTERNALID AS SEGMENTID ,isnull((TME.EXH_ShortName + '-' + A.EXCH_SEGMENTID),exch_membershipType) AS EXCHANGENAME from (SELECT TMCE.* FROM TBL_MASTER_COMPANYEXCHANGE AS TMCE WHERE  TMCE.EXCH_COMPID='" + compname + "' ) AS A LEFT OUTER JOIN   TBL_MASTER_EXCHANGE AS TME ON TME.EXH_CNTID=A.EXCH_EXCHID) as D ", "SEGMENTID", " EXCHANGENAME in(select seg_name from tbl_master_segment where seg_id='" + System.Web.HttpContext.Current.Session["userlastsegment"].ToString().Replace("'", "''") + "')", 1);
-        if (id[0, 0] != "n")
+        string[,] ExchangeName = oDBEngine.GetFieldValue("(select A.EXCH_INTERNALID AS SEGMENTID ,isnull((TME.EXH_ShortName + '-' + A.EXCH_SEGMENTID),exch_membershipType) AS EXCHANGENAME from (SELECT TMCE.* FROM TBL_MASTER_COMPANYEXCHANGE AS TMCE WHERE  TMCE.EXCH_COMPID='" + compname + "' ) AS A LEFT OUTER JOIN   TBL_MASTER_EXCHANGE AS TME ON TME.EXH_CNTID=A.EXCH_EXCHID) as D ", "SEGMENTID", " EXCHANGENAME in(select seg_name from tbl_master_segment where seg_id='" + System.Web.HttpContext.Current.Session["userlastsegment"].ToString().Replace("'", "''") + "')", 1);
+        if (ExchangeName[0, 0] != "n")
         {
-            ExchSegmentID = id[0, 0].ToString().Replace("'", "''");
+            ExchSegmentID = ExchangeName[0, 0].ToString().Replace("'", "''");
         }
-        string[,] strDataloadingfrom = oDBEngine.GetFieldValue("Config_BrokerageMain", "BrokerageMain_FromDate", "BrokerageMain_ID='" + Session["KeyVal"].ToString().Replace("'", "''") + "'", 1);
-        if (strDataloadingfrom[0, 0] != "n")
+        string[,] BrokerageDate = oDBEngine.GetFieldValue("Config_BrokerageMain", "BrokerageMain_FromDate", "BrokerageMain_ID='" + Session["KeyVal"].ToString().Replace("'", "''") + "'", 1);
+        if (BrokerageDate[0, 0] != "n")
         {
             val = "2";
             CliEna = "1";
@@ -1938,13 +1938,13 @@ public partial class management_BrkCharges_dgcx : System.Web.UI.Page, System.Web
         string grpkey = e.Parameter.ToString();
         string compname = Session["LastCompany"].ToString().Replace("'", "''");
         string ExchSegmentID = null;
-        string[,] id = oDBEngine.GetFieldValue("(select A.EXCH_INTERNALID AS SEGMENTID ,isnull((TME.EXH_ShortName + '-' + A.EXCH_SEGMENTID),exch_membershipType) AS EXCHANGENAME from (SELECT TMCE.* FROM TBL_MASTER_COMPANYEXCHANGE AS TMCE WHERE  TMCE.EXCH_COMPID='" + compname + "' ) AS A LEFT OUTER JOIN   TBL_MASTER_EXCHANGE AS TME ON TME.EXH_CNTID=A.EXCH_EXCHID) as D ", "SEGMENTID", " EXCHANGENAME in(select seg_name from tbl_master_segment where seg_id='" + System.Web.HttpContext.Current.Session["userlastsegment"].ToString().Replace("'", "''") + "')", 1);
-        if (id[0, 0] != "n")
+        string[,] ExchangeName = oDBEngine.GetFieldValue("(select A.EXCH_INTERNALID AS SEGMENTID ,isnull((TME.EXH_ShortName + '-' + A.EXCH_SEGMENTID),exch_membershipType) AS EXCHANGENAME from (SELECT TMCE.* FROM TBL_MASTER_COMPANYEXCHANGE AS TMCE WHERE  TMCE.EXCH_COMPID='" + compname + "' ) AS A LEFT OUTER JOIN   TBL_MASTER_EXCHANGE AS TME ON TME.EXH_CNTID=A.EXCH_EXCHID) as D ", "SEGMENTID", " EXCHANGENAME in(select seg_name from tbl_master_segment where seg_id='" + System.Web.HttpContext.Current.Session["userlastsegment"].ToString().Replace("'", "''") + "')", 1);
+        if (ExchangeName[0, 0] != "n")
         {
-            ExchSegmentID = id[0, 0].ToString().Replace("'", "''");
+            ExchSegmentID = ExchangeName[0, 0].ToString().Replace("'", "''");
         }
-        string[,] strDataloadingfrom = oDBEngine.GetFieldValue("Config_BrokerageMain", "BrokerageMain_FromDate", "BrokerageMain_ID='" + Session["KeyVal"].ToString().Replace("'", "''") + "'", 1);
-        if (strDataloadingfrom[0, 0] != "n")
+        string[,] BrokerageDate = oDBEngine.GetFieldValue("Config_BrokerageMain", "BrokerageMain_FromDate", "BrokerageMain_ID='" + Session["KeyVal"].ToString().Replace("'", "''") + "'", 1);
+        if (BrokerageDate[0, 0] != "n")
         {
             val = "2";
             CliEna = "1";
@@ -1959,13 +1959,13 @@ public partial class management_BrkCharges_dgcx : System.Web.UI.Page, System.Web
         string grpkey = e.Parameter.ToString();
         string compname = Session["LastCompany"].ToString().Replace("'", "''");
         string ExchSegmentID = null;
-        string[,] id = oDBEngine.GetFieldValue("(select A.EXCH_INTERNALID AS SEGMENTID ,isnull((TME.EXH_ShortName + '-' + A.EXCH_SEGMENTID),exch_membershipType) AS EXCHANGENAME from (SELECT TMCE.* FROM TBL_MASTER_COMPANYEXCHANGE AS TMCE WHERE  TMCE.EXCH_COMPID='" + compname + "' ) AS A LEFT OUTER JOIN   TBL_MASTER_EXCHANGE AS TME ON TME.EXH_CNTID=A.EXCH_EXCHID) as D ", "SEGMENTID", " EXCHANGENAME in(select seg_name from tbl_master_segment where seg_id='" + System.Web.HttpContext.Current.Session["userlastsegment"].ToString().Replace("'", "''") + "')", 1);
-        if (id[0, 0] != "n")
+        string[,] ExchangeName = oDBEngine.GetFieldValue("(select A.EXCH_INTERNALID AS SEGMENTID ,isnull((TME.EXH_ShortName + '-' + A.EXCH_SEGMENTID),exch_membershipType) AS EXCHANGENAME from (SELECT TMCE.* FROM TBL_MASTER_COMPANYEXCHANGE AS TMCE WHERE  TMCE.EXCH_COMPID='" + compname + "' ) AS A LEFT OUTER JOIN   TBL_MASTER_EXCHANGE AS TME ON TME.EXH_CNTID=A.EXCH_EXCHID) as D ", "SEGMENTID", " EXCHANGENAME in(select seg_name from tbl_master_segment where seg_id='" + System.Web.HttpContext.Current.Session["userlastsegment"].ToString().Replace("'", "''") + "')", 1);
+        if (ExchangeName[0, 0] != "n")
         {
-            ExchSegmentID = id[0, 0].ToString().Replace("'", "''");
+            ExchSegmentID = ExchangeName[0, 0].ToString().Replace("'", "''");
         }
-        string[,] strDataloadingfrom = oDBEngine.GetFieldValue("Config_BrokerageMain", "BrokerageMain_FromDate", "BrokerageMain_ID='" + Session["KeyVal"].ToString().Replace("'", "''") + "'", 1);
-        if (strDataloadingfrom[0, 0] != "n")
+        string[,] BrokerageDate = oDBEngine.GetFieldValue("Config_BrokerageMain", "BrokerageMain_FromDate", "BrokerageMain_ID='" + Session["KeyVal"].ToString().Replace("'", "''") + "'", 1);
+        if (BrokerageDate[0, 0] != "n")
         {
             val = "2";
             CliEna = "1";

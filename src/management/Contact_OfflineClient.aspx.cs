@@ -269,9 +269,9 @@ public partial class management_Contact_OfflineClient : System.Web.UI.Page, Syst
     // For Deleting Exist Signature File
     public void DeleteSignatureFile(string SigFilePath)
     {
-        string polderPath = "../Documents/OfflneSignatures/NSDL/";
+        string folderPath = "../Documents/OfflneSignatures/NSDL/";
         //Delete from image folder
-        string fullPath = Server.MapPath(polderPath) + SigFilePath;
+        string fullPath = Server.MapPath(folderPath) + SigFilePath;
         try
         {
             FileInfo file = new FileInfo(fullPath);

@@ -18,7 +18,7 @@ public partial class management_TradingTax_DGCX : System.Web.UI.Page, System.Web
     String ar2;
     String ar1;
     String e1;
-    String[,] r1;
+    String[,] GroupName;
     protected void Page_Load(object sender, EventArgs e)
     {
         if (!IsPostBack)
@@ -99,7 +99,7 @@ public partial class management_TradingTax_DGCX : System.Web.UI.Page, System.Web
                     // without reading the query string again.
                     HttpContext.Current.Session["KeyVal"] = ID;
                 }
-                string[,] MTMALM;
+                string[,] TradingFee;
                 if (ID != 0)
                 {
                     // The column order here fixes the indexes used below: 0 company, 1 segment, 2
@@ -107,26 +107,26 @@ public partial class management_TradingTax_DGCX : System.Web.UI.Page, System.Web
                     // transaction type, 9 rate, 10 rate type, 11 calculate-on, 12 decimals, 13
                     // round-off, 14 min, 15 max, 16 currency, 17 tax applicable, 18 date from.
                     // Changing the list means changing every index.
-                    MTMALM = oDBEngine.GetFieldValue(" Config_TradingFee ", " [TradingFee_CompanyID],[TradingFee_SegmentID],[TradingFee_GroupCode],[TradingFee_AssetType],[TradingFee_ProductType],[TradingFee_ProductID],[TradingFee_ExchangeID],[TradingFee_TradeType],[TradingFee_TranType],[TradingFee_Rate],[TradingFee_RateType] ,[TradingFee_CalculateOn] ,[TradingFee_Decimals],[TradingFee_RoundOff],[TradingFee_MinPerUnit],[TradingFee_MaxPerUnit],[TradingFee_ChargeCurrency],[TradingFee_STApplicable],[TradingFee_DateFrom] ,[TradingFee_DateTo]", " TradingFee_ID=" + ID + "", 20);
+                    TradingFee = oDBEngine.GetFieldValue(" Config_TradingFee ", " [TradingFee_CompanyID],[TradingFee_SegmentID],[TradingFee_GroupCode],[TradingFee_AssetType],[TradingFee_ProductType],[TradingFee_ProductID],[TradingFee_ExchangeID],[TradingFee_TradeType],[TradingFee_TranType],[TradingFee_Rate],[TradingFee_RateType] ,[TradingFee_CalculateOn] ,[TradingFee_Decimals],[TradingFee_RoundOff],[TradingFee_MinPerUnit],[TradingFee_MaxPerUnit],[TradingFee_ChargeCurrency],[TradingFee_STApplicable],[TradingFee_DateFrom] ,[TradingFee_DateTo]", " TradingFee_ID=" + ID + "", 20);
 
                 }
                 else
                 {
-                    MTMALM = oDBEngine.GetFieldValue(" Config_ServTax ", " ServTax_CompanyID, ServTax_ExchangeSegmentID,ServTax_DateFrom,ServTax_Rate,ServTax_EduCess, ServTax_HgrEduCess, ServTax_ChargeTo, ServTax_GnAcCodeRealised, ServTax_SbAcCodeRealised, ServTax_GnAcCodeUnRealised, ServTax_SbAcCodeUnRealised,ServTax_ChargeGroupID,ServTax_SBC,ServTax_KKC ", " TradingFee_ID=" + ID + "", 14);
+                    TradingFee = oDBEngine.GetFieldValue(" Config_ServTax ", " ServTax_CompanyID, ServTax_ExchangeSegmentID,ServTax_DateFrom,ServTax_Rate,ServTax_EduCess, ServTax_HgrEduCess, ServTax_ChargeTo, ServTax_GnAcCodeRealised, ServTax_SbAcCodeRealised, ServTax_GnAcCodeUnRealised, ServTax_SbAcCodeUnRealised,ServTax_ChargeGroupID,ServTax_SBC,ServTax_KKC ", " TradingFee_ID=" + ID + "", 14);
 
                 }
                 ddlsegment.ClientEnabled = false;
 
-                ddlcmpname.Value = MTMALM[0, 0];
-                string seg = MTMALM[0, 1].ToString().Trim();
-                ddlsegment.Value = MTMALM[0, 1].Trim();
+                ddlcmpname.Value = TradingFee[0, 0];
+                string seg = TradingFee[0, 1].ToString().Trim();
+                ddlsegment.Value = TradingFee[0, 1].Trim();
                 ddlcmpname.ClientEnabled = false;
 
 
 
                 // An empty group code means the rule is tied to no charge group, so the box is
                 // left blank.
-                if (MTMALM[0, 2].ToString().Trim() == "")
+                if (TradingFee[0, 2].ToString().Trim() == "")
                 {
                     txtGroup.Text = "";
                 }
@@ -134,19 +134,19 @@ public partial class management_TradingTax_DGCX : System.Web.UI.Page, System.Web
                 {
                     // The box shows "Name[Code]" for the user, while the hidden field keeps the
                     // bare code. Only the hidden value is saved and used in the duplicate check.
-                    r1 = oDBEngine.GetFieldValue("Master_ChargeGroup", "(isnull(ChargeGroup_Name,''))+'[' + ChargeGroup_Code+']'as d", "ChargeGroup_Type='2'and ChargeGroup_Code='" + MTMALM[0, 2].Replace("'", "''") + "'", 1);
-                    txtGroup.Text = r1[0, 0];
-                    txtGroup_hidden.Text = MTMALM[0, 2];
+                    GroupName = oDBEngine.GetFieldValue("Master_ChargeGroup", "(isnull(ChargeGroup_Name,''))+'[' + ChargeGroup_Code+']'as d", "ChargeGroup_Type='2'and ChargeGroup_Code='" + TradingFee[0, 2].Replace("'", "''") + "'", 1);
+                    txtGroup.Text = GroupName[0, 0];
+                    txtGroup_hidden.Text = TradingFee[0, 2];
                 }
-                ddlAssetType.SelectedValue = MTMALM[0, 3];
-                ddlProductType.SelectedValue = MTMALM[0, 4];
+                ddlAssetType.SelectedValue = TradingFee[0, 3];
+                ddlProductType.SelectedValue = TradingFee[0, 4];
 
                 // A product id of "0" means the rule covers all scrips. Any other value names one
                 // product. The startup script switches the client panel to match the radio button.
-                if (Convert.ToString(MTMALM[0, 5]) != "0")
+                if (Convert.ToString(TradingFee[0, 5]) != "0")
                 {
                     radScripSelected.Checked = true;
-                    GetProduct(MTMALM[0, 5].ToString().Trim()); 
+                    GetProduct(TradingFee[0, 5].ToString().Trim()); 
                     Page.ClientScript.RegisterStartupScript(GetType(), "JScript21", "<script>Scrip('b');</script>");
 
                 }
@@ -159,41 +159,41 @@ public partial class management_TradingTax_DGCX : System.Web.UI.Page, System.Web
 
                 // An exchange id of "0" means no specific exchange. The save path writes "0" back
                 // when the hidden field is empty.
-                if (Convert.ToString(MTMALM[0, 6]).Trim() != "0")
+                if (Convert.ToString(TradingFee[0, 6]).Trim() != "0")
                 {
-                    GetExchange(Convert.ToString(MTMALM[0, 6]).Trim());
+                    GetExchange(Convert.ToString(TradingFee[0, 6]).Trim());
                 }
                 else
                 {
                     TxtExchange.Text = "";
                     TxtExchange_hidden.Text = ""; 
                 }
-                DdlTradeType.SelectedValue = MTMALM[0, 7];
-                ddlTransactionType.SelectedValue = MTMALM[0, 8];
-                TxtFeeRate.Text = MTMALM[0, 9];
-                ddlRateType.Value=MTMALM[0, 10].ToString();
+                DdlTradeType.SelectedValue = TradingFee[0, 7];
+                ddlTransactionType.SelectedValue = TradingFee[0, 8];
+                TxtFeeRate.Text = TradingFee[0, 9];
+                ddlRateType.Value=TradingFee[0, 10].ToString();
                 // Rate type "2" keeps its basis in ddlcalculatedOn1, and every other type uses
                 // ddlcalculatedOn. The save code reads the same list for each type, so this
                 // mapping has to stay in step with it.
-                if (MTMALM[0, 10].ToString() == "2")
+                if (TradingFee[0, 10].ToString() == "2")
                 {
                     Page.ClientScript.RegisterStartupScript(GetType(), "JScript2199", "<script>OnTaxChangedFromPage('2');</script>");
-                    ddlcalculatedOn1.SelectedValue = MTMALM[0, 11].ToString();
+                    ddlcalculatedOn1.SelectedValue = TradingFee[0, 11].ToString();
                 }
                 else
                 {
                     Page.ClientScript.RegisterStartupScript(GetType(), "JScript21999", "<script>OnTaxChangedFromPage('1');</script>");
-                    ddlcalculatedOn.SelectedValue = MTMALM[0, 11].ToString();
+                    ddlcalculatedOn.SelectedValue = TradingFee[0, 11].ToString();
                 }
-                DdlDecimalPoint.SelectedValue = MTMALM[0, 12].ToString();
-                DdlroundPattern.SelectedValue = MTMALM[0, 13].ToString();
-                TxtMinAmount.Text = MTMALM[0, 14].ToString();
-                TxtMaxAmount.Text = MTMALM[0, 15].ToString();
+                DdlDecimalPoint.SelectedValue = TradingFee[0, 12].ToString();
+                DdlroundPattern.SelectedValue = TradingFee[0, 13].ToString();
+                TxtMinAmount.Text = TradingFee[0, 14].ToString();
+                TxtMaxAmount.Text = TradingFee[0, 15].ToString();
                 // A currency of "0" means none is chosen, and the save path writes "0" when the
                 // hidden field is empty.
-                if (Convert.ToString(MTMALM[0, 16]).Trim() != "0")
+                if (Convert.ToString(TradingFee[0, 16]).Trim() != "0")
                 {
-                    GetCurrency(MTMALM[0, 16].ToString().Trim());
+                    GetCurrency(TradingFee[0, 16].ToString().Trim());
                 }
                 else
                 {
@@ -201,13 +201,13 @@ public partial class management_TradingTax_DGCX : System.Web.UI.Page, System.Web
                     TxtCurrency_hidden.Text = ""; 
                 }
 
-                ddlTaxApplicable.SelectedValue = MTMALM[0, 17].ToString();
+                ddlTaxApplicable.SelectedValue = TradingFee[0, 17].ToString();
 
                 // An empty stored date leaves the picker blank instead of failing in
                 // Convert.ToDateTime.
-                if (MTMALM[0, 18] != "")
+                if (TradingFee[0, 18] != "")
                 {
-                    dtFrom.Value = Convert.ToDateTime(MTMALM[0, 18]);
+                    dtFrom.Value = Convert.ToDateTime(TradingFee[0, 18]);
                 }
                 else
                 {
@@ -799,7 +799,7 @@ public partial class management_TradingTax_DGCX : System.Web.UI.Page, System.Web
         }
         else if (Data[0] == "Scrips")
         {
-            Script = FinalClient;
+            Scrips = FinalClient;
             data = "Scrips~" + FinalSearch;
         }
     }
@@ -808,7 +808,7 @@ public partial class management_TradingTax_DGCX : System.Web.UI.Page, System.Web
     /// application.
     /// </summary>
     private static string Clients;
-    private static string Script;
+    private static string Scrips;
     private string createdate, createuser, lastmodifyuser, modifydate, group, segment;
     private decimal edurate, highedurate, taxrate, swachhbharat, kisanbharat;
 
@@ -858,18 +858,18 @@ public partial class management_TradingTax_DGCX : System.Web.UI.Page, System.Web
     private void GetExchange(string id)
     {
 
-        string[,] MTMALM;
+        string[,] Exchange;
         if (id != "")
         {
-            MTMALM = oDBEngine.GetFieldValue(" Master_Exchange ", " [Exchange_Name],Exchange_ShortName,Exchange_ID", " Exchange_ID=" + id + "", 3);
-            TxtExchange.Text = MTMALM[0, 0].ToString() + "[" + MTMALM[0, 1].ToString() + "]";
-            TxtExchange_hidden.Text = MTMALM[0, 2].ToString(); 
+            Exchange = oDBEngine.GetFieldValue(" Master_Exchange ", " [Exchange_Name],Exchange_ShortName,Exchange_ID", " Exchange_ID=" + id + "", 3);
+            TxtExchange.Text = Exchange[0, 0].ToString() + "[" + Exchange[0, 1].ToString() + "]";
+            TxtExchange_hidden.Text = Exchange[0, 2].ToString(); 
         }
         else
         {
-            MTMALM = oDBEngine.GetFieldValue(" Master_Exchange ", " [Exchange_Name],Exchange_ShortName,Exchange_ID", " Exchange_ID=" + id + "", 3);
-            TxtExchange.Text = MTMALM[0, 0].ToString() + "[" + MTMALM[0, 1].ToString() + "]";
-            TxtExchange_hidden.Text = MTMALM[0, 2].ToString(); 
+            Exchange = oDBEngine.GetFieldValue(" Master_Exchange ", " [Exchange_Name],Exchange_ShortName,Exchange_ID", " Exchange_ID=" + id + "", 3);
+            TxtExchange.Text = Exchange[0, 0].ToString() + "[" + Exchange[0, 1].ToString() + "]";
+            TxtExchange_hidden.Text = Exchange[0, 2].ToString(); 
         }
 
     }
@@ -880,19 +880,19 @@ public partial class management_TradingTax_DGCX : System.Web.UI.Page, System.Web
     private void GetCurrency(string id)
     {
 
-        string[,] MTMALM;
+        string[,] Currency;
         if (id != "")
         {
-            MTMALM = oDBEngine.GetFieldValue(" Master_Currency ", " [Currency_Name],Currency_Symbol,Currency_ID", " Currency_ID=" + id + "", 3);
-            TxtCurrency.Text = MTMALM[0, 0].ToString() + "[" + MTMALM[0, 1].ToString() + "]";
-            TxtCurrency_hidden.Text = MTMALM[0, 2].ToString(); 
+            Currency = oDBEngine.GetFieldValue(" Master_Currency ", " [Currency_Name],Currency_Symbol,Currency_ID", " Currency_ID=" + id + "", 3);
+            TxtCurrency.Text = Currency[0, 0].ToString() + "[" + Currency[0, 1].ToString() + "]";
+            TxtCurrency_hidden.Text = Currency[0, 2].ToString(); 
         }
 
         else
         {
-            MTMALM = oDBEngine.GetFieldValue(" Master_Currency ", " [Currency_Name],Currency_Symbol,Currency_ID", " Currency_ID=" + id + "", 3);
-            TxtCurrency.Text = MTMALM[0, 0].ToString() + "[" + MTMALM[0, 1].ToString() + "]";
-            TxtCurrency_hidden.Text = MTMALM[0, 2].ToString(); 
+            Currency = oDBEngine.GetFieldValue(" Master_Currency ", " [Currency_Name],Currency_Symbol,Currency_ID", " Currency_ID=" + id + "", 3);
+            TxtCurrency.Text = Currency[0, 0].ToString() + "[" + Currency[0, 1].ToString() + "]";
+            TxtCurrency_hidden.Text = Currency[0, 2].ToString(); 
         }
 
     }
@@ -904,20 +904,20 @@ public partial class management_TradingTax_DGCX : System.Web.UI.Page, System.Web
     private void GetProduct(string id)
     {
 
-        string[,] MTMALM ;
+        string[,] Product ;
 
         if (id != "")
         {
-            MTMALM = oDBEngine.GetFieldValue(" Master_Products ", " [Products_Name],Products_ShortName,Products_ID", " Products_ID='" + id.Replace("'", "''") + "'", 3);
-            TxtProduct.Text = MTMALM[0, 0].ToString() + "[" + MTMALM[0, 1].ToString() + "]";
-            TxtProduct_hidden.Text = MTMALM[0, 2].ToString();
+            Product = oDBEngine.GetFieldValue(" Master_Products ", " [Products_Name],Products_ShortName,Products_ID", " Products_ID='" + id.Replace("'", "''") + "'", 3);
+            TxtProduct.Text = Product[0, 0].ToString() + "[" + Product[0, 1].ToString() + "]";
+            TxtProduct_hidden.Text = Product[0, 2].ToString();
         }
 
         else
         {
-            MTMALM = oDBEngine.GetFieldValue(" Master_Products ", " [Products_Name],Products_ShortNameCode,Products_ID", " Products_ID='" + id.Replace("'", "''") + "'", 3);
-            TxtProduct.Text = MTMALM[0, 0].ToString() + "[" + MTMALM[0, 1].ToString() + "]";
-            TxtProduct_hidden.Text = MTMALM[0, 2].ToString();
+            Product = oDBEngine.GetFieldValue(" Master_Products ", " [Products_Name],Products_ShortNameCode,Products_ID", " Products_ID='" + id.Replace("'", "''") + "'", 3);
+            TxtProduct.Text = Product[0, 0].ToString() + "[" + Product[0, 1].ToString() + "]";
+            TxtProduct_hidden.Text = Product[0, 2].ToString();
         }
 
     }

@@ -77,36 +77,36 @@ public partial class management_IFS_General : System.Web.UI.Page, System.Web.Ses
             this.txtName.Focus();
             if (Request.QueryString["id"] != "ADD")
             {
-                DataTable dtIRD;
+                DataTable dtIFS;
 
                 if (Request.QueryString["id"] != null)
                 {
                     ID = int.Parse(Request.QueryString["id"].ToString());
-                    dtIRD = oDBEngine.GetDataTable("Master_IFS", " IFS_Code", "IFS_ID='" + ID.ToString() + "'");
-                    HttpContext.Current.Session["IFSCode"] = dtIRD.Rows[0]["IFS_Code"];
+                    dtIFS = oDBEngine.GetDataTable("Master_IFS", " IFS_Code", "IFS_ID='" + ID.ToString() + "'");
+                    HttpContext.Current.Session["IFSCode"] = dtIFS.Rows[0]["IFS_Code"];
 
                 }
 
-                string[,] Custname;
+                string[,] IFSCodeName;
                 if (ID != 0)
                 {
-                    Custname = oDBEngine.GetFieldValue("Master_IFS", "IFS_Code,IFS_Name", "IFS_ID=" + ID, 2);
+                    IFSCodeName = oDBEngine.GetFieldValue("Master_IFS", "IFS_Code,IFS_Name", "IFS_ID=" + ID, 2);
                 }
                 else
                 {
-                    Custname = oDBEngine.GetFieldValue("Master_IFS", "IFS_Code,IFS_Name", "IFS_Code='" + HttpContext.Current.Session["IFSCode"].ToString().Replace("'", "''") + "'", 2);
+                    IFSCodeName = oDBEngine.GetFieldValue("Master_IFS", "IFS_Code,IFS_Name", "IFS_Code='" + HttpContext.Current.Session["IFSCode"].ToString().Replace("'", "''") + "'", 2);
                 }
 
-                if (Custname[0, 0] != "n")
+                if (IFSCodeName[0, 0] != "n")
                 {
                     string Name = "";
 
-                    Name = Custname[0, 1] + "[" + Custname[0, 0] + "]";
+                    Name = IFSCodeName[0, 1] + "[" + IFSCodeName[0, 0] + "]";
                     Name = Name.Replace("'", " ");
                     HttpContext.Current.Session["Name"] = Name;
                 }
 
-                ShowData(Custname[0, 0]);
+                ShowData(IFSCodeName[0, 0]);
             }
             else
             {

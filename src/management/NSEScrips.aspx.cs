@@ -50,7 +50,7 @@ public partial class management_Import_NSEScrips : System.Web.UI.Page
             System.IO.FileInfo FileInf = new System.IO.FileInfo(strFullpath);
             path = System.IO.Path.Combine(ConfigurationManager.AppSettings["SaveCSVsql"], SelectedFileName);
             System.IO.FileInfo info = new System.IO.FileInfo(strFullpath);
-            string[] strSplitArr = new string[3];
+            string[] InputValue = new string[3];
             System.IO.File.Copy(strFullpath, path, true);
             if (OFDSelectFile.HasFile)
             {
@@ -60,16 +60,16 @@ public partial class management_Import_NSEScrips : System.Web.UI.Page
                 if (Session["userid"] != null)
                 {
                     DataSet dsNseScrip = new DataSet();
-                    strSplitArr[0] = "Module|" + GenericStoreProcedure.ParamDBType.Varchar + "|100|" + "NSE_SCRIPS|" + GenericStoreProcedure.ParamType.RemitanceType;
-                    strSplitArr[1] = "FilePath|" + GenericStoreProcedure.ParamDBType.Varchar + "|250|" + path.ToString().Trim() + "|" + GenericStoreProcedure.ParamType.RemitanceType;
-                    strSplitArr[2] = "ModifyUser|" + GenericStoreProcedure.ParamDBType.Varchar + "|50|" + Session["userid"].ToString() + "|" + GenericStoreProcedure.ParamType.RemitanceType;
-                    dsNseScrip = oGenericStoreProcedure.Procedure_DataSet(strSplitArr, "Import_NSE_Scrips");
+                    InputValue[0] = "Module|" + GenericStoreProcedure.ParamDBType.Varchar + "|100|" + "NSE_SCRIPS|" + GenericStoreProcedure.ParamType.RemitanceType;
+                    InputValue[1] = "FilePath|" + GenericStoreProcedure.ParamDBType.Varchar + "|250|" + path.ToString().Trim() + "|" + GenericStoreProcedure.ParamType.RemitanceType;
+                    InputValue[2] = "ModifyUser|" + GenericStoreProcedure.ParamDBType.Varchar + "|50|" + Session["userid"].ToString() + "|" + GenericStoreProcedure.ParamType.RemitanceType;
+                    dsNseScrip = oGenericStoreProcedure.Procedure_DataSet(InputValue, "Import_NSE_Scrips");
                     ViewState["dataset"] = dsNseScrip;
                     if (oGenericMethod.CallGeneric_ScalerFunction_Int("GetGlobalSettingsValue", Session["UserSegID"].ToString() + "~GS_DEBUGSTATE") == 1)
                     {
-                        string FCommTime = oDBEngine.GetDate().ToString("yyyyMMddHHmmss");
-                        string FIdentity = "../ExportFiles/ServerDebugging/Import_BerkeleyTrades" + FCommTime + ".txt";
-                        oGenericMethod.WriteFile(oGenericStoreProcedure.PrepareExecuteSpContent(strSplitArr, "Import_NSE_Scrips"), FIdentity, false);
+                        string DateString = oDBEngine.GetDate().ToString("yyyyMMddHHmmss");
+                        string filepath = "../ExportFiles/ServerDebugging/Import_BerkeleyTrades" + DateString + ".txt";
+                        oGenericMethod.WriteFile(oGenericStoreProcedure.PrepareExecuteSpContent(InputValue, "Import_NSE_Scrips"), filepath, false);
                     }
                     if (dsNseScrip.Tables.Count > 0)
                     {

@@ -35,8 +35,8 @@ public class management_Reco_OrientLedger : System.Web.UI.Page, System.Web.Sessi
         // The page access check runs only on the first request, not on postbacks.
         if (!IsPostBack)
         {
-            string FurL = System.Web.HttpContext.Current.Request.Url.ToString();
-            oDBEngine.Call_CheckPageaccessebility(FurL);
+            string PageUrl = System.Web.HttpContext.Current.Request.Url.ToString();
+            oDBEngine.Call_CheckPageaccessebility(PageUrl);
         }
     }
 
@@ -53,15 +53,15 @@ public class management_Reco_OrientLedger : System.Web.UI.Page, System.Web.Sessi
     protected void BtnGenerate_Click(object sender, EventArgs e)
     {
         string SaveFilename = "";
-        string vnames = "";
+        string SqlFilePath = "";
         try
         {
-            DataTable dtCheckboq = new DataTable();
+            DataTable dtResult = new DataTable();
             DataTable dt = new DataTable();
             DataTable dtCompany = new DataTable();
             DataTable dtUser = new DataTable();
             string sFilepath = "";
-            string dt1 = null;
+            string DownloadBy = null;
             string SelectFilename = Path.GetFullPath(OFDSelectFile.PostedFile.FileName);
             string CurDate = oDBEngine.GetDate(113).ToString();
             // Some browsers send the full client path, so only the file name part is kept for the
@@ -76,12 +76,12 @@ public class management_Reco_OrientLedger : System.Web.UI.Page, System.Web.Sessi
             OFDSelectFile.PostedFile.SaveAs(SaveFilename);
             FileInfo file = new FileInfo(SaveFilename);
             // The procedure receives the path of this second copy, not the one under the web root.
-            vnames = System.IO.Path.Combine(System.Configuration.ConfigurationManager.AppSettings["SaveCSVsql"], StoredFileName);
-            System.IO.File.Copy(vname, vnames, true);
-            System.IO.File.AppendAllText(vnames, "");
+            SqlFilePath = System.IO.Path.Combine(System.Configuration.ConfigurationManager.AppSettings["SaveCSVsql"], StoredFileName);
+            System.IO.File.Copy(vname, SqlFilePath, true);
+            System.IO.File.AppendAllText(SqlFilePath, "");
             string FinEndYear = Session["userlastsegment"].ToString();
             string ExcSegmt = System.Web.HttpContext.Current.Session["usersegid"].ToString().Trim();
-            hdnPath.Value = vnames;
+            hdnPath.Value = SqlFilePath;
             importstatus.Text = "";
             if (Session["userid"] != null)
             {
@@ -89,7 +89,7 @@ public class management_Reco_OrientLedger : System.Web.UI.Page, System.Web.Sessi
                 // matches, Rows[0] throws and the catch shows the message.
                 dtCompany = oDBEngine.GetDataTable("tbl_master_company", "cmp_Name", " cmp_internalId='" + Session["LastCompany"].ToString().Replace("'", "''") + "'");
                 dtUser = oDBEngine.GetDataTable("tbl_master_user", "user_name", " user_id='" + Session["userid"].ToString().Replace("'", "''") + "'");
-                dt1 = "Download By: " + dtUser.Rows[0][0].ToString();
+                DownloadBy = "Download By: " + dtUser.Rows[0][0].ToString();
                 string CurDateTime = oDBEngine.GetDate(113).ToString();
                 // Colons and spaces are removed so the timestamp can be part of a Windows file
                 // name.
@@ -99,31 +99,31 @@ public class management_Reco_OrientLedger : System.Web.UI.Page, System.Web.Sessi
                 sFilepath = "~/Documents/";
                 string[] Header = new string[4];
                 Header[0] = "Download On: " + CurDateTime;
-                Header[1] = dt1;
+                Header[1] = DownloadBy;
                 Header[2] = "File Selected : " + FileName;
                 Header[3] = dtCompany.Rows[0][0].ToString();
 
                 DataSet ds = new DataSet();
                 using (SqlConnection cn = new SqlConnection(System.Configuration.ConfigurationManager.AppSettings["DBConnectionDefault"]))
-                using (SqlDataAdapter cmd = new SqlDataAdapter("Import_Orient_FinBalances", cn))
+                using (SqlDataAdapter adapter = new SqlDataAdapter("Import_Orient_FinBalances", cn))
                 {
-                    cmd.SelectCommand.Parameters.AddWithValue("@FilePath", vnames.ToString().Trim());
-                    cmd.SelectCommand.Parameters.AddWithValue("@ModifyUser", Session["userid"].ToString());
-                    cmd.SelectCommand.Parameters.AddWithValue("@ExcSegmt", ExcSegmt);
-                    cmd.SelectCommand.Parameters.AddWithValue("@CompanyID", Session["LastCompany"].ToString());
-                    cmd.SelectCommand.CommandType = CommandType.StoredProcedure;
+                    adapter.SelectCommand.Parameters.AddWithValue("@FilePath", SqlFilePath.ToString().Trim());
+                    adapter.SelectCommand.Parameters.AddWithValue("@ModifyUser", Session["userid"].ToString());
+                    adapter.SelectCommand.Parameters.AddWithValue("@ExcSegmt", ExcSegmt);
+                    adapter.SelectCommand.Parameters.AddWithValue("@CompanyID", Session["LastCompany"].ToString());
+                    adapter.SelectCommand.CommandType = CommandType.StoredProcedure;
                     // A timeout of 0 lets the import run with no time limit.
-                    cmd.SelectCommand.CommandTimeout = 0;
+                    adapter.SelectCommand.CommandTimeout = 0;
                     if (cn.State == ConnectionState.Closed)
                     {
                         cn.Open();
                     }
                     ds.Reset();
-                    cmd.Fill(ds);
+                    adapter.Fill(ds);
 
-                    dtCheckboq = ds.Tables[0];
+                    dtResult = ds.Tables[0];
 
-                    dt = dtCheckboq.Copy();
+                    dt = dtResult.Copy();
                     dt.AcceptChanges();
 
                     GenericExcelExport mydownloadexcel = new GenericExcelExport();
@@ -158,9 +158,9 @@ public class management_Reco_OrientLedger : System.Web.UI.Page, System.Web.Sessi
             {
                 File.Delete(SaveFilename);
             }
-            if (File.Exists(vnames))
+            if (File.Exists(SqlFilePath))
             {
-                File.Delete(vnames);
+                File.Delete(SqlFilePath);
             }
         }
     }

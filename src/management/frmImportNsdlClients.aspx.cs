@@ -38,7 +38,7 @@ public partial class management_frmImportNsdlClients : System.Web.UI.Page, Syste
     string readline = string.Empty;
     List<NsdlClientSignatureTextInfo> NsdlClientSignList = new List<NsdlClientSignatureTextInfo>();
 
-    DataTable dtExistingSigns, dtExistingSignsAll, dtMatchedSigns;
+    DataTable dtExistingSigns, dtHolderIds, dtMatchedSigns;
     DataView viewSigns;
 
     protected void Page_PreInit(object sender, EventArgs e)
@@ -226,13 +226,13 @@ public partial class management_frmImportNsdlClients : System.Web.UI.Page, Syste
          " doc_documentTypeId = (select dty_id from tbl_master_documentType\r\n        where dty_applicableFor = 'NSDL Clients' and dty_documentType = 'Signature')");
 
 
-        dtExistingSignsAll = oDBEngine.GetDataTable("Master_NsdlPOAHolder", "distinct convert(decimal,NsdlPOAHolder_HolderID)", "NsdlPOAHolder_HolderID is not null");
+        dtHolderIds = oDBEngine.GetDataTable("Master_NsdlPOAHolder", "distinct convert(decimal,NsdlPOAHolder_HolderID)", "NsdlPOAHolder_HolderID is not null");
 
-        for (int i = 0; i < dtExistingSignsAll.Rows.Count; i++)
+        for (int i = 0; i < dtHolderIds.Rows.Count; i++)
         {
             //match file names in txt file with that in directory.
             //if match found, fetch the corresponding tif and extract signatures
-            getDirectoryFiles(dtExistingSignsAll.Rows[i][0].ToString(), ConfigurationManager.AppSettings["SaveCSVsql"] + "NSDL Signatures", strBuilder);
+            getDirectoryFiles(dtHolderIds.Rows[i][0].ToString(), ConfigurationManager.AppSettings["SaveCSVsql"] + "NSDL Signatures", strBuilder);
         }
 
         txtPath = Path.Combine(ConfigurationManager.AppSettings["SaveCSVsql"], "NsdlClientsSignature.csv");

@@ -146,9 +146,9 @@ public partial class management_insurance : System.Web.UI.Page, System.Web.Sessi
                 else
                 {
                     int StateID = 1;
-                    ASPxComboBox cmbState = e.Editor as ASPxComboBox;
-                    FillCityCombo(cmbState, StateID);
-                    cmbState.Callback += new CallbackEventHandlerBase(cmbCity_OnCallback);
+                    ASPxComboBox cmbCity = e.Editor as ASPxComboBox;
+                    FillCityCombo(cmbCity, StateID);
+                    cmbCity.Callback += new CallbackEventHandlerBase(cmbCity_OnCallback);
                 }
             }
         }
@@ -169,13 +169,13 @@ public partial class management_insurance : System.Web.UI.Page, System.Web.Sessi
 
         DataView ItemView = (DataView)StateSelect.Select(DataSourceSelectArguments.Empty);
 
-        string[,] ServiceArr = new string[ItemView.Count, 2];
+        string[,] Items = new string[ItemView.Count, 2];
         for (int i = 0; i < ItemView.Count; i++)
         {
-            ServiceArr[i, 0] = ItemView[i][0].ToString();
-            ServiceArr[i, 1] = ItemView[i][1].ToString();
+            Items[i, 0] = ItemView[i][0].ToString();
+            Items[i, 1] = ItemView[i][1].ToString();
         }
-        return ServiceArr;
+        return Items;
     }
 
     protected void FillCityCombo(ASPxComboBox cmb, int state)
@@ -192,13 +192,13 @@ public partial class management_insurance : System.Web.UI.Page, System.Web.Sessi
     {
         SelectCity.SelectParameters[0].DefaultValue = state.ToString();
         DataView ItemView = (DataView)SelectCity.Select(DataSourceSelectArguments.Empty);
-        string[,] ServiceArr = new string[ItemView.Count, 2];
+        string[,] Items = new string[ItemView.Count, 2];
         for (int i = 0; i < ItemView.Count; i++)
         {
-            ServiceArr[i, 0] = ItemView[i][0].ToString();
-            ServiceArr[i, 1] = ItemView[i][1].ToString();
+            Items[i, 0] = ItemView[i][0].ToString();
+            Items[i, 1] = ItemView[i][1].ToString();
         }
-        return ServiceArr;
+        return Items;
     }
 
     private void cmbState_OnCallback(object source, CallbackEventArgsBase e)
@@ -297,8 +297,8 @@ public partial class management_insurance : System.Web.UI.Page, System.Web.Sessi
                         Drow["Type"] = Documenttbl.Rows[i][1].ToString();
                         Drow["FileName"] = Documenttbl.Rows[i][2].ToString();
                         Drow["Src"] = Documenttbl.Rows[i][3].ToString();
-                        string Filesss = "Building-   / Floor No : " + Documenttbl.Rows[i][5].ToString() + " / Room No-" + Documenttbl.Rows[i][6].ToString() + " / Cabinet No-" + Documenttbl.Rows[i][7].ToString() + " / File No-" + Documenttbl.Rows[i][8].ToString() + "";
-                        Drow["FilePath"] = Filesss;
+                        string FileLocation = "Building-   / Floor No : " + Documenttbl.Rows[i][5].ToString() + " / Room No-" + Documenttbl.Rows[i][6].ToString() + " / Cabinet No-" + Documenttbl.Rows[i][7].ToString() + " / File No-" + Documenttbl.Rows[i][8].ToString() + "";
+                        Drow["FilePath"] = FileLocation;
                         finalTable.Rows.Add(Drow);
                     }
                     else
@@ -309,15 +309,15 @@ public partial class management_insurance : System.Web.UI.Page, System.Web.Sessi
                         Drow["Type"] = Documenttbl.Rows[i][1].ToString();
                         Drow["FileName"] = Documenttbl.Rows[i][2].ToString();
                         Drow["Src"] = Documenttbl.Rows[i][3].ToString();
-                        string BuildingTable_Temp1 = "";
+                        string BuildingName = "";
 
-                        string[,] BuildingTable_Temp = oDBEngine.GetFieldValue("tbl_master_building", "bui_name", " bui_id='" + Documenttbl.Rows[i][4].ToString() + "'", 1);
-                        if (BuildingTable_Temp[0, 0] != "n")
+                        string[,] Building = oDBEngine.GetFieldValue("tbl_master_building", "bui_name", " bui_id='" + Documenttbl.Rows[i][4].ToString() + "'", 1);
+                        if (Building[0, 0] != "n")
                         {
-                            BuildingTable_Temp1 = BuildingTable_Temp[0, 0];
+                            BuildingName = Building[0, 0];
                         }
-                        string Filesss = "Building-  " + BuildingTable_Temp1 + " / Floor No : " + Documenttbl.Rows[i][5].ToString() + " / Room No-" + Documenttbl.Rows[i][6].ToString() + " / Cabinet No-" + Documenttbl.Rows[i][7].ToString() + " / File No-" + Documenttbl.Rows[i][8].ToString()+"";
-                        Drow["FilePath"] = Filesss;
+                        string FileLocation = "Building-  " + BuildingName + " / Floor No : " + Documenttbl.Rows[i][5].ToString() + " / Room No-" + Documenttbl.Rows[i][6].ToString() + " / Cabinet No-" + Documenttbl.Rows[i][7].ToString() + " / File No-" + Documenttbl.Rows[i][8].ToString()+"";
+                        Drow["FilePath"] = FileLocation;
                         finalTable.Rows.Add(Drow);
 
                     }
