@@ -65,9 +65,7 @@ public partial class management_frm_ARBMClosingRates : System.Web.UI.Page
             CSVFilepath = Server.MapPath(ConfigurationManager.AppSettings["SaveCSV"].ToString() + Guid.NewGuid().ToString("N"));
             OFDSelectFile.PostedFile.SaveAs(CSVFilepath);
 
-            FileInfo finfo = new FileInfo(CSVFilepath);
             destFile = System.IO.Path.Combine(ConfigurationManager.AppSettings["SaveCSVsql"], fileName);
-            FileInfo CSVsqlFileinfo = new FileInfo(CSVFilepath);
 
             var InputValue = new string[3];
             System.IO.File.Copy(CSVFilepath, destFile, true);
@@ -85,14 +83,13 @@ public partial class management_frm_ARBMClosingRates : System.Web.UI.Page
                             + "|ARBMClosingRates|" + GenericStoreProcedure.ParamType.Value;
 
                     InputValue[1] = "FilePath|" + GenericStoreProcedure.ParamDBType.Varchar + "|" + 250
-                            + "|" + destFile.ToString().Trim() + "|" + GenericStoreProcedure.ParamType.Value;
+                            + "|" + destFile.Trim() + "|" + GenericStoreProcedure.ParamType.Value;
 
                     InputValue[2] = "ModifyUser|" + GenericStoreProcedure.ParamDBType.Varchar + "|50|"
                             + Session["userid"].ToString() + "|" + GenericStoreProcedure.ParamType.Value;
 
                     // Set the datasource of grid view
-                    DataSet DataSet_ARBMClosingRates = new DataSet();
-                    DataSet_ARBMClosingRates = oGenericStoreProcedure.Procedure_DataSet(InputValue, "Import_ARBMCloseRates");
+                    DataSet DataSet_ARBMClosingRates = oGenericStoreProcedure.Procedure_DataSet(InputValue, "Import_ARBMCloseRates");
                     ViewState["dataset"] = DataSet_ARBMClosingRates;
 
                     if ((oGenericMethod.CallGeneric_ScalerFunction_Int("GetGlobalSettingsValue", Session["UserSegID"].ToString() + "~GS_DEBUGSTATE") == 1))

@@ -31,8 +31,8 @@ public partial class management_TradingTax_DGCX : System.Web.UI.Page, System.Web
             // what the server parses.
             dtFrom.EditFormatString = objConverter.GetDateFormat("Date");
             dtTo.EditFormatString = objConverter.GetDateFormat("Date");
-            dtFrom.Value = Convert.ToDateTime(DateTime.Today);
-            dtTo.Value = Convert.ToDateTime(DateTime.Today);
+            dtFrom.Value = DateTime.Today;
+            dtTo.Value = DateTime.Today;
 
             ShowForm();
             txtGroup.Attributes.Add("onkeyup", "CallAjax(this,'GroupHrchyCH',event)");
@@ -118,7 +118,6 @@ public partial class management_TradingTax_DGCX : System.Web.UI.Page, System.Web
                 ddlsegment.ClientEnabled = false;
 
                 ddlcmpname.Value = TradingFee[0, 0];
-                string seg = TradingFee[0, 1].ToString().Trim();
                 ddlsegment.Value = TradingFee[0, 1].Trim();
                 ddlcmpname.ClientEnabled = false;
 
@@ -285,7 +284,7 @@ public partial class management_TradingTax_DGCX : System.Web.UI.Page, System.Web
 
                             if (txtGroup_hidden.Text != "")
                             {
-                                cmd2.Parameters.AddWithValue("@TradingFee_GroupCode", txtGroup_hidden.Text.ToString());
+                                cmd2.Parameters.AddWithValue("@TradingFee_GroupCode", txtGroup_hidden.Text);
                             }
                             else
                             {
@@ -318,7 +317,7 @@ public partial class management_TradingTax_DGCX : System.Web.UI.Page, System.Web
                             }
                             else
                             {
-                                if (Convert.ToString(TxtProduct_hidden.Text).Trim() != "")
+                                if (TxtProduct_hidden.Text.Trim() != "")
                                     cmd2.Parameters.AddWithValue("@TradingFee_ProductID", TxtProduct_hidden.Text);
                                 else
                                     cmd2.Parameters.AddWithValue("@TradingFee_ProductID", "0");
@@ -350,11 +349,11 @@ public partial class management_TradingTax_DGCX : System.Web.UI.Page, System.Web
                             }
                             if (TxtFeeRate.Text != "")
                             {
-                                cmd2.Parameters.AddWithValue("@TradingFee_Rate", Convert.ToDecimal(TxtFeeRate.Text.ToString()));
+                                cmd2.Parameters.AddWithValue("@TradingFee_Rate", Convert.ToDecimal(TxtFeeRate.Text));
                             }
                             else
                             {
-                                cmd2.Parameters.AddWithValue("@TradingFee_Rate", Convert.ToDecimal("0"));
+                                cmd2.Parameters.AddWithValue("@TradingFee_Rate", 0m);
                             }
                             if (ddlRateType.SelectedItem != null)
                             {
@@ -381,10 +380,10 @@ public partial class management_TradingTax_DGCX : System.Web.UI.Page, System.Web
                                     cmd2.Parameters.AddWithValue("@TradingFee_CalculateOn", "0");
                                 }
 
-                                cmd2.Parameters.AddWithValue("@TradingFee_Decimals", Convert.ToInt32("0"));
-                                cmd2.Parameters.AddWithValue("@TradingFee_RoundOff", Convert.ToInt32("0"));
-                                cmd2.Parameters.AddWithValue("@TradingFee_MinPerUnit", Convert.ToDecimal("0"));
-                                cmd2.Parameters.AddWithValue("@TradingFee_MaxPerUnit",Convert.ToDecimal("0"));
+                                cmd2.Parameters.AddWithValue("@TradingFee_Decimals", 0);
+                                cmd2.Parameters.AddWithValue("@TradingFee_RoundOff", 0);
+                                cmd2.Parameters.AddWithValue("@TradingFee_MinPerUnit", 0m);
+                                cmd2.Parameters.AddWithValue("@TradingFee_MaxPerUnit",0m);
                             }
                             else
                             {
@@ -414,19 +413,19 @@ public partial class management_TradingTax_DGCX : System.Web.UI.Page, System.Web
                                 }
                                 if (TxtMinAmount.Text.Trim() != "")
                                 {
-                                    cmd2.Parameters.AddWithValue("@TradingFee_MinPerUnit", Convert.ToDecimal(TxtMinAmount.Text.Trim().ToString()));
+                                    cmd2.Parameters.AddWithValue("@TradingFee_MinPerUnit", Convert.ToDecimal(TxtMinAmount.Text.Trim()));
                                 }
                                 else
                                 {
-                                    cmd2.Parameters.AddWithValue("@TradingFee_MinPerUnit", Convert.ToDecimal("0"));
+                                    cmd2.Parameters.AddWithValue("@TradingFee_MinPerUnit", 0m);
                                 }
                                 if (TxtMaxAmount.Text.Trim() != "")
                                 {
-                                    cmd2.Parameters.AddWithValue("@TradingFee_MaxPerUnit", Convert.ToDecimal(TxtMaxAmount.Text.Trim().ToString()));
+                                    cmd2.Parameters.AddWithValue("@TradingFee_MaxPerUnit", Convert.ToDecimal(TxtMaxAmount.Text.Trim()));
                                 }
                                 else
                                 {
-                                    cmd2.Parameters.AddWithValue("@TradingFee_MaxPerUnit", Convert.ToDecimal("0"));
+                                    cmd2.Parameters.AddWithValue("@TradingFee_MaxPerUnit", 0m);
                                 }
                             }
                             if (TxtCurrency_hidden.Text.Trim() != "")
@@ -493,7 +492,7 @@ public partial class management_TradingTax_DGCX : System.Web.UI.Page, System.Web
                 }
                 else
                 {
-                    if (Convert.ToString(TxtProduct_hidden.Text).Trim() != "")
+                    if (TxtProduct_hidden.Text.Trim() != "")
                         prodid = TxtProduct_hidden.Text;
                     else
                         prodid = "0";
@@ -501,14 +500,14 @@ public partial class management_TradingTax_DGCX : System.Web.UI.Page, System.Web
 
 
                 //*********Duplication Check***************
-                dt = oDBEngine.GetDataTable("select TradingFee_DateFrom from Config_TradingFee where TradingFee_SegmentID='" + Session["Usersegid"].ToString() + "' and TradingFee_CompanyID='" + Session["LastCompany"].ToString() + "' and TradingFee_GroupCode='" + txtGroup_hidden.Text.ToString().Replace("'", "''") + "' and TradingFee_ProductType='" + ddlProductType.SelectedValue.ToString().Replace("'", "''") + "' and TradingFee_AssetType='" + ddlAssetType.SelectedValue.ToString().Replace("'", "''") + "' and TradingFee_ExchangeID='" + TxtExchange_hidden.Text.Trim().ToString().Replace("'", "''") + "' and TradingFee_TradeType ='" + DdlTradeType.SelectedValue.ToString().Replace("'", "''") + "' and TradingFee_TranType ='" + ddlTransactionType.SelectedValue.ToString().Replace("'", "''") + "' and TradingFee_ProductId ='" + prodid.Replace("'", "''") + "' ");
+                dt = oDBEngine.GetDataTable("select TradingFee_DateFrom from Config_TradingFee where TradingFee_SegmentID='" + Session["Usersegid"].ToString() + "' and TradingFee_CompanyID='" + Session["LastCompany"].ToString() + "' and TradingFee_GroupCode='" + txtGroup_hidden.Text.Replace("'", "''") + "' and TradingFee_ProductType='" + ddlProductType.SelectedValue.Replace("'", "''") + "' and TradingFee_AssetType='" + ddlAssetType.SelectedValue.Replace("'", "''") + "' and TradingFee_ExchangeID='" + TxtExchange_hidden.Text.Trim().Replace("'", "''") + "' and TradingFee_TradeType ='" + DdlTradeType.SelectedValue.Replace("'", "''") + "' and TradingFee_TranType ='" + ddlTransactionType.SelectedValue.Replace("'", "''") + "' and TradingFee_ProductId ='" + prodid.Replace("'", "''") + "' ");
                 // Every returned row already matches all key fields. A row counts as a duplicate
                 // only when its start date, as a string, equals the picker value as a string, so
                 // both sides must format dates the same way. For example, rows dated 1 Apr and 1
                 // May against a picked 1 May give one match.
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
-                    if (dt.Rows[i]["TradingFee_DateFrom"].ToString() == Convert.ToString(dtFrom.Value).ToString())
+                    if (dt.Rows[i]["TradingFee_DateFrom"].ToString() == Convert.ToString(dtFrom.Value))
                     {
                         ALREADYEXISTS = "checked";
                         Page.ClientScript.RegisterStartupScript(GetType(), "JScript21", "<script>ALERT('');</script>");
@@ -562,7 +561,7 @@ public partial class management_TradingTax_DGCX : System.Web.UI.Page, System.Web
 
                             if (txtGroup_hidden.Text != "")
                             {
-                                cmd1.Parameters.AddWithValue("@TradingFee_GroupCode", txtGroup_hidden.Text.ToString());
+                                cmd1.Parameters.AddWithValue("@TradingFee_GroupCode", txtGroup_hidden.Text);
                             }
                             else
                             {
@@ -594,7 +593,7 @@ public partial class management_TradingTax_DGCX : System.Web.UI.Page, System.Web
                             }
                             else
                             {
-                                if (Convert.ToString(TxtProduct_hidden.Text).Trim() != "")
+                                if (TxtProduct_hidden.Text.Trim() != "")
                                     cmd1.Parameters.AddWithValue("@TradingFee_ProductID", TxtProduct_hidden.Text);
                                 else
                                     cmd1.Parameters.AddWithValue("@TradingFee_ProductID", "0");
@@ -627,11 +626,11 @@ public partial class management_TradingTax_DGCX : System.Web.UI.Page, System.Web
                             }
                             if (TxtFeeRate.Text != "")
                             {
-                                cmd1.Parameters.AddWithValue("@TradingFee_Rate", Convert.ToDecimal(TxtFeeRate.Text.ToString()));
+                                cmd1.Parameters.AddWithValue("@TradingFee_Rate", Convert.ToDecimal(TxtFeeRate.Text));
                             }
                             else
                             {
-                                cmd1.Parameters.AddWithValue("@TradingFee_Rate", Convert.ToDecimal("0"));
+                                cmd1.Parameters.AddWithValue("@TradingFee_Rate", 0m);
                             }
                             if (ddlRateType.SelectedItem != null)
                             {
@@ -655,10 +654,10 @@ public partial class management_TradingTax_DGCX : System.Web.UI.Page, System.Web
                                     cmd1.Parameters.AddWithValue("@TradingFee_CalculateOn", "0");
                                 }
 
-                                cmd1.Parameters.AddWithValue("@TradingFee_Decimals", Convert.ToInt32("0"));
-                                cmd1.Parameters.AddWithValue("@TradingFee_RoundOff", Convert.ToInt32("0"));
-                                cmd1.Parameters.AddWithValue("@TradingFee_MinPerUnit", Convert.ToDecimal("0"));
-                                cmd1.Parameters.AddWithValue("@TradingFee_MaxPerUnit", Convert.ToDecimal("0"));
+                                cmd1.Parameters.AddWithValue("@TradingFee_Decimals", 0);
+                                cmd1.Parameters.AddWithValue("@TradingFee_RoundOff", 0);
+                                cmd1.Parameters.AddWithValue("@TradingFee_MinPerUnit", 0m);
+                                cmd1.Parameters.AddWithValue("@TradingFee_MaxPerUnit", 0m);
                             }
                             else
                             {
@@ -689,19 +688,19 @@ public partial class management_TradingTax_DGCX : System.Web.UI.Page, System.Web
                                 }
                                 if (TxtMinAmount.Text.Trim() != "")
                                 {
-                                    cmd1.Parameters.AddWithValue("@TradingFee_MinPerUnit", Convert.ToDecimal(TxtMinAmount.Text.Trim().ToString()));
+                                    cmd1.Parameters.AddWithValue("@TradingFee_MinPerUnit", Convert.ToDecimal(TxtMinAmount.Text.Trim()));
                                 }
                                 else
                                 {
-                                    cmd1.Parameters.AddWithValue("@TradingFee_MinPerUnit", Convert.ToDecimal("0"));
+                                    cmd1.Parameters.AddWithValue("@TradingFee_MinPerUnit", 0m);
                                 }
                                 if (TxtMaxAmount.Text.Trim() != "")
                                 {
-                                    cmd1.Parameters.AddWithValue("@TradingFee_MaxPerUnit", Convert.ToDecimal(TxtMaxAmount.Text.Trim().ToString()));
+                                    cmd1.Parameters.AddWithValue("@TradingFee_MaxPerUnit", Convert.ToDecimal(TxtMaxAmount.Text.Trim()));
                                 }
                                 else
                                 {
-                                    cmd1.Parameters.AddWithValue("@TradingFee_MaxPerUnit", Convert.ToDecimal("0"));
+                                    cmd1.Parameters.AddWithValue("@TradingFee_MaxPerUnit", 0m);
                                 }
                             }
                             if (TxtCurrency_hidden.Text.Trim() != "")
@@ -770,7 +769,7 @@ public partial class management_TradingTax_DGCX : System.Web.UI.Page, System.Web
     /// </summary>
     void System.Web.UI.ICallbackEventHandler.RaiseCallbackEvent(string eventArgument)
     {
-        string FormName = eventArgument.ToString();
+        string FormName = eventArgument;
         string[] Data = FormName.Split('~');
         string[] Name = Data[1].Split(',');
 

@@ -256,7 +256,7 @@ public partial class management_IFS_General : System.Web.UI.Page, System.Web.Ses
 
             DataTable DR
 
-= oDBEngine.GetDataTable("Master_IFS", " IFS_Code", "IFS_Code='" + txtCode.Text.ToString().Replace("'", "''") + "'");
+= oDBEngine.GetDataTable("Master_IFS", " IFS_Code", "IFS_Code='" + txtCode.Text.Replace("'", "''") + "'");
             if (DR.Rows.Count > 0)
             {
                 this.Page.ClientScript.RegisterStartupScript(this.GetType(), "JScript4", "<script language='javascript'>PageLoad();</script>");
@@ -309,8 +309,7 @@ public partial class management_IFS_General : System.Web.UI.Page, System.Web.Ses
                 }
                 this.Page.ClientScript.RegisterStartupScript(this.GetType(), "JScript3", "<script language='javascript'>PageLoad();</script>");
                 this.Page.ClientScript.RegisterStartupScript(this.GetType(), "JScript", "<script>alert('Saved Succesfully')</script>");
-                string strScript = "";
-                strScript = "<script language='javascript'>window.close();</script>";
+                string strScript = "<script language='javascript'>window.close();</script>";
                 ClientScript.RegisterStartupScript(this.GetType(), "PopupScript", strScript);
             }
         }
@@ -359,8 +358,7 @@ public partial class management_IFS_General : System.Web.UI.Page, System.Web.Ses
             }
             this.Page.ClientScript.RegisterStartupScript(this.GetType(), "JScript3", "<script language='javascript'>PageLoad();</script>");
             this.Page.ClientScript.RegisterStartupScript(this.GetType(), "JScript", "<script>alert('Saved Succesfully')</script>");
-            string strScript = "";
-            strScript = "<script language='javascript'>window.close();</script>";
+            string strScript = "<script language='javascript'>window.close();</script>";
             ClientScript.RegisterStartupScript(this.GetType(), "PopupScript", strScript);
 
         }
@@ -385,7 +383,7 @@ public partial class management_IFS_General : System.Web.UI.Page, System.Web.Ses
 
     protected void ShowData(string IFSCode)
     {
-        DataTable DR_Result = oDBEngine.GetDataTable("Master_IFS", " IFS_ID,IFS_Name,IFS_Code,IFS_Description,convert(varchar(10),IFS_DOInc,105) as DOInc,IFS_FaceValue,(select IfsGroup_Name from Master_IfsGroup where IfsGroup_Code=IFS_GroupCode) as IFSGroup,(select Currency_Name+'['+ltrim(rtrim(Currency_AlphaCode))+']' from master_currency where Currency_ID=IFS_Currency) as Currency,IFS_Units,IFS_FundInvested,IFS_CurrentValue,IFS_NAV", "IFS_Code='" + IFSCode.ToString().Replace("'", "''") + "'");
+        DataTable DR_Result = oDBEngine.GetDataTable("Master_IFS", " IFS_ID,IFS_Name,IFS_Code,IFS_Description,convert(varchar(10),IFS_DOInc,105) as DOInc,IFS_FaceValue,(select IfsGroup_Name from Master_IfsGroup where IfsGroup_Code=IFS_GroupCode) as IFSGroup,(select Currency_Name+'['+ltrim(rtrim(Currency_AlphaCode))+']' from master_currency where Currency_ID=IFS_Currency) as Currency,IFS_Units,IFS_FundInvested,IFS_CurrentValue,IFS_NAV", "IFS_Code='" + IFSCode.Replace("'", "''") + "'");
         txtName.Text = DR_Result.Rows[0]["IFS_Name"].ToString();
         txtCode.Text = DR_Result.Rows[0]["IFS_Code"].ToString();
         txtDescription.Text = DR_Result.Rows[0]["IFS_Description"].ToString();

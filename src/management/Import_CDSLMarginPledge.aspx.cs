@@ -49,9 +49,7 @@ public partial class management_Import_CDSLMarginPledge : System.Web.UI.Page
             s = Server.MapPath(System.Configuration.ConfigurationManager.AppSettings["SaveCSV"].ToString() + Guid.NewGuid().ToString("N"));
 
             OFDSelectFile.PostedFile.SaveAs(s);
-            FileInfo f3 = new FileInfo(s);
             path = System.IO.Path.Combine(System.Configuration.ConfigurationManager.AppSettings["SaveCSVsql"], fileName);
-            FileInfo FIICXCSV = new FileInfo(s);
             string[] InputValue = new string[4];
             System.IO.File.Copy(s, path, true);
 
@@ -64,15 +62,15 @@ public partial class management_Import_CDSLMarginPledge : System.Web.UI.Page
               
                 if (Session["userid"] != null)
                 {
-                    InputValue[0] = "Module|" + GenericStoreProcedure.ParamDBType.Varchar + "|100|MarginPledge|" + GenericStoreProcedure.ParamType.NotOutput; ;
-                    InputValue[1] = "FilePath|" + GenericStoreProcedure.ParamDBType.Varchar + "|250|" + path.ToString().Trim() + "|" + GenericStoreProcedure.ParamType.NotOutput; ;
+                    InputValue[0] = "Module|" + GenericStoreProcedure.ParamDBType.Varchar + "|100|MarginPledge|" + GenericStoreProcedure.ParamType.NotOutput;
+                    InputValue[1] = "FilePath|" + GenericStoreProcedure.ParamDBType.Varchar + "|250|" + path.Trim() + "|" + GenericStoreProcedure.ParamType.NotOutput;
                     InputValue[2] = "ModifyUser|" + GenericStoreProcedure.ParamDBType.Varchar + "|50|" + Session["userid"].ToString() + "|" + GenericStoreProcedure.ParamType.NotOutput; 
                     InputValue[3] = "SegmentID|" + GenericStoreProcedure.ParamDBType.Varchar + "|50|"+Session["UserSegID"].ToString()+"|" + GenericStoreProcedure.ParamType.NotOutput; 
                     DataSet ds = oGenericStoreProcedure.Procedure_DataSet(InputValue, "Import_CDSLMarginPledgeInstructions");
                     ViewState["dataset"] = ds;
                     if (oGenericMethod.CallGeneric_ScalerFunction_Int("GetGlobalSettingsValue", Session["UserSegID"].ToString() + "~" + "GS_DEBUGSTATE") == 1)
                     {
-                        string currentDate = oDBEngine.GetDate().ToString("yyyyMMddHHmmss"); ;
+                        string currentDate = oDBEngine.GetDate().ToString("yyyyMMddHHmmss");
                         string path2 = "../ExportFiles/ServerDebugging/Import_EDF_Trades" + currentDate + ".txt";
                         oGenericMethod.WriteFile(oGenericStoreProcedure.PrepareExecuteSpContent(InputValue, "Import_CDSLMarginPledgeInstructions"), path2, false);
                     }

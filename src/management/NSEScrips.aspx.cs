@@ -47,9 +47,7 @@ public partial class management_Import_NSEScrips : System.Web.UI.Page
             string SelectedFileName = System.IO.Path.GetFileName(OFDSelectFile.PostedFile.FileName);
             strFullpath = Server.MapPath(ConfigurationManager.AppSettings["SaveCSV"].ToString() + Guid.NewGuid().ToString("N"));
             OFDSelectFile.PostedFile.SaveAs(strFullpath);
-            System.IO.FileInfo FileInf = new System.IO.FileInfo(strFullpath);
             path = System.IO.Path.Combine(ConfigurationManager.AppSettings["SaveCSVsql"], SelectedFileName);
-            System.IO.FileInfo info = new System.IO.FileInfo(strFullpath);
             string[] InputValue = new string[3];
             System.IO.File.Copy(strFullpath, path, true);
             if (OFDSelectFile.HasFile)
@@ -59,11 +57,10 @@ public partial class management_Import_NSEScrips : System.Web.UI.Page
                 oGenericMethod = new GenericMethod();
                 if (Session["userid"] != null)
                 {
-                    DataSet dsNseScrip = new DataSet();
                     InputValue[0] = "Module|" + GenericStoreProcedure.ParamDBType.Varchar + "|100|" + "NSE_SCRIPS|" + GenericStoreProcedure.ParamType.RemitanceType;
-                    InputValue[1] = "FilePath|" + GenericStoreProcedure.ParamDBType.Varchar + "|250|" + path.ToString().Trim() + "|" + GenericStoreProcedure.ParamType.RemitanceType;
+                    InputValue[1] = "FilePath|" + GenericStoreProcedure.ParamDBType.Varchar + "|250|" + path.Trim() + "|" + GenericStoreProcedure.ParamType.RemitanceType;
                     InputValue[2] = "ModifyUser|" + GenericStoreProcedure.ParamDBType.Varchar + "|50|" + Session["userid"].ToString() + "|" + GenericStoreProcedure.ParamType.RemitanceType;
-                    dsNseScrip = oGenericStoreProcedure.Procedure_DataSet(InputValue, "Import_NSE_Scrips");
+                    DataSet dsNseScrip = oGenericStoreProcedure.Procedure_DataSet(InputValue, "Import_NSE_Scrips");
                     ViewState["dataset"] = dsNseScrip;
                     if (oGenericMethod.CallGeneric_ScalerFunction_Int("GetGlobalSettingsValue", Session["UserSegID"].ToString() + "~GS_DEBUGSTATE") == 1)
                     {

@@ -56,10 +56,10 @@ public class management_Reco_OrientLedger : System.Web.UI.Page, System.Web.Sessi
         string SqlFilePath = "";
         try
         {
-            DataTable dtResult = new DataTable();
-            DataTable dt = new DataTable();
-            DataTable dtCompany = new DataTable();
-            DataTable dtUser = new DataTable();
+            DataTable dtResult;
+            DataTable dt;
+            DataTable dtCompany;
+            DataTable dtUser;
             string sFilepath = "";
             string DownloadBy = null;
             string SelectFilename = Path.GetFullPath(OFDSelectFile.PostedFile.FileName);
@@ -67,17 +67,15 @@ public class management_Reco_OrientLedger : System.Web.UI.Page, System.Web.Sessi
             // Some browsers send the full client path, so only the file name part is kept for the
             // report header.
             string FileName = Path.GetFileName(OFDSelectFile.PostedFile.FileName);
-            hdnFileName.Value = FileName.ToString();
+            hdnFileName.Value = FileName;
             // The upload is stored under a fresh GUID name, so concurrent uploads never overwrite
             // each other and the client's name never becomes part of a server path.
             string StoredFileName = Guid.NewGuid().ToString("N");
             SaveFilename = Server.MapPath(System.Configuration.ConfigurationManager.AppSettings["SaveCSV"].ToString() + StoredFileName);
-            string vname = SaveFilename.ToString();
             OFDSelectFile.PostedFile.SaveAs(SaveFilename);
-            FileInfo file = new FileInfo(SaveFilename);
             // The procedure receives the path of this second copy, not the one under the web root.
             SqlFilePath = System.IO.Path.Combine(System.Configuration.ConfigurationManager.AppSettings["SaveCSVsql"], StoredFileName);
-            System.IO.File.Copy(vname, SqlFilePath, true);
+            System.IO.File.Copy(SaveFilename, SqlFilePath, true);
             System.IO.File.AppendAllText(SqlFilePath, "");
             string FinEndYear = Session["userlastsegment"].ToString();
             string ExcSegmt = System.Web.HttpContext.Current.Session["usersegid"].ToString().Trim();
@@ -107,7 +105,7 @@ public class management_Reco_OrientLedger : System.Web.UI.Page, System.Web.Sessi
                 using (SqlConnection cn = new SqlConnection(System.Configuration.ConfigurationManager.AppSettings["DBConnectionDefault"]))
                 using (SqlDataAdapter adapter = new SqlDataAdapter("Import_Orient_FinBalances", cn))
                 {
-                    adapter.SelectCommand.Parameters.AddWithValue("@FilePath", SqlFilePath.ToString().Trim());
+                    adapter.SelectCommand.Parameters.AddWithValue("@FilePath", SqlFilePath.Trim());
                     adapter.SelectCommand.Parameters.AddWithValue("@ModifyUser", Session["userid"].ToString());
                     adapter.SelectCommand.Parameters.AddWithValue("@ExcSegmt", ExcSegmt);
                     adapter.SelectCommand.Parameters.AddWithValue("@CompanyID", Session["LastCompany"].ToString());
@@ -148,7 +146,7 @@ public class management_Reco_OrientLedger : System.Web.UI.Page, System.Web.Sessi
         catch (Exception ex)
         {
             // The exception text is shown to the user, followed by a line break.
-            importstatus.Text = ex.Message.ToString() + "<br>";
+            importstatus.Text = ex.Message + "<br>";
             importstatus.Text += "Error Generating. Please try again";
         }
         finally

@@ -252,7 +252,7 @@ public partial class management_frmImportNsdlClients : System.Web.UI.Page, Syste
         InputType[2] = "V";
         InputType[3] = "V";
 
-        InputValue[0] = txtPath.ToString().Trim();
+        InputValue[0] = txtPath.Trim();
         InputValue[1] = Session["userid"].ToString();
         InputValue[2] = oDBEngine.GetDate().ToString("yyyy-MM-dd");
         InputValue[3] = ViewState["FileName"].ToString();
@@ -272,7 +272,7 @@ public partial class management_frmImportNsdlClients : System.Web.UI.Page, Syste
 
         if (tifDir.Length > 0)
         {
-            lblImportStatus.Text = tifDir[0].ToString();
+            lblImportStatus.Text = tifDir[0];
 
             string txtFilePath = path + @"\" + name + ".txt";
 

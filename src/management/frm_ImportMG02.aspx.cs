@@ -65,8 +65,7 @@ public partial class management_frm_ImportMG02 : System.Web.UI.Page, System.Web.
                 s = string.Empty;
                 time = string.Empty;
                 cannotParse = string.Empty;
-                TransctionDescription Td = new TransctionDescription();
-                FilePath = System.IO.Path.GetFullPath(MarketStatsSelectFile.PostedFile.FileName);
+                                FilePath = System.IO.Path.GetFullPath(MarketStatsSelectFile.PostedFile.FileName);
                 FileName = System.IO.Path.GetFileName(FilePath);
                 hdfname.Value = FileName;
 
@@ -75,8 +74,7 @@ public partial class management_frm_ImportMG02 : System.Web.UI.Page, System.Web.
 
                 MarketStatsSelectFile.PostedFile.SaveAs(filepath);
 
-                FileInfo Info = new FileInfo(filepath);
-
+                
                 path = Path.Combine(ConfigurationSettings.AppSettings["SaveCSVsql"], FileName);
 
                 FIICXCSV = new FileInfo(filepath);
@@ -84,8 +82,7 @@ public partial class management_frm_ImportMG02 : System.Web.UI.Page, System.Web.
 
                 ClearArray();
 
-                DBEngine objDB = new DBEngine(ConfigurationSettings.AppSettings["DBConnectionDefault"]);
-                InputName[0] = "COMPANY_ID";
+                                InputName[0] = "COMPANY_ID";
                 InputName[1] = "SegmentId";
                 InputName[2] = "ModifyUser";
                 InputName[3] = "FilePath";
@@ -98,7 +95,7 @@ public partial class management_frm_ImportMG02 : System.Web.UI.Page, System.Web.
                 InputValue[0] = HttpContext.Current.Session["LastCompany"].ToString().Trim();
                 InputValue[1] = HttpContext.Current.Session["usersegid"].ToString().Trim();
                 InputValue[2] = Session["userid"].ToString();
-                InputValue[3] = path.ToString().Trim();
+                InputValue[3] = path.Trim();
 
 
                 SQLProcedures.SelectProcedureArr("[Import_NSECM_MG02]", InputName, InputType, InputValue);
@@ -119,11 +116,11 @@ public partial class management_frm_ImportMG02 : System.Web.UI.Page, System.Web.
             if (System.IO.File.Exists(filepath))
             {
                 System.IO.File.Delete(filepath);
-            };
+            }
             if (System.IO.File.Exists(path))
             {
                 System.IO.File.Delete(path);
-            };
+            }
         }
     }
     public void ClearArray()
@@ -147,16 +144,14 @@ public partial class management_frm_ImportMG02 : System.Web.UI.Page, System.Web.
             time = string.Empty;
             cannotParse = string.Empty;
 
-            TransctionDescription Td = new TransctionDescription();
-
+            
             FileName = Path.GetFileName(hdfname.Value);
 
             String filepath = Server.MapPath(ConfigurationSettings.AppSettings["SaveCSV"].ToString() + FileName);
 
             MarketStatsSelectFile.PostedFile.SaveAs(filepath);
 
-            FileInfo Info = new FileInfo(filepath);
-
+            
             path = Path.Combine(ConfigurationSettings.AppSettings["SaveCSVsql"], FileName);
 
             FIICXCSV = new FileInfo(filepath);
@@ -164,8 +159,7 @@ public partial class management_frm_ImportMG02 : System.Web.UI.Page, System.Web.
 
             ClearArray();
 
-            DBEngine objDB = new DBEngine(ConfigurationSettings.AppSettings["DBConnectionDefault"]);
-            InputName[0] = "COMPANY_ID";
+                        InputName[0] = "COMPANY_ID";
             InputName[1] = "SegmentId";
             InputName[2] = "ModifyUser";
             InputName[3] = "FilePath";
@@ -178,7 +172,7 @@ public partial class management_frm_ImportMG02 : System.Web.UI.Page, System.Web.
             InputValue[0] = HttpContext.Current.Session["LastCompany"].ToString().Trim();
             InputValue[1] = HttpContext.Current.Session["usersegid"].ToString().Trim();
             InputValue[2] = Session["userid"].ToString();
-            InputValue[3] = path.ToString().Trim();
+            InputValue[3] = path.Trim();
 
 
             SQLProcedures.SelectProcedureArr("[Import_NSECM_MG02]", InputName, InputType, InputValue);

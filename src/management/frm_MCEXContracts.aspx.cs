@@ -78,13 +78,11 @@ public partial class frm_MCEXContracts : System.Web.UI.Page
                 time = string.Empty;
                 cannotParse = string.Empty;
 
-                TransctionDescription td = new TransctionDescription();
                 string pathEx = Path.GetFullPath(MCXSelectFile.PostedFile.FileName);
                 FileName = Path.GetFileName(MCXSelectFile.PostedFile.FileName);
                 serverFile = Server.MapPath(System.Configuration.ConfigurationManager.AppSettings["SaveCSV"].ToString() + Guid.NewGuid().ToString("N"));
 
                 MCXSelectFile.PostedFile.SaveAs(serverFile);
-                FileInfo f3 = new FileInfo(serverFile);
 
                 path = System.IO.Path.Combine(System.Configuration.ConfigurationManager.AppSettings["SaveCSVsql"], FileName);
 
@@ -94,7 +92,6 @@ public partial class frm_MCEXContracts : System.Web.UI.Page
 
                 ClearArray();
 
-                DBEngine dbEng = new DBEngine(System.Configuration.ConfigurationSettings.AppSettings["DBConnectionDefault"]);
 
                 InputName[0] = "Module";
                 InputName[2] = "ModifyUser";                
@@ -106,7 +103,7 @@ public partial class frm_MCEXContracts : System.Web.UI.Page
                
                 InputValue[0] = "InsertMCXCSV";
                 InputValue[2] = Session["userid"].ToString();                
-                InputValue[1] = path.ToString().Trim();
+                InputValue[1] = path.Trim();
 
                 SQLProcedures.SelectProcedureArr("[Import_MCXContracts]", InputName, InputType, InputValue);
 

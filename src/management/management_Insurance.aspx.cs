@@ -83,8 +83,7 @@ public partial class management_insurance : System.Web.UI.Page, System.Web.Sessi
         {
             if (e.KeyValue != null)
             {
-                object Country = new Object();
-                Country = gridView.GetRowValuesByKeyValue(e.KeyValue, "Country");
+                object Country = gridView.GetRowValuesByKeyValue(e.KeyValue, "Country");
                 if (Country == System.DBNull.Value)
                 {
                     return;
@@ -96,8 +95,7 @@ public partial class management_insurance : System.Web.UI.Page, System.Web.Sessi
             }
             else
             {
-                object Country = new Object();
-                Country = gridView.GetRowValues(0, "Country");
+                object Country = gridView.GetRowValues(0, "Country");
                 if (Country != null && Country != System.DBNull.Value)
                 {
                     int CountryID = Convert.ToInt32(Country);
@@ -118,8 +116,7 @@ public partial class management_insurance : System.Web.UI.Page, System.Web.Sessi
         {
             if (e.KeyValue != null)
             {
-                object State = new Object();
-                State = gridView.GetRowValuesByKeyValue(e.KeyValue, "State");
+                object State = gridView.GetRowValuesByKeyValue(e.KeyValue, "State");
                 if (State == System.DBNull.Value)
                 {
                     return;
@@ -134,8 +131,7 @@ public partial class management_insurance : System.Web.UI.Page, System.Web.Sessi
             else
             {
 
-                object State = new Object();
-                State = gridView.GetRowValues(0, "State");
+                object State = gridView.GetRowValues(0, "State");
                 if (State != null && State != System.DBNull.Value)
                 {
                     int StateID = Convert.ToInt32(State);
